@@ -1,0 +1,66 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Valrovex.PelritixLib {
+    /// <summary>
+    /// Base form that draws text in the bundled font loaded once from the application folder.
+    /// </summary>
+    public class CustomFontBaseForm : System.Windows.Forms.Form {
+        private static readonly System.Drawing.Text.PrivateFontCollection _privateFonts;
+        protected System.Drawing.Font _customFont;
+
+        static CustomFontBaseForm()
+        {
+            _privateFonts = new System.Drawing.Text.PrivateFontCollection();
+            var path = System.Windows.Forms.Application.StartupPath;
+            // The font file must sit next to the executable; a missing file makes the static
+            // constructor throw and the type unusable.
+            _privateFonts.AddFontFile($"{path}\\Valrovex.ttf");
+        }
+
+        public static Font CreateStaticCustomFont(float emSize, FontStyle style, GraphicsUnit unit, byte gdiCharSet)
+        {
+            // Each call returns a new Font the caller owns and must dispose; the base form does
+            // not track it.
+            return new Font(_privateFonts.Families[0], emSize, style, unit, gdiCharSet);
+        }
+        /// <summary>
+        /// Only one custom font is held per form; creating another disposes the previous one, so
+        /// earlier returned fonts become invalid.
+        /// </summary>
+        protected Font CreateCustomFont(float emSize, FontStyle style, GraphicsUnit unit, byte gdiCharSet) {
+            if (_customFont != null) {
+                _customFont.Dispose();
+            }
+
+            _customFont = new System.Drawing.Font(_privateFonts.Families[0], emSize, style, unit, gdiCharSet);
+            return _customFont;
+        }
+        protected Font CreateCustomFont(float emSize, FontStyle style) {
+            if (_customFont != null) {
+                _customFont.Dispose();
+            }
+
+            _customFont = new System.Drawing.Font(_privateFonts.Families[0], emSize, style);
+            return _customFont;
+        }
+        protected Font CreateCustomFont(float emSize) {
+            if (_customFont != null) {
+                _customFont.Dispose();
+            }
+
+            _customFont = new System.Drawing.Font(_privateFonts.Families[0], emSize);
+            return _customFont;
+        }
+
+        /// <summary>
+        /// Releases the last font created through CreateCustomFont together with the form.
+        /// </summary>
+        protected override void Dispose(bool disposing) {
+            if (disposing) {
+                _customFont?.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

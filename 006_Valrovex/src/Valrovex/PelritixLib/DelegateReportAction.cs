@@ -1,0 +1,4 @@
+namespace Valrovex.PelritixLib
+{
+	public delegate void DelegateReportAction(string action);
+}

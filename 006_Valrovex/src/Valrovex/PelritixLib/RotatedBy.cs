@@ -1,0 +1,10 @@
+namespace Valrovex.PelritixLib
+{
+	public enum RotatedBy
+	{
+		NotRotated,
+		Software,
+		Database,
+		User
+	}
+}

@@ -1,0 +1,4 @@
+namespace Valrovex.PelritixUILib
+{
+	public delegate void CallbackSelectedProduct(ProductLookup pl);
+}

@@ -1,0 +1,9 @@
+namespace Valrovex.PelritixUILib
+{
+	public enum FlowPanelSelectMode
+	{
+		none,
+		single,
+		multiple
+	}
+}

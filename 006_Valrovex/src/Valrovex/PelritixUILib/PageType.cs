@@ -1,0 +1,7 @@
+namespace Valrovex.PelritixUILib
+{
+	public enum PageType
+	{
+		VideoTutorial, Message, Help
+	}
+}
