@@ -1,0 +1,99 @@
+// Stand-in for the servers the program talks to (they can't be had here): a small HTTP server on
+// 127.0.0.1 that keeps what it is sent and answers from it. Each route group is a handler that
+// takes the requests under its path prefix.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+
+namespace LocalServer
+{
+    public interface IRouteGroup
+    {
+        /// <summary>Answers the request when it is for this group; false when it is not.</summary>
+        bool Handle(HttpListenerContext ctx, string path, string body);
+    }
+
+    public class Server : IDisposable
+    {
+        private readonly HttpListener _listener = new HttpListener();
+        private readonly List<IRouteGroup> _groups = new List<IRouteGroup>();
+        private Thread _thread;
+
+        public int Port { get; }
+        public string BaseUrl => $"http://127.0.0.1:{Port}/";
+
+        public Server(int port)
+        {
+            Port = port;
+            _listener.Prefixes.Add(BaseUrl);
+            _groups.Add(new RestResources("/api/"));
+        }
+
+        public void Start()
+        {
+            _listener.Start();
+            _thread = new Thread(Loop) { IsBackground = true, Name = "LocalServer" };
+            _thread.Start();
+        }
+
+        private void Loop()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = _listener.GetContext(); }
+                catch (Exception) { return; }
+                ThreadPool.QueueUserWorkItem(_ => Serve(ctx));
+            }
+        }
+
+        private void Serve(HttpListenerContext ctx)
+        {
+            try
+            {
+                string body;
+                using (var r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
+                    body = r.ReadToEnd();
+                string path = ctx.Request.Url.AbsolutePath;
+                bool handled = false;
+                foreach (var g in _groups)
+                    if (handled = g.Handle(ctx, path, body)) break;
+                if (!handled) Reply(ctx, 404, "{\"error\":\"not found\"}");
+            }
+            catch (Exception ex)
+            {
+                try { Reply(ctx, 500, Newtonsoft.Json.JsonConvert.SerializeObject(new { error = ex.Message })); } catch { }
+            }
+        }
+
+        public static void Reply(HttpListenerContext ctx, int status, string text, string contentType = "application/json")
+        {
+            var bytes = Encoding.UTF8.GetBytes(text ?? "");
+            ctx.Response.StatusCode = status;
+            ctx.Response.ContentType = contentType + "; charset=utf-8";
+            ctx.Response.ContentLength64 = bytes.Length;
+            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            ctx.Response.Close();
+        }
+
+        public void Dispose()
+        {
+            try { _listener.Stop(); _listener.Close(); } catch { }
+        }
+
+        /// <summary>LocalServer.exe [port]: serves on 127.0.0.1 until stopped.</summary>
+        public static void Main(string[] args)
+        {
+            int port = args.Length > 0 ? int.Parse(args[0]) : 5080;
+            using (var s = new Server(port))
+            {
+                s.Start();
+                Console.WriteLine("LocalServer listening on " + s.BaseUrl);
+                Thread.Sleep(Timeout.Infinite);
+            }
+        }
+    }
+}
