@@ -79,12 +79,10 @@ namespace Emgu.CV
             }
         }
 
-        /// <summary>The convex hull of the points, as points of this sequence in the given turning order.</summary>
+        /// <summary>The convex hull of the points, as points of this sequence, turning clockwise on screen.</summary>
         public Seq<T> GetConvexHull(ORIENTATION orientation)
         {
             int[] idx = CvToolbox.ConvexHull(Points());
-            if (orientation == ORIENTATION.CV_COUNTER_CLOCKWISE)
-                Array.Reverse(idx);
             Seq<T> hull = new Seq<T>(_storage);
             foreach (int i in idx)
                 hull.items.Add(items[i]);

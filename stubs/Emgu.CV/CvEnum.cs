@@ -25,7 +25,6 @@ namespace Emgu.CV.CvEnum
     public enum ORIENTATION
     {
         CV_CLOCKWISE = 1,
-        CV_COUNTER_CLOCKWISE = 2,
     }
 
     public enum SOLVE_METHOD

@@ -20,15 +20,6 @@ namespace Emgu.CV
 
         private static int Channels { get { return new TColor().Dimension; } }
 
-        public Image(int width, int height)
-        {
-            if (typeof(TDepth) != typeof(byte))
-                throw new NotSupportedException("Only 8-bit images are supported");
-            if (width <= 0 || height <= 0)
-                throw new ArgumentException("Image size must be positive: " + width + "x" + height);
-            _data = new TDepth[height, width, Channels];
-        }
-
         /// <summary>Reads an image file (any format System.Drawing reads).</summary>
         public Image(string fileName)
         {

@@ -25,8 +25,6 @@ namespace Emgu.CV
         }
 
         public TDepth[,] Data { get { return _data; } }
-        public int Rows { get { return _data.GetLength(0); } }
-        public int Cols { get { return _data.GetLength(1); } }
 
         /// <summary>A handle standing for the matrix in CvInvoke calls.</summary>
         public IntPtr Ptr { get { return GCHandle.ToIntPtr(_handle); } }

@@ -113,13 +113,6 @@ namespace Vintasoft.Twain
 
     public class ImageAcquiringProgressEventArgs : EventArgs
     {
-        internal ImageAcquiringProgressEventArgs(int progress)
-        {
-            Progress = progress;
-        }
-
-        /// <summary>Percent of the page transferred.</summary>
-        public int Progress { get; private set; }
     }
 
     public class ScanFailedEventArgs : EventArgs

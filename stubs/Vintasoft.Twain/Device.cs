@@ -153,7 +153,7 @@ namespace Vintasoft.Twain
             foreach (string page in pages)
             {
                 ImageAcquiring?.Invoke(this, new ImageAcquiringEventArgs());
-                ImageAcquiringProgress?.Invoke(this, new ImageAcquiringProgressEventArgs(100));
+                ImageAcquiringProgress?.Invoke(this, new ImageAcquiringProgressEventArgs());
                 ImageAcquired?.Invoke(this, new ImageAcquiredEventArgs(new AcquiredImage(page)));
                 // A handler that closes the device ends the scan.
                 if (State == DeviceState.Closed)

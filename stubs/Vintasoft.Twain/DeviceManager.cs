@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace Vintasoft.Twain
 {
-    public class DeviceManager : IDisposable
+    public class DeviceManager
     {
         private readonly DeviceCollection _devices = new DeviceCollection();
 
@@ -17,17 +17,13 @@ namespace Vintasoft.Twain
         /// <summary>The name the application gives itself to the devices.</summary>
         public string ApplicationProductName { get; set; }
 
-        public bool IsOpened { get; private set; }
-
         /// <summary>The devices found when the manager was opened (none before).</summary>
         public DeviceCollection Devices { get { return _devices; } }
 
         public void Open()
         {
-            if (IsOpened)
-                return;
-            _devices.Add(new Device());
-            IsOpened = true;
+            if (_devices.Count == 0)
+                _devices.Add(new Device());
         }
 
         public void Close()
@@ -35,12 +31,6 @@ namespace Vintasoft.Twain
             foreach (Device d in _devices)
                 d.Close();
             _devices.Clear();
-            IsOpened = false;
-        }
-
-        public void Dispose()
-        {
-            Close();
         }
     }
 
@@ -51,12 +41,6 @@ namespace Vintasoft.Twain
         public int Count { get { return _list.Count; } }
 
         public Device this[int index] { get { return _list[index]; } }
-
-        /// <summary>The device of that product name, null when there is none.</summary>
-        public Device Find(string productName)
-        {
-            return _list.Find(d => d.Info.ProductName == productName);
-        }
 
         internal void Add(Device d) { _list.Add(d); }
         internal void Clear() { _list.Clear(); }
