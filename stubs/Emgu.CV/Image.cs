@@ -202,6 +202,8 @@ namespace Emgu.CV
                 nw = (int)Math.Round(Math.Abs(w * cos) + Math.Abs(h * sin));
                 nh = (int)Math.Round(Math.Abs(w * sin) + Math.Abs(h * cos));
             }
+            if (!crop && (cos == 0 || sin == 0))
+                return Wrap(Pixels.RotateQuarter(Bytes, (int)cos, (int)sin));
             double[] bg = Pixels.ToArray(background.MCvScalar, Channels);
             byte[,,] res = Pixels.Remap(Bytes, nw, nh, INTER.CV_INTER_LINEAR, bg,
                 (int x, int y, out double sx, out double sy) =>
