@@ -93,7 +93,7 @@ namespace Valrovex.Pelritix {
 			_cardDetailsView = new CardDetailsView(flowLayoutPanel1, mcMain.kmf.CardMenu);
 			_cardDetailsView.fph.DoubleClick += fph_DoubleClick;
 
-			this._cardDetailsView.SelectMode = FlowPanelSelectMode.RECUSIVE_MULTISELECT;
+			this._cardDetailsView.SelectMode = FlowPanelSelectMode.multiple;
 			this._cardDetailsView.AllowRotations = true;
 
 			_withFilters = _mcMain.seller.webProducts.HaveProProduct();

@@ -658,7 +658,7 @@ namespace Valrovex.Pelritix
 						_mcMain.seller.PayOther = accOth;
 						_mcMain.seller.PayDetails = OthDet;
 
-						GiveCredits(StepGiftGiven.PL, 70);
+						GiveCredits(StepGiftGiven.Payments, 70);
 					}
 					else
 					{
@@ -707,7 +707,7 @@ namespace Valrovex.Pelritix
 				_mcMain.seller.RetIPay = r.RetIPay();
 				_mcMain.seller.RetText = r.RetText();
 
-				GiveCredits(StepGiftGiven.RTN, 70);
+				GiveCredits(StepGiftGiven.Returns, 70);
 			}
 			else
 			{
@@ -744,7 +744,7 @@ namespace Valrovex.Pelritix
 				_mcMain.seller.AARules.Clear();
 				_mcMain.seller.AARules.AddRange(newRules);
 				_mcMain.seller.StoreValid |= StepStoreValid.AUTOANSWER; // additive Flags
-				GiveCredits(StepGiftGiven.AA, 70);
+				GiveCredits(StepGiftGiven.AutoAnswers, 70);
 			}
 			else
 			{
@@ -802,7 +802,7 @@ namespace Valrovex.Pelritix
 				_mcMain.seller.ShipCharges[0].CopyFrom(shcs[0]);
 				_mcMain.seller.ShipCharges[1].CopyFrom(shcs[1]);
 				_mcMain.seller.ShipCharges[2].CopyFrom(shcs[2]);
-				GiveCredits(StepGiftGiven.SH, 70);
+				GiveCredits(StepGiftGiven.Shipping, 70);
 			}
 			else
 			{
@@ -826,7 +826,7 @@ namespace Valrovex.Pelritix
 			{
 				_mcMain.seller.StoreBanner = wantedBanner;
 				_mcMain.seller.StoreValid |= StepStoreValid.STOREDET; // additive Flags
-				GiveCredits(StepGiftGiven.SD, 70);
+				GiveCredits(StepGiftGiven.Details, 70);
 			}
 			else
 			{

@@ -9,6 +9,7 @@ using Valrovex.CommLib.eBay.Models;
 using Valrovex.CommLib.eBay.Models.LMSFeedXMLs;
 using Valrovex.PelritixLib;
 using Valrovex.PelritixUILib;
+using Valrovex.Lib;
 using log4net;
 
 namespace Valrovex.Pelritix

@@ -65,18 +65,18 @@ namespace Valrovex.PelritixLib
             verso = new CardImage();
             verso.fileName = Path.Combine(baseFolder, subFolder, guid.ToString() + "v.jpg");
         }
-        public Card.Oth AutresInfos()
+        public Oth AutresInfos()
         {
-            Card.Oth oth = new Card.Oth();
+            Oth oth = new Oth();
             if (storeBox != null)
             {
                 oth.kLoc = storeBox.SBLocation + "." + storeBox.position.ToString();
             }
             return oth;
         }
-        public Card.OthVirtualCateg AutresInfosVc()
+        public OthVirtualCateg AutresInfosVc()
         {
-            Card.OthVirtualCateg oth = new Card.OthVirtualCateg();
+            OthVirtualCateg oth = new OthVirtualCateg();
             if (storeBox != null)
             {
                 oth.kLoc = storeBox.SBLocation + "." + storeBox.position.ToString();

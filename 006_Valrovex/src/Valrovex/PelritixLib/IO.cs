@@ -128,6 +128,9 @@ namespace Valrovex.PelritixLib
     public const string CS_EBAYA = "EBA";
     public const string CS_EBAY = "EB";
 
+    // The short names most callers use.
+    public const string DOC = CS_DOC, ASK = CS_ASK, RDY = CS_RDY, BUY = CS_BUY, SLD = CS_SLD, SHP = CS_SHP, NOT = CS_NOT, EBF = CS_EBAYF, EBA = CS_EBAYA;
+
     /// <summary>
     /// Lists the statuses offered for selection. AUC, DEL, ERR and the plain eBay code are not
     /// included.

@@ -15,6 +15,9 @@ namespace Valrovex.PelritixLib
 		Returns = 0x8,
 		Payments = 0x10,
 		AutoAnswers = 0x20,
-		InitialSetupCompleted = 63
+		InitialSetupCompleted = 63,
+		// The names the setup screens use for the same steps.
+		STORENAME = Name, STOREDET = Details, SHIPPING = Shipping, RETURN = Returns, PAYPAL = Payments, AUTOANSWER = AutoAnswers,
+		ALL = InitialSetupCompleted, SE_ALL = InitialSetupCompleted, AllMandatory = InitialSetupCompleted
 	}
 }

@@ -124,13 +124,13 @@ namespace Valrovex.PelritixUILib
             return c.Text.Trim();
         }
 
-        public static void AddIfNotIn(List<string> list, string value)
+        public static void AddIfNotIn(this List<string> list, string value)
         {
             // Insertion order is kept. Values already present, including repeats within the array,
             // are added once.
             if (!list.Contains(value)) list.Add(value);
         }
-        public static void AddIfNotIn(List<string> list, string[] values)
+        public static void AddIfNotIn(this List<string> list, params string[] values)
         {
             foreach (string s in values)
             {

@@ -194,7 +194,7 @@ namespace PelritixLib.HttpClientService.Helpers
             {
                 if (File.Exists(@"C:\ProgramData\Valrovex\Pelritix\Pelritix.ini"))
                 {
-                    IniWrapper ini = new IniWrapper(@"C:\ProgramData\Valrovex\Pelritix", "Pelritix.ini");
+                    IniWrapper ini = new IniWrapper("Pelritix", @"C:\ProgramData\Valrovex\Pelritix\Pelritix.ini");
                     string content = ini.Read(I_SETUP, "Lng", "EN");
                     switch (content.ToUpper())
                     {
