@@ -55,6 +55,31 @@ namespace Valrovex.Tests
             Assert.Equal(new[] { "Hockey", "Rookies" }, normal.GetNames());
         }
 
+        [Fact]
+        public void WebProducts_ProAndEbayPlan_IgnoreExpiredProducts()
+        {
+            var wp = new WebProducts();
+            Assert.True(wp.AddAndUpdate(new List<WebProduct>
+            {
+                Product("KZPROE", -1), Product("EBAY500", -30), Product("EBAY50", 10), Product("FREEDOC", 10)
+            }));
+            Assert.False(wp.HaveProProduct());
+            Assert.Equal(50, wp.AllowedEbayCards());
+            Assert.True(wp.MUST_RESTART_KRONOSERV);
+            Assert.True(wp.HaveProduct("FREEDOC"));
+            Assert.False(wp.HaveProduct("EBAY500"));
+
+            Assert.False(wp.AddAndUpdate(new List<WebProduct> { Product("FREEDOC", 10) }));
+            Assert.True(wp.AddAndUpdate(new List<WebProduct> { Product("KZPROE", 365) }));
+            Assert.True(wp.HaveProProduct());
+            Assert.Equal("", new WebProducts().GetEbayPlanDesc());
+        }
+
+        private static WebProduct Product(string id, int days)
+        {
+            return new WebProduct { productId = id, expiration = DateTimeOffset.UtcNow.Date.AddDays(days) };
+        }
+
         private static Category Categ(string name, string parent, int site, string key, string text)
         {
             return new Category
