@@ -30,6 +30,7 @@ namespace LocalServer
             Port = port;
             _listener.Prefixes.Add(BaseUrl);
             _groups.Add(new RestResources("/api/"));
+            _groups.Add(new DashboardResources("/dashboard/"));
         }
 
         public void Start()
