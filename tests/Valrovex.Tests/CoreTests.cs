@@ -80,6 +80,14 @@ namespace Valrovex.Tests
             return new WebProduct { productId = id, expiration = DateTimeOffset.UtcNow.Date.AddDays(days) };
         }
 
+        [Fact]
+        public void HtmlSanitizer_RemovesActiveContent_KeepsTemplate()
+        {
+            string html = HtmlSanitizer.Sanitize("<div style=\"color:red\" onclick=\"steal()\"><a href=\"javascript:go()\">{IMG_FRONT}</a><script>x()</script></div>");
+            Assert.Equal("<div style=\"color:red\"><a>{IMG_FRONT}</a></div>", html);
+            Assert.Equal("Joe's Cards", HtmlSanitizer.Sanitize("Joe's Cards"));
+        }
+
         private static Category Categ(string name, string parent, int site, string key, string text)
         {
             return new Category
