@@ -23,6 +23,8 @@ namespace LocalServer
         private Thread _thread;
 
         public int Port { get; }
+        public WebServerResources Web { get; } = new WebServerResources("/web/");
+        public FileResources Files { get; } = new FileResources("/files/");
         public string BaseUrl => $"http://127.0.0.1:{Port}/";
 
         public Server(int port)
@@ -30,6 +32,8 @@ namespace LocalServer
             Port = port;
             _listener.Prefixes.Add(BaseUrl);
             _groups.Add(new RestResources("/api/"));
+            _groups.Add(Web);
+            _groups.Add(Files);
         }
 
         public void Start()
@@ -84,12 +88,21 @@ namespace LocalServer
             try { _listener.Stop(); _listener.Close(); } catch { }
         }
 
-        /// <summary>LocalServer.exe [port]: serves on 127.0.0.1 until stopped.</summary>
+        /// <summary>
+        /// LocalServer.exe [port] [--account user:password[:credits]]... [--files folder]: serves on
+        /// 127.0.0.1 until stopped; the web server's accounts and the files server's folder as given.
+        /// </summary>
         public static void Main(string[] args)
         {
-            int port = args.Length > 0 ? int.Parse(args[0]) : 5080;
+            int port = args.Length > 0 && !args[0].StartsWith("--") ? int.Parse(args[0]) : 5080;
             using (var s = new Server(port))
             {
+                for (int i = 0; i + 1 < args.Length; i++)
+                {
+                    string[] acc = args[i + 1].Split(':');
+                    if (args[i] == "--account") s.Web.AddAccount(acc[0], acc[1], acc.Length > 2 ? int.Parse(acc[2]) : 0);
+                    if (args[i] == "--files") s.Files.Folder = args[i + 1];
+                }
                 s.Start();
                 Console.WriteLine("LocalServer listening on " + s.BaseUrl);
                 Thread.Sleep(Timeout.Infinite);

@@ -800,7 +800,7 @@ namespace Valrovex.Pelritix
 		{
 			bool ok = false;
 
-			String sRemoteVersion = await _mcMain.wrt.DownloadString("https://files.cardvendor.example/media/evvaviaver.txt");
+			String sRemoteVersion = await _mcMain.wrt.DownloadString(WebConnection.FilesAddress + "media/evvaviaver.txt");
 
 			if (!String.IsNullOrEmpty(sRemoteVersion))
 			{
@@ -820,7 +820,7 @@ namespace Valrovex.Pelritix
 		{
 			bool ok = false;
 
-			String sData = await _mcMain.wrt.DownloadString("https://files.cardvendor.example/media/evvavia-messages/evvavia-message.txt");
+			String sData = await _mcMain.wrt.DownloadString(WebConnection.FilesAddress + "media/evvavia-messages/evvavia-message.txt");
 
 			if (!String.IsNullOrEmpty(sData))
 			{
