@@ -208,7 +208,7 @@ namespace Valrovex.Pelritix
                                         if (hrm2.IsSuccessStatusCode)
                                         {
                                             SameMachine = true;
-                                            Connected = false;
+                                            Connected = true;
                                         }
                                     }
                                     else
@@ -1065,7 +1065,7 @@ namespace Valrovex.Pelritix
                         log.Error("ChangeDocGroupStatus GROUP WAS ALREADY " + status + " " + GrpId.ToString());
 
                         }
-                    if (hrm.StatusCode == System.Net.HttpStatusCode.BadRequest)
+                    else if (hrm.StatusCode == System.Net.HttpStatusCode.BadRequest)
                     {
                         _errorDescription = "Group was not documented";
                         log.Error("ChangeDocGroupStatus GROUP WAS NOT DONE " + GrpId.ToString());
