@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -21,11 +20,15 @@ namespace Valrovex.CommLib
     {
         private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
-        /// <summary>The web server's address: setting "WebServerUrl" of the program's config.</summary>
-        public static string BaseAddress = ConfigurationManager.AppSettings["WebServerUrl"] ?? "https://api.cardvendor.example/";
+        /// <summary>
+        /// Environment variables that set the servers' addresses (one place each): the web server,
+        /// and the files server of the version and message files.
+        /// </summary>
+        public const string SettingWebServerUrl = "VALROVEX_WEB_URL";
+        public const string SettingFilesServerUrl = "VALROVEX_FILES_URL";
 
-        /// <summary>The files server (version file, message file): setting "FilesServerUrl".</summary>
-        public static string FilesAddress = ConfigurationManager.AppSettings["FilesServerUrl"] ?? "https://files.cardvendor.example/";
+        public static string BaseAddress = Environment.GetEnvironmentVariable(SettingWebServerUrl) ?? "https://api.cardvendor.example/";
+        public static string FilesAddress = Environment.GetEnvironmentVariable(SettingFilesServerUrl) ?? "https://files.cardvendor.example/";
 
         /// <summary>The token of the last sign-in; evvavia is the machine id the account is bound to (Guid.Empty when none).</summary>
         public static AuthToken _TK;
