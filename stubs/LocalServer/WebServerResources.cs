@@ -401,14 +401,15 @@ namespace LocalServer
 
         private static JObject OfferJson(JObject o) => new JObject { ["offerId"] = o["offerId"], ["cardId"] = o["cardId"], ["buyerAccountId"] = o["buyerAccountId"], ["amount"] = o["amount"] };
 
-        private static JObject ListItem(JObject g) => new JObject
+        /// <summary>A group as its list item; a field the group does not have yet (lockedOn...) is left out.</summary>
+        private static JObject ListItem(JObject g) => new JObject(new JObject
         {
             ["groupId"] = g["Id"], ["createdOn"] = g["CreatedOn"], ["lockedOn"] = g["LockedOn"], ["doneOn"] = g["DoneOn"],
             ["totalCards"] = g["TotalCards"], ["totalProducts"] = g["TotalProducts"], ["description"] = g["Description"],
             ["type"] = g["Type"], ["status"] = g["Status"], ["forwardInfo"] = g["ForwardInfo"],
             ["sellerAccountId"] = g["SellerAccountId"], ["sellerUsername"] = g["SellerUsername"],
             ["documenterAccountId"] = g["DocumenterAccountId"], ["documenterUsername"] = g["DocumenterUsername"]
-        };
+        }.Properties().Where(pr => pr.Value.Type != JTokenType.Null));
 
         /// <summary>{results, continuationToken}: PageSize groups from the token's position; no token on the last page.</summary>
         private void Page(HttpListenerContext ctx, IEnumerable<JObject> groups, string token)
