@@ -311,7 +311,7 @@ namespace Valrovex.Pelritix
 
 				if (result != null && result != null)
 				{
-					if ((result.Ack == AckValue.Success) && result.Items != null && result.Items.Any())
+					if ((result.Ack == AckCodeType.Success) && result.Items != null && result.Items.Any())
 					{
 						allCardsEBay.AddRange(result.Items);
 					}

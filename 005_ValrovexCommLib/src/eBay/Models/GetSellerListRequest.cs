@@ -57,7 +57,7 @@ namespace Valrovex.CommLib.eBay.Models
         /// throw.
         /// </summary>
         [XmlElement("Ack")]
-        public AckValue Ack { get; set; }
+        public AckCodeType Ack { get; set; }
         [XmlElement("Version")]
         public string Version { get; set; }
         [XmlElement("Build")]
