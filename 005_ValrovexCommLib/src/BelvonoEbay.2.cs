@@ -13,6 +13,7 @@ using System.Xml.Linq;
 using Valrovex.CommLib.eBay.Models;
 using Valrovex.CommLib.eBay.Models.LMSFeedXMLs;
 using Valrovex.CommLib.eBay.Models.eBayApi;
+using DetailLevelCodeType = Valrovex.CommLib.eBay.Models.LMSFeedXMLs.DetailLevelCodeType;
 using System.IO;
 using RestSharp;
 using System.Net.Http;

@@ -20,6 +20,7 @@ using AuthorizationCodeResponse = Valrovex.CommLib.eBay.Auth2.Models.OAuthRespon
 using Valrovex.CommLib.eBay.Auth2.Models;
 using Valrovex.CommLib.eBay.Helpers;
 using Newtonsoft.Json.Linq;
+using ShippingTypeCodeType = eBay.Service.Core.Soap.ShippingTypeCodeType;
 
 namespace Valrovex.CommLib
 {

@@ -1,5 +1,6 @@
 using eBay.Service.Core.Sdk;
 using Valrovex.CommLib.eBay.Models;
+using LMSFeedXMLs = Valrovex.CommLib.eBay.Models.LMSFeedXMLs;
 using Valrovex.DB;
 using Valrovex.PelritixLib;
 using Newtonsoft.Json;
