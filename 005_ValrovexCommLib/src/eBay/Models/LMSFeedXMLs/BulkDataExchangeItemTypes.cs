@@ -94,8 +94,6 @@ namespace Valrovex.CommLib.eBay.Models.LMSFeedXMLs {
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public class ReviseItemRequestType : AbstractRequestType {
         public ItemType Item { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute("DeletedField")]
-        public string[] DeletedField { get; set; }
     }
 
     /// <remarks/>
@@ -117,7 +115,6 @@ namespace Valrovex.CommLib.eBay.Models.LMSFeedXMLs {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public class VerifyAddFixedPriceItemRequestType : AbstractRequestType {
-        public ItemType Item { get; set; }
     }
 
     /// <remarks/>
@@ -125,7 +122,6 @@ namespace Valrovex.CommLib.eBay.Models.LMSFeedXMLs {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public class VerifyAddItemRequestType : AbstractRequestType {
-        public ItemType Item { get; set; }
     }
 
     /// <remarks/>
@@ -297,33 +293,5 @@ namespace Valrovex.CommLib.eBay.Models.LMSFeedXMLs {
         [System.Xml.Serialization.XmlElementAttribute("VerifyAddFixedPriceItemResponse", typeof(VerifyAddFixedPriceItemResponseType))]
         [System.Xml.Serialization.XmlElementAttribute("VerifyAddItemResponse", typeof(VerifyAddItemResponseType))]
         public object[] Items { get; set; }
-    }
-
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ebay.com/marketplace/services")]
-    public class DailyRecurrence {
-    }
-
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ebay.com/marketplace/services")]
-    public class WeeklyRecurrence {
-    }
-
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ebay.com/marketplace/services")]
-    public class MonthlyRecurrence {
-    }
-
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ebay.com/marketplace/services")]
-    public class OrderReportFilter {
     }
 }

@@ -41,8 +41,6 @@ namespace Valrovex.CommLib.eBay.Models.LMSFeedXMLs {
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public class SellingStatusType {
         public ListingStatusCodeType ListingStatus { get; set; }
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool ListingStatusSpecified { get; set; }
     }
 
     /// <remarks/>
