@@ -40,7 +40,7 @@ namespace Valrovex.CommLib
             bool reval = false;
             try
             {
-                var client = new RestClient("https://api.ebay.com/ws/api.dll");
+                var client = new RestClient(KeBayConsts.TradingApiUrl);
                 var request = new RestRequest(RestSharp.Method.POST);
                 var compatibilityLevel = "1271";
                 Guid MessageId = Guid.NewGuid();
@@ -150,7 +150,7 @@ namespace Valrovex.CommLib
             try
             {
                 log.Info($"GetStore_New");
-                var client = new RestSharp.RestClient("https://api.ebay.com/ws/api.dll");
+                var client = new RestSharp.RestClient(KeBayConsts.TradingApiUrl);
                 var request = new RestSharp.RestRequest(RestSharp.Method.POST);
                 var compatibilityLevel = "1271";
                 request.AddHeader("X-EBAY-API-CALL-NAME", "GetStore");
@@ -268,7 +268,7 @@ namespace Valrovex.CommLib
             var messageId = Guid.NewGuid();
             try
             {
-                var client = new RestSharp.RestClient("https://api.ebay.com/ws/api.dll");
+                var client = new RestSharp.RestClient(KeBayConsts.TradingApiUrl);
                 var request = new RestSharp.RestRequest(RestSharp.Method.POST);
 
                 Dictionary<string, string> DictDiscProf = new Dictionary<string, string>();
@@ -342,7 +342,7 @@ namespace Valrovex.CommLib
             String reval = string.Empty;
             try
             {
-                var client = new RestSharp.RestClient("https://api.ebay.com/ws/api.dll");
+                var client = new RestSharp.RestClient(KeBayConsts.TradingApiUrl);
                 var request = new RestSharp.RestRequest(RestSharp.Method.POST);
                 var compatibilityLevel = "1271";
                 var MessageId = Guid.NewGuid();
@@ -447,7 +447,7 @@ namespace Valrovex.CommLib
             string _itemId = string.Empty;
             try
             {
-                var client = new RestSharp.RestClient("https://api.ebay.com/ws/api.dll");
+                var client = new RestSharp.RestClient(KeBayConsts.TradingApiUrl);
                 var request = new RestSharp.RestRequest(RestSharp.Method.POST);
                 request.AddHeader("X-EBAY-API-CALL-NAME", "GetSellerList");
                 request.AddHeader("X-EBAY-API-COMPATIBILITY-LEVEL", "1271");
@@ -492,7 +492,7 @@ namespace Valrovex.CommLib
         public GetSellerListResponse GetSellerItemsByPagination(int pageNumber, int entriesPerPage, DateTime from, DateTime to)
         {
             GetSellerListResponse result = new GetSellerListResponse();
-            var client = new RestSharp.RestClient("https://api.ebay.com/ws/api.dll");
+            var client = new RestSharp.RestClient(KeBayConsts.TradingApiUrl);
             var request = new RestSharp.RestRequest(RestSharp.Method.POST);
             request.AddHeader("X-EBAY-API-CALL-NAME", "GetSellerList");
             request.AddHeader("X-EBAY-API-COMPATIBILITY-LEVEL", "1271");
@@ -704,7 +704,7 @@ namespace Valrovex.CommLib
             var response = new BulkDataExchangeResponsesType();
 
             // Create a RestSharp client and request
-            var fileServiceClient = new RestClient($"https://api.ebay.com/sell/feed/v1/task/{taskId}/download_result_file");
+            var fileServiceClient = new RestClient($"{KeBayConsts.SellFeedTaskUrl}/{taskId}/download_result_file");
             // A timeout of -1 means the download waits with no time limit.
             fileServiceClient.Timeout = -1;
 
@@ -778,7 +778,7 @@ namespace Valrovex.CommLib
 
 
             // Create a RestSharp client and request
-            var fileServiceClient = new RestClient($"https://api.ebay.com/sell/feed/v1/task/{taskId}/download_result_file");
+            var fileServiceClient = new RestClient($"{KeBayConsts.SellFeedTaskUrl}/{taskId}/download_result_file");
             fileServiceClient.Timeout = -1;
 
             var fileServiceClientRequest = new RestRequest(RestSharp.Method.GET);

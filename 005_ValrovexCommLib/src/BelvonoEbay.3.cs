@@ -36,7 +36,7 @@ namespace Valrovex.CommLib
         public eBay.Models.LMSFeedXMLs.TaskStatusResponse GetTaskStatus(string taskId)
         {
             var marketPlaceId = eBayKmc.GetMarketplaceIdValueBySiteCode(_eBayKmc.GetSiteCode);
-            var client = new RestClient($"https://api.ebay.com/sell/feed/v1/task/{taskId}");
+            var client = new RestClient($"{KeBayConsts.SellFeedTaskUrl}/{taskId}");
             // A timeout of -1 means the request waits with no time limit.
             client.Timeout = -1;
             var request = new RestRequest(Method.GET);
@@ -61,7 +61,7 @@ namespace Valrovex.CommLib
         internal string CreatLMSeBayTask(string feedType, string marketPlaceId)
         {
             var schemaVersion = "1149";
-            var client = new RestClient("https://api.ebay.com/sell/feed/v1/task");
+            var client = new RestClient(KeBayConsts.SellFeedTaskUrl);
             client.Timeout = -1;
             var request = new RestRequest(Method.POST);
             request.AddHeader("Authorization", "Bearer " + apiContext.ApiCredential.eBayToken);
@@ -87,7 +87,7 @@ namespace Valrovex.CommLib
         public bool SendTaskBody(string taskId, eBay.Models.LMSFeedXMLs.BulkDataExchangeRequestsType AFPItem)
         {
             var marketPlaceId = eBayKmc.GetMarketplaceIdValueBySiteCode(_eBayKmc.GetSiteCode);
-            var client = new RestClient($"https://api.ebay.com/sell/feed/v1/task/{taskId}/upload_file");
+            var client = new RestClient($"{KeBayConsts.SellFeedTaskUrl}/{taskId}/upload_file");
             client.Timeout = -1;
             var request = new RestRequest(Method.POST);
             request.AddHeader("Authorization", "Bearer " + apiContext.ApiCredential.eBayToken);
@@ -569,7 +569,7 @@ namespace Valrovex.CommLib
 
             try
             {
-                var client = new RestClient("https://api.ebay.com/ws/api.dll");
+                var client = new RestClient(KeBayConsts.TradingApiUrl);
                 var request = new RestRequest(Method.POST);
                 string versionNumber = "1271";
                 request.AddHeader("X-EBAY-API-CALL-NAME", "VerifyAddFixedPriceItem");

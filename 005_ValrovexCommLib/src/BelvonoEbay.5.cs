@@ -26,7 +26,7 @@ namespace Valrovex.CommLib
 		{
 			try
 			{
-				var client = new RestClient(@"https://api.ebay.com/ws/api.dll");
+				var client = new RestClient(KeBayConsts.TradingApiUrl);
 
 				const string compatibilityLevel = "1271";
 

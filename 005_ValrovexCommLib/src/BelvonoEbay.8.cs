@@ -502,7 +502,7 @@ namespace Valrovex.CommLib
             var emptyResponse = new VerifyAddItemResponseType();
             try
             {
-                var client = new RestClient("https://api.ebay.com/ws/api.dll");
+                var client = new RestClient(KeBayConsts.TradingApiUrl);
                 var request = new RestRequest(Method.POST);
 
                 string apiVersion = "1271";

@@ -190,7 +190,7 @@ namespace Valrovex.CommLib
             //category 183454 is the Trading cards(CCG), 261328 is used otherwise
             try
             {
-                RestClient client = new RestClient("https://api.ebay.com/ws/api.dll");
+                RestClient client = new RestClient(KeBayConsts.TradingApiUrl);
                 RestRequest request = new RestRequest(Method.POST);
                 // Used for both the compatibility header and the request Version, so the two
                 // always match.
@@ -635,7 +635,7 @@ namespace Valrovex.CommLib
             try
             {
                 GeteBayDetailsResponse apiResponse = new GeteBayDetailsResponse();
-                RestClient client = new RestClient("https://api.ebay.com/ws/api.dll");
+                RestClient client = new RestClient(KeBayConsts.TradingApiUrl);
                 RestRequest request = new RestRequest(Method.POST);
                 string lmsApiCompatibilityLevel = "1271";
                 // A fresh ID per request lets a response be matched to its request in logs.
@@ -706,7 +706,7 @@ namespace Valrovex.CommLib
 
             try
             {
-                RestClient client = new RestClient("https://api.ebay.com/ws/api.dll");
+                RestClient client = new RestClient(KeBayConsts.TradingApiUrl);
                 RestRequest request = new RestRequest(Method.POST);
                 string lmsApiCompatibilityLevel = "1271";
                 request.AddHeader("X-EBAY-API-CALL-NAME", "GeteBayDetails");

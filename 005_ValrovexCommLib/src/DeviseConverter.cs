@@ -11,6 +11,9 @@ namespace Valrovex.CommLib
         public DateTime date;
         public double rate;
 
+        /// <summary>The currency rates service (fixer): setting "FixerApiUrl" of the program's config.</summary>
+        public static string FixerUrl = System.Configuration.ConfigurationManager.AppSettings["FixerApiUrl"] ?? "https://data.fixer.io/api/latest";
+
         public DeviseConverter(string From, string To, DateTime lastDt, double lastRate)
         {
             origin = From;
@@ -37,7 +40,7 @@ namespace Valrovex.CommLib
         {
             using(var c = new System.Net.WebClient())
             {
-                var txt = c.DownloadString("https://data.fixer.io/api/latest?base=" + origin + "&symbols=" + destination + "&access_key=YOUR_FIXER_ACCESS_KEY");
+                var txt = c.DownloadString(FixerUrl + "?base=" + origin + "&symbols=" + destination + "&access_key=YOUR_FIXER_ACCESS_KEY");
                 // Renames the "base" key so the parsed object exposes it as orig.
                 txt = txt.Replace(@"base", "orig");
                 var result = WebConnection.JSonDeserializeObject(txt);

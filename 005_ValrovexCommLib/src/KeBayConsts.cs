@@ -1,8 +1,16 @@
+using System.Configuration;
+
 namespace Valrovex.CommLib
 {
     public class KeBayConsts
     {
-    	public static string SoapApiServerUrl = "https://api.ebay.com/wsapi";
+        // eBay's server addresses are settings of the program's config, by default eBay's own.
+        /// <summary>Address the SDK calls go to: setting "EbaySoapApiUrl".</summary>
+    	public static string SoapApiServerUrl = ConfigurationManager.AppSettings["EbaySoapApiUrl"] ?? "https://api.ebay.com/wsapi";
+        /// <summary>The Trading XML API: setting "EbayTradingApiUrl".</summary>
+        public static string TradingApiUrl = ConfigurationManager.AppSettings["EbayTradingApiUrl"] ?? "https://api.ebay.com/ws/api.dll";
+        /// <summary>The Sell Feed API's tasks: setting "EbaySellFeedTaskUrl".</summary>
+        public static string SellFeedTaskUrl = ConfigurationManager.AppSettings["EbaySellFeedTaskUrl"] ?? "https://api.ebay.com/sell/feed/v1/task";
         public static string urlSignin="https://signin.ebay.com/ws/eBayISAPI.dll?";
 
         public static void Sandbox() { }
