@@ -11,8 +11,9 @@ namespace Valrovex.CommLib
         public DateTime date;
         public double rate;
 
-        /// <summary>The currency rates service (fixer): setting "FixerApiUrl" of the program's config.</summary>
-        public static string FixerUrl = System.Configuration.ConfigurationManager.AppSettings["FixerApiUrl"] ?? "https://data.fixer.io/api/latest";
+        /// <summary>Environment variable that sets the address of the currency rates service (fixer).</summary>
+        public const string SettingFixerUrl = "VALROVEX_FIXER_URL";
+        public static string FixerUrl = Environment.GetEnvironmentVariable(SettingFixerUrl) ?? "https://data.fixer.io/api/latest";
 
         public DeviseConverter(string From, string To, DateTime lastDt, double lastRate)
         {

@@ -1,16 +1,20 @@
-using System.Configuration;
+using System;
 
 namespace Valrovex.CommLib
 {
     public class KeBayConsts
     {
-        // eBay's server addresses are settings of the program's config, by default eBay's own.
-        /// <summary>Address the SDK calls go to: setting "EbaySoapApiUrl".</summary>
-    	public static string SoapApiServerUrl = ConfigurationManager.AppSettings["EbaySoapApiUrl"] ?? "https://api.ebay.com/wsapi";
-        /// <summary>The Trading XML API: setting "EbayTradingApiUrl".</summary>
-        public static string TradingApiUrl = ConfigurationManager.AppSettings["EbayTradingApiUrl"] ?? "https://api.ebay.com/ws/api.dll";
-        /// <summary>The Sell Feed API's tasks: setting "EbaySellFeedTaskUrl".</summary>
-        public static string SellFeedTaskUrl = ConfigurationManager.AppSettings["EbaySellFeedTaskUrl"] ?? "https://api.ebay.com/sell/feed/v1/task";
+        /// <summary>
+        /// Environment variables that set eBay's server addresses (one place each): the SDK calls,
+        /// the Trading XML API and the Sell Feed API's tasks. By default eBay's own.
+        /// </summary>
+        public const string SettingSoapApiUrl = "VALROVEX_EBAY_SOAP_URL";
+        public const string SettingTradingApiUrl = "VALROVEX_EBAY_TRADING_URL";
+        public const string SettingSellFeedTaskUrl = "VALROVEX_EBAY_FEED_TASK_URL";
+
+    	public static string SoapApiServerUrl = Environment.GetEnvironmentVariable(SettingSoapApiUrl) ?? "https://api.ebay.com/wsapi";
+        public static string TradingApiUrl = Environment.GetEnvironmentVariable(SettingTradingApiUrl) ?? "https://api.ebay.com/ws/api.dll";
+        public static string SellFeedTaskUrl = Environment.GetEnvironmentVariable(SettingSellFeedTaskUrl) ?? "https://api.ebay.com/sell/feed/v1/task";
         public static string urlSignin="https://signin.ebay.com/ws/eBayISAPI.dll?";
 
         public static void Sandbox() { }

@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Reflection;
 using System.Text;
 using Valrovex.CommLib.eBay.Auth2.Models;
@@ -10,8 +9,8 @@ namespace Valrovex.CommLib.eBay.Auth2
 {
     /// <summary>
     /// eBay OAuth 2.0: exchanges the authorization code of a seller's consent for a user access
-    /// token and a refresh token. The application's keys are the settings "EbayClientId",
-    /// "EbayClientSecret" and "EbayRuName" of the program's config.
+    /// token and a refresh token. The application's keys (client id, secret, RuName) are the
+    /// environment settings VALROVEX_EBAY_CLIENT_ID, VALROVEX_EBAY_CLIENT_SECRET, VALROVEX_EBAY_RUNAME.
     /// </summary>
     public static class OAuth2Api
     {
@@ -22,15 +21,15 @@ namespace Valrovex.CommLib.eBay.Auth2
             OAuthResponse result = new OAuthResponse();
             try
             {
-                string clientId = ConfigurationManager.AppSettings["EbayClientId"] ?? "";
-                string clientSecret = ConfigurationManager.AppSettings["EbayClientSecret"] ?? "";
+                string clientId = Environment.GetEnvironmentVariable("VALROVEX_EBAY_CLIENT_ID") ?? "";
+                string clientSecret = Environment.GetEnvironmentVariable("VALROVEX_EBAY_CLIENT_SECRET") ?? "";
 
                 RestClient client = new RestClient(environment.ApiEndpoint);
                 RestRequest request = new RestRequest(Method.POST);
                 request.AddHeader("Authorization", "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(clientId + ":" + clientSecret)));
                 request.AddParameter("grant_type", "authorization_code");
                 request.AddParameter("code", code);
-                request.AddParameter("redirect_uri", ConfigurationManager.AppSettings["EbayRuName"] ?? "");
+                request.AddParameter("redirect_uri", Environment.GetEnvironmentVariable("VALROVEX_EBAY_RUNAME") ?? "");
 
                 IRestResponse response = client.Execute(request);
                 if (!response.IsSuccessful)

@@ -1,4 +1,4 @@
-using System.Configuration;
+using System;
 
 namespace Valrovex.CommLib.eBay.Auth2
 {
@@ -7,12 +7,12 @@ namespace Valrovex.CommLib.eBay.Auth2
     /// </summary>
     public class OAuthEnvironment
     {
-        /// <summary>
-        /// Live eBay. Its token endpoint is the setting "EbayOAuthTokenUrl" of the program's
-        /// config, by default eBay's own.
-        /// </summary>
+        /// <summary>Environment variable that sets the token endpoint of live eBay.</summary>
+        public const string SettingTokenUrl = "VALROVEX_EBAY_OAUTH_URL";
+
+        /// <summary>Live eBay; its token endpoint is eBay's own unless the setting names another.</summary>
         public static readonly OAuthEnvironment PRODUCTION = new OAuthEnvironment(
-            ConfigurationManager.AppSettings["EbayOAuthTokenUrl"] ?? "https://api.ebay.com/identity/v1/oauth2/token");
+            Environment.GetEnvironmentVariable(SettingTokenUrl) ?? "https://api.ebay.com/identity/v1/oauth2/token");
 
         public OAuthEnvironment(string apiEndpoint)
         {
