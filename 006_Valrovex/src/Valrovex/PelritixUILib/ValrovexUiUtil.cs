@@ -26,7 +26,7 @@ namespace Valrovex.PelritixUILib {
 
             if (!_fonts.ContainsKey(size)) {
 
-                var f = CustomFontBaseForm.CreateStaticCustomFont(size);
+                var f = CustomFontBaseForm.CreateStaticCustomFont(size, FontStyle.Regular, GraphicsUnit.Point, 0);
 
                 _fonts.Add(size, f);
             }
