@@ -4,6 +4,7 @@ namespace Valrovex.PelritixUILib
 	{
 		none,
 		single,
-		multiple
+		multiple,
+		RECUSIVE_MULTISELECT
 	}
 }
