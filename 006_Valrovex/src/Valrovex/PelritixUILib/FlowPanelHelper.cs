@@ -15,10 +15,9 @@ namespace Valrovex.PelritixUILib
     /// Selection over the tiles of a FlowLayoutPanel, by mouse and keys. The current tile is the
     /// one last clicked or reached by a key. Single: a click selects that tile alone. Multiple: a
     /// click selects the tile alone, Ctrl+click adds or removes it, Shift+click selects the run
-    /// from the last clicked tile. Recursive multiselect: each click adds or removes the clicked
-    /// tile, so a selection is built up click after click. Keys: arrows, Home and End move the
-    /// current tile (with Shift they extend the selection in the multiple modes), Ctrl+A selects
-    /// all in the multiple modes. A click on a control inside a tile counts for the tile.
+    /// from the last clicked tile. Keys: arrows, Home and End move the current tile (with Shift
+    /// they extend the selection in multiple mode), Ctrl+A selects all in multiple mode. A click
+    /// on a control nested at any depth inside a tile counts for the tile.
     /// </summary>
     public class FlowPanelHelper
     {
@@ -71,8 +70,8 @@ namespace Valrovex.PelritixUILib
             Control tile = TileOf(sender);
             if (tile == null || SelectMode == FlowPanelSelectMode.none) return;
             Keys mod = Control.ModifierKeys;
-            bool multi = SelectMode != FlowPanelSelectMode.single;
-            if (SelectMode == FlowPanelSelectMode.RECUSIVE_MULTISELECT || (multi && (mod & Keys.Control) != 0))
+            bool multi = SelectMode == FlowPanelSelectMode.multiple;
+            if (multi && (mod & Keys.Control) != 0)
             {
                 SetSelected(tile, !IsSelected(tile));
                 _current = _anchor = tile;
@@ -106,7 +105,7 @@ namespace Valrovex.PelritixUILib
             int count = _flp.Controls.Count;
             if (count == 0 || SelectMode == FlowPanelSelectMode.none) return false;
             Keys key = keyData & Keys.KeyCode;
-            bool multi = SelectMode != FlowPanelSelectMode.single;
+            bool multi = SelectMode == FlowPanelSelectMode.multiple;
             if (multi && key == Keys.A && (keyData & Keys.Control) != 0)
             {
                 foreach (Control c in _flp.Controls) SetSelected(c, true);

@@ -4,7 +4,6 @@ namespace Valrovex.PelritixUILib
 	{
 		none,
 		single,
-		multiple,
-		RECUSIVE_MULTISELECT
+		multiple
 	}
 }
