@@ -1,16 +1,25 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
+using System.Linq;
+using System.Net.Http;
+using PelritixLib.HttpClientService;
 using Valrovex.PelritixLib;
 using Xunit;
 
 namespace Valrovex.Tests
 {
-    public class CoreTests : IDisposable
+    public class CoreTests : IDisposable, IClassFixture<LocalServerFixture>
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-core-" + Guid.NewGuid().ToString("N"));
+        private readonly LocalServerFixture _server;
 
-        public CoreTests() { Directory.CreateDirectory(_dir); }
+        public CoreTests(LocalServerFixture server)
+        {
+            _server = server;
+            Directory.CreateDirectory(_dir);
+        }
 
         public void Dispose() { try { Directory.Delete(_dir, true); } catch { } }
 
@@ -81,11 +90,73 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void Seller_SavedAndReadBack()
+        {
+            Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, _dir);
+            var km = new ValrovexMain("Pelritix", "CoreTests");
+            var seller = new Seller(km);
+            seller.AccountEmail = "cards@example.org";
+            seller.AccountPassword = "s3cret!";
+            seller.StoreName = "Box 12";
+            seller.StoreValid |= StepStoreValid.Name | StepStoreValid.Shipping;
+            seller.RetAccept = true;
+            seller.RetDays = 30;
+            seller.ShipCharges[(int)ShippingType.UsaCanada].Standard = 4.567;
+            seller.AARules.Add(new AutoAnswerRule(10, 50, 60, 80));
+            seller.webProducts.AddAndUpdate(new List<WebProduct> { Product("EBAY100", 20) });
+            seller.SaveStoreInfos();
+
+            var back = new Seller(km);
+            Assert.Equal("s3cret!", back.AccountPassword);
+            Assert.Equal("Box 12", back.StoreName);
+            Assert.True(back.StoreValid.HasFlag(StepStoreValid.Shipping));
+            Assert.False(back.StoreValid.HasFlag(StepStoreValid.Returns));
+            Assert.Equal("Returns accepted within 30 days. Buyer pays return shipping.", back.ReturnPolicy());
+            Assert.Equal(4.567, back.ShipCharges[(int)ShippingType.UsaCanada].Standard);
+            Assert.Equal("80", Assert.Single(back.AARules).txtPcntAccept);
+            Assert.Equal(100, back.webProducts.AllowedEbayCards());
+            Assert.DoesNotContain("s3cret!", File.ReadAllText(Path.Combine(km.AppDataFolder, "Store", "Seller.json")));
+        }
+
+        [Fact]
+        public void ApiCallService_ReportsReachTheDashboard()
+        {
+            Environment.SetEnvironmentVariable(ApiCallService.SettingDashboardUrl, _server.BaseUrl + "dashboard/");
+            new ApiCallService().ScanFlatbedCardsNotificationAsync(12).Wait();
+
+            string sent = new HttpClient().GetStringAsync(_server.BaseUrl + "dashboard/api/scan/flatbed").Result;
+            Assert.Contains("\"quantity\":12", sent);
+        }
+
+        [Fact]
         public void HtmlSanitizer_RemovesActiveContent_KeepsTemplate()
         {
             string html = HtmlSanitizer.Sanitize("<div style=\"color:red\" onclick=\"steal()\"><a href=\"javascript:go()\">{IMG_FRONT}</a><script>x()</script></div>");
             Assert.Equal("<div style=\"color:red\"><a>{IMG_FRONT}</a></div>", html);
             Assert.Equal("Joe's Cards", HtmlSanitizer.Sanitize("Joe's Cards"));
+        }
+
+        [Fact]
+        public void SortableBindingList_SortsTheBoundList_ByDateAndNumber()
+        {
+            var orders = new List<Valrovex.DB.Order>
+            {
+                Order(2026, 3, 5, 9.5m), Order(2025, 12, 24, 120m), Order(2026, 1, 10, 35m)
+            };
+            IBindingList bound = new SortableBindingList<Valrovex.DB.Order>(orders);
+            var props = TypeDescriptor.GetProperties(typeof(Valrovex.DB.Order));
+
+            bound.ApplySort(props["vOrderDate"], ListSortDirection.Ascending);
+            Assert.Equal(new[] { 120m, 35m, 9.5m }, orders.Select(o => o.wo.totalAmount));
+            bound.ApplySort(props["vAmount"], ListSortDirection.Descending);
+            Assert.Equal(new[] { 120m, 35m, 9.5m }, orders.Select(o => o.wo.totalAmount));
+            bound.ApplySort(props["vAmount"], ListSortDirection.Ascending);
+            Assert.Equal(9.5m, ((Valrovex.DB.Order)bound[0]).wo.totalAmount);
+        }
+
+        private static Valrovex.DB.Order Order(int y, int m, int d, decimal amount)
+        {
+            return new Valrovex.DB.Order(new WebOrder { orderDate = new DateTimeOffset(y, m, d, 12, 0, 0, TimeSpan.Zero), totalAmount = amount });
         }
 
         private static Category Categ(string name, string parent, int site, string key, string text)

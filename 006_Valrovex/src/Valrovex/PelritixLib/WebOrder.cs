@@ -82,5 +82,39 @@ namespace Valrovex.PelritixLib
                 return countryCode;
             }
         }
+
+        /// <summary>
+        /// The two-letter ISO code of the country ("US"), also when it is given in three letters.
+        /// </summary>
+        public string Get2LettersCountryCode()
+        {
+            if (string.IsNullOrEmpty(countryCode) || countryCode.Length == 2)
+                return (countryCode ?? "").ToUpperInvariant();
+            foreach (CultureInfo ci in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
+            {
+                RegionInfo ri = new RegionInfo(ci.Name);
+                if (string.Equals(ri.ThreeLetterISORegionName, countryCode, StringComparison.OrdinalIgnoreCase))
+                    return ri.TwoLetterISORegionName;
+            }
+            return countryCode.ToUpperInvariant();
+        }
+
+        /// <summary>
+        /// The address in the given number of lines (2: street, then city, state, postal code and
+        /// country); the last line takes what does not fit before it.
+        /// </summary>
+        public string[] TextAddress(int nbLines)
+        {
+            string street = (addressLine1 + " " + addressLine2).Trim();
+            string town = (city + ", " + state + " " + postalCode).Trim(' ', ',') + "   " + GetCountry();
+            if (nbLines <= 1)
+                return new[] { (street + ", " + town).Trim(' ', ',') };
+            string[] res = new string[nbLines];
+            res[0] = street;
+            for (int i = 1; i < nbLines - 1; i++)
+                res[i] = "";
+            res[nbLines - 1] = town.Trim();
+            return res;
+        }
     }
 }
