@@ -21,7 +21,12 @@ namespace Valrovex.Tests
             Directory.CreateDirectory(_dir);
         }
 
-        public void Dispose() { try { Directory.Delete(_dir, true); } catch { } }
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, null);
+            Environment.SetEnvironmentVariable(ApiCallService.SettingDashboardUrl, null);
+            try { Directory.Delete(_dir, true); } catch { }
+        }
 
         [Fact]
         public void IniWrapper_RoundTrip_WithDefaults()
