@@ -240,7 +240,7 @@ namespace Valrovex.Pelritix.Scanner
             {
                 Card c = cards[index];
                 c.recto = new CardImage();
-                c.recto.rotatedBy = RotatedBy.None;
+                c.recto.rotatedBy = RotatedBy.NotRotated;
                 c.recto.Margin = margin;
                 c.recto.box.size.Height = image.ImageInfo.Height;
                 c.recto.box.size.Width = image.ImageInfo.Width;
@@ -271,7 +271,7 @@ namespace Valrovex.Pelritix.Scanner
             {
                 Card c = cards[index];
                 c.verso = new CardImage();
-                c.verso.rotatedBy = RotatedBy.None;
+                c.verso.rotatedBy = RotatedBy.NotRotated;
                 c.verso.Margin = margin;
                 c.verso.box.size.Height = image.ImageInfo.Height;
                 c.verso.box.size.Width = image.ImageInfo.Width;

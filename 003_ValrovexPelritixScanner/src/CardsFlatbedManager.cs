@@ -162,11 +162,15 @@ namespace Valrovex.Pelritix.Scanner
                                 }
                             }
                         }
-                        // Cards lacking a side still reach the description lines below; their
-                        // Dimensions read recto, so a back-only card would throw there.
                         if (!isOk)
                         {
                             break;
+                        }
+                        // A card lacking a side has no images saved, so it gets no description
+                        // line either.
+                        if (c.recto == null || c.verso == null)
+                        {
+                            continue;
                         }
                         if (c.group != null && (c.group.kgcsaved == false))
                         {

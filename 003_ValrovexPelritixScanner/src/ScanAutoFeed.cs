@@ -13,7 +13,7 @@ using Vintasoft.Twain;
 
 using Valrovex.PelritixLib;
 using Valrovex.PelritixUILib;
-using Valrovex.PelritixDB;
+using Valrovex.DB;
 using Valrovex.Properties;
 using System.IO;
 using Cyotek.Windows.Forms;

@@ -1030,15 +1030,14 @@ namespace Valrovex.Pelritix.Scanner
 				// clamp to within boundaries
 				if (_corners[i].X < -hs)
 					_corners[i].X = -hs;
-				// The limits use the recto size for both sides, which again assumes both scans
-				// share dimensions.
-				if (_corners[i].X > _rectoImg.Width)
-					_corners[i].X = _rectoImg.Width;
+				// The corners are in display pixels, so the limits are those of the shown page.
+				if (_corners[i].X > imgBox.Image.Width)
+					_corners[i].X = imgBox.Image.Width;
 
 				if (_corners[i].Y < -hs)
 					_corners[i].Y = -hs;
-				if (_corners[i].Y > _rectoImg.Height)
-					_corners[i].Y = _rectoImg.Height;
+				if (_corners[i].Y > imgBox.Image.Height)
+					_corners[i].Y = imgBox.Image.Height;
 
 				Point pt = imgBox.GetOffsetPoint(_corners[i]);
 				g.DrawImage(_markerImage, new Rectangle(pt, sz), new Rectangle(Point.Empty, _markerImage.Size), GraphicsUnit.Pixel);
@@ -1072,9 +1071,9 @@ namespace Valrovex.Pelritix.Scanner
 				{
 					// update rotation details
 					img.rotation = degrees;
-					// A page-wide rotation replaces each card's rotation and marks it as not tied
-					// to a crop solution.
-					img.rotatedBy = RotatedBy.UnknownRotation; // no specific crop solution applied, initial crop will be rotate if needed
+					// A page-wide rotation, chosen by the user, replaces each card's rotation; it is
+					// not tied to a crop solution.
+					img.rotatedBy = RotatedBy.User; // no specific crop solution applied, initial crop will be rotate if needed
 
 					// Prepare image
 					using (var cropped = (isRecto ? _rectoImg : _versoImg).Copy(img.box))
@@ -1100,7 +1099,7 @@ namespace Valrovex.Pelritix.Scanner
 			{
 				// update rotation details
 				img.rotation += degrees;
-				img.rotatedBy = RotatedBy.ManualRotation; // no specific cropping solution found, need to rotate manually
+				img.rotatedBy = RotatedBy.User; // no specific cropping solution found, need to rotate manually
 
 				// Prepare image
 				using (var cropped = (isRecto ? _rectoImg : _versoImg).Copy(img.box))

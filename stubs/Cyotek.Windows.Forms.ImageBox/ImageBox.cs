@@ -101,6 +101,13 @@ namespace Cyotek.Windows.Forms
             return new Point(r.X + (int)(source.X * s.Width), r.Y + (int)(source.Y * s.Height));
         }
 
+        public PointF GetOffsetPoint(PointF source)
+        {
+            SizeF s = ZoomFactor();
+            Rectangle r = ImageBounds();
+            return new PointF(r.X + source.X * s.Width, r.Y + source.Y * s.Height);
+        }
+
         public Point PointToImage(Point point)
         {
             return PointToImage(point, false);

@@ -60,6 +60,7 @@ namespace Emgu.CV
         public int Height { get { return _data.GetLength(0); } }
         public int Cols { get { return Width; } }
         public int Rows { get { return Height; } }
+        public Size Size { get { return new Size(Width, Height); } }
 
         /// <summary>One channel as a gray image (a copy).</summary>
         public Image<Gray, TDepth> this[int channel]
