@@ -9,7 +9,7 @@ using log4net;
 namespace Valrovex.PelritixLib
 {
     /// <summary>
-    /// Named key/value lists kept in the folder as &lt;name&gt;.kdic files, one "key TAB value" a
+    /// Named key/value lists kept in the folder as &lt;name&gt;.kdict files, one "key TAB value" a
     /// line, in file order. Each list is read once, on first use.
     /// </summary>
     public class DictionnaryManager
@@ -32,7 +32,7 @@ namespace Valrovex.PelritixLib
                 if (!_dictionnaries.TryGetValue(name, out dic))
                 {
                     dic = new Dictionary<string, string>();
-                    string file = Path.Combine(_path, name + ".kdic");
+                    string file = Path.Combine(_path, name + ".kdict");
                     if (File.Exists(file))
                     {
                         foreach (string line in File.ReadAllLines(file, Encoding.UTF8))
@@ -97,7 +97,7 @@ namespace Valrovex.PelritixLib
             try
             {
                 Directory.CreateDirectory(_path);
-                File.WriteAllLines(Path.Combine(_path, name + ".kdic"),
+                File.WriteAllLines(Path.Combine(_path, name + ".kdict"),
                     dic.Select(kv => kv.Key + "\t" + (kv.Value ?? "").Replace('\t', ' ')), Encoding.UTF8);
                 lock (_dictionnaries)
                     _dictionnaries[name] = new Dictionary<string, string>(dic);
