@@ -11,6 +11,10 @@ namespace Valrovex.CommLib
         public DateTime date;
         public double rate;
 
+        /// <summary>Environment variable that sets the address of the currency rates service (fixer).</summary>
+        public const string SettingFixerUrl = "VALROVEX_FIXER_URL";
+        public static string FixerUrl = Environment.GetEnvironmentVariable(SettingFixerUrl) ?? "https://data.fixer.io/api/latest";
+
         public DeviseConverter(string From, string To, DateTime lastDt, double lastRate)
         {
             origin = From;
@@ -37,7 +41,7 @@ namespace Valrovex.CommLib
         {
             using(var c = new System.Net.WebClient())
             {
-                var txt = c.DownloadString("https://data.fixer.io/api/latest?base=" + origin + "&symbols=" + destination + "&access_key=YOUR_FIXER_ACCESS_KEY");
+                var txt = c.DownloadString(FixerUrl + "?base=" + origin + "&symbols=" + destination + "&access_key=YOUR_FIXER_ACCESS_KEY");
                 // Renames the "base" key so the parsed object exposes it as orig.
                 txt = txt.Replace(@"base", "orig");
                 var result = WebConnection.JSonDeserializeObject(txt);
