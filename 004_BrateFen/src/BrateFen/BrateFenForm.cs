@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Data.SqlServerCe;
 using Valrovex.PelritixLib;
 using System.ServiceProcess;
-using MCServ;
+using ServUtil = Valrovex.PelritixLib.SvcUtil;
 using log4net;
 using Valrovex.FTS;
 using Valrovex.DB;
@@ -29,6 +29,10 @@ namespace BrateFen
     public class BrateFenForm : Form
     {
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        /// <summary>
+        /// The password of the program's databases (the one MCMain and DBManager open them with).
+        /// </summary>
+        public const string DBPassword = "DB_PASSWORD_PLACEHOLDER";
         /// <summary>
         /// This is true between LongActionStart and LongActionEnd. While it is set, closing the
         /// form is cancelled so a running task is not cut off.
@@ -288,7 +292,7 @@ namespace BrateFen
 
             //then we can open it and open the card db
             DBManager dbManager = new DBManager(km);
-            CardSearch cardSearch = new CardSearch(km.FTSFile, "CHANGE_ME_DB_PASSWORD");
+            CardSearch cardSearch = new CardSearch(km.FTSFile, DBPassword);
             cardSearch.OpenDatabase();
             dbManager.OpenDatabase(cardSearch, null, false);
 
@@ -378,7 +382,7 @@ namespace BrateFen
             ValrovexMain km = new ValrovexMain("Pelritix", "BrateFen");
 
             DBManager dbManager = new DBManager(km);
-            CardSearch cardSearch = new CardSearch(km.FTSFile, "CHANGE_ME_DB_PASSWORD");
+            CardSearch cardSearch = new CardSearch(km.FTSFile, DBPassword);
             cardSearch.OpenDatabase();
             dbManager.OpenDatabase(cardSearch, null, false);
             dbManager.kdbLocations.UpdateAllLocations(true, ReportAction);
@@ -441,7 +445,7 @@ namespace BrateFen
         {
             ReportAction("Opening comm database");
             var kmain = new ValrovexMain("Pelritix", "BrateFen");
-            CommDBManager commdb = new CommDBManager(kmain.CommFile, "CHANGE_ME_DB_PASSWORD");
+            CommDBManager commdb = new CommDBManager(kmain.CommFile, DBPassword);
 
             ReportAction("Size before: " + new System.IO.FileInfo(kmain.CommFile).Length.ToString());
 
@@ -517,7 +521,7 @@ namespace BrateFen
                 log.Info("VerifyDescriptions");
                 await Task.Factory.StartNew(() => VerifyDescriptions());
 
-                MessageBox.Show("Build Search DB Complete");
+                MessageBox.Show("Verify Descriptions Complete");
             }
             catch (Exception ex)
             {
@@ -690,7 +694,7 @@ namespace BrateFen
             var kmain = new ValrovexMain("Pelritix", "BrateFen");
             // The comm database is opened first because it is passed to the card database when
             // that one opens.
-            CommDBManager commDb = new CommDBManager(kmain.CommFile, "CHANGE_ME_DB_PASSWORD");
+            CommDBManager commDb = new CommDBManager(kmain.CommFile, DBPassword);
             commDb.OpenDatabase(false, kmain);
 
             DBManager dbManager = new DBManager(kmain);
@@ -845,8 +849,9 @@ namespace BrateFen
                 }
             }
 
-            // Every answer reaches this point, including Cancel or a dialog closed without OK, so
-            // the search and locations rebuild always follows.
+            // Cancel, or a dialog closed without OK, ends here; a transfer is followed by the
+            // search and locations rebuild.
+            if (options == null) return;
             MessageBox.Show("We will now Rebuild the Search DB then Rebuild the Locations Table");
             //Rebuild Search DB and Rebuild Locations Table
 

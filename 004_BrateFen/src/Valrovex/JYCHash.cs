@@ -296,7 +296,7 @@ namespace Valrovex
                             {
                                 if (!filterBorders || (ImageHash.HammingDistance(hv.corners[1], hashG.corners[1]) <= MaxD))
                                 {
-                                    if (!filterBorders || (ImageHash.HammingDistance(hv.corners[2], hashG.corners[2]) <= MaxD))
+                                    if (!filterBorders || (ImageHash.HammingDistance(hv.corners[2], hashG.corners[2]) <= MaxD && ImageHash.HammingDistance(hv.corners[3], hashG.corners[3]) <= MaxD))
                                     {
                                         HashResult hr = new HashResult();
                                         hr.id = hashG.id;

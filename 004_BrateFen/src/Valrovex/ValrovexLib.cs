@@ -53,7 +53,7 @@ namespace Valrovex
             }
             if (height > 1000 && height < 1200 && width > 700 && width < 900)
                 result = CardSize.Standard;
-            if (height > 1356 && height < 1556 && width > 700 && width < 900)
+            else if (height > 1356 && height < 1556 && width > 700 && width < 900)
                 result = CardSize.Standard;
             else if (height > 850 && height < 1050 && width > 587 && width < 788)
                 result = CardSize.OPeeCheeMini;

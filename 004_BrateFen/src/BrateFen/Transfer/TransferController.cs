@@ -159,16 +159,16 @@ namespace BrateFen.Transfer
 
             _km = new Valrovex.PelritixLib.ValrovexMain("Pelritix", "BrateFen");
 
-            _cardSearchFreeText = new CardSearch(_km.FTSFile, "<DATABASE_PASSWORD>");
+            _cardSearchFreeText = new CardSearch(_km.FTSFile, BrateFenForm.DBPassword);
             _cardSearchFreeText.OpenDatabase();
 
-            _commDBMan = new Valrovex.CommLib.CommDBManager(_km.CommFile, "<DATABASE_PASSWORD>");
+            _commDBMan = new Valrovex.CommLib.CommDBManager(_km.CommFile, BrateFenForm.DBPassword);
             _commDBMan.OpenDatabase(false,_km);
 
             _dbMan = new DBManager(_km);
             _dbMan.OpenDatabase(_cardSearchFreeText, _commDBMan, false);
 
-            _eBayDB = new Valrovex.DB.eBayDB(_km.EbayFile, "<DATABASE_PASSWORD>");
+            _eBayDB = new Valrovex.DB.eBayDB(_km.EbayFile, BrateFenForm.DBPassword);
             _eBayDB.OpenDatabase(false,_km);
 
             ReportAction(this.Step+" DONE.");
