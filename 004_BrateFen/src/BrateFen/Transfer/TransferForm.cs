@@ -54,7 +54,7 @@ namespace BrateFen.Transfer
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            // One box id a line, as in the locations (e.g. "B12" for "B12-3").
+            // One box a line, the start of its locations (e.g. "JBX-A-12" for "JBX-A-12-1-B").
             List<string> boxes = txtBoxes.Lines.Select(l => l.Trim()).Where(l => l.Length > 0).Distinct().ToList();
             if (boxes.Count == 0)
             {
@@ -118,7 +118,7 @@ namespace BrateFen.Transfer
             this.labelBoxes.AutoSize = true;
             this.labelBoxes.Location = new System.Drawing.Point(12, 12);
             this.labelBoxes.Name = "labelBoxes";
-            this.labelBoxes.Text = "Boxes to transfer (one a line)";
+            this.labelBoxes.Text = "Boxes to transfer, one a line (e.g. JBX-A-12)";
             // 
             // txtBoxes
             // 
