@@ -278,7 +278,9 @@ namespace BrateFen
                 System.IO.File.Delete(km.FTSFile);
                 System.IO.File.Copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "0Search.sdf"), km.FTSFile);
                 DirectoryInfo info = new DirectoryInfo(km.FTSFile);
-                info.SetAccessControl(ValrovexMain.DirectorySecurity);
+                // Where the platform keeps no file rights (Mono), this says so and the rebuild goes on.
+                try { info.SetAccessControl(ValrovexMain.DirectorySecurity); }
+                catch (PlatformNotSupportedException ex) { ReportAction("Search database rights: " + ex.Message); }
             }
             catch (Exception ex)
             {
