@@ -114,8 +114,16 @@ namespace System.Data.SqlServerCe
         private SqliteCommand Build(SqlCeConnection cnx)
         {
             var cmd = new SqliteCommand(SqlCeDialect.Translate(CommandText), cnx.Db);
-            foreach (SqlCeParameter p in _parameters)
-                cmd.Parameters.Add(new SqliteParameter(p.ParameterName, p.SqliteValue()));
+            for (int i = 0; i < _parameters.Count; i++)
+            {
+                // SQL CE refuses a parameter whose Value is null (DBNull.Value is a NULL).
+                if (_parameters[i].Value == null)
+                {
+                    cmd.Dispose();
+                    throw new SqlCeException("A parameter is missing. [ Parameter ordinal = " + (i + 1) + " ]", 0);
+                }
+                cmd.Parameters.Add(new SqliteParameter(_parameters[i].ParameterName, _parameters[i].SqliteValue()));
+            }
             return cmd;
         }
 

@@ -60,11 +60,10 @@ namespace System.Data.SqlServerCe
             return dt.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
         }
 
-        // A null Value is written as NULL, like DBNull.Value.
         internal object SqliteValue()
         {
             object v = Value;
-            if (v == null || v is DBNull) return DBNull.Value;
+            if (v is DBNull) return DBNull.Value;
             switch (_sqlDbType)
             {
                 case SqlDbType.UniqueIdentifier:
