@@ -173,7 +173,14 @@ namespace Valrovex.AI
                     // Runs even when creation failed. The database file path is given to
                     // DirectoryInfo to apply the shared access rules.
                     DirectoryInfo dirInfo = new DirectoryInfo( _dbFileName);
-                    dirInfo.SetAccessControl(ValrovexMain.DirectorySecurity);
+                    try
+                    {
+                        dirInfo.SetAccessControl(ValrovexMain.DirectorySecurity);
+                    }
+                    catch (PlatformNotSupportedException ex)
+                    {
+                        log.Warn("CreateAIDB: access rules not set on " + _dbFileName, ex);
+                    }
                 }
             }
         }

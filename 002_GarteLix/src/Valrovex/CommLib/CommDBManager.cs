@@ -103,6 +103,7 @@ namespace Valrovex.CommLib
             _DBError = false;
             try
             {
+                DBSchema.CreateIfMissing(_connectionString, DBSchema.Comm);
                 _sqlCnx = new SqlCeConnection(_connectionString);
                 _sqlCnx.InfoMessage += new SqlCeInfoMessageEventHandler(_sqlCnx_InfoMessage);
                 if (_sqlCnx.State == System.Data.ConnectionState.Closed)
@@ -155,6 +156,7 @@ namespace Valrovex.CommLib
             {
                 SvcUtil.StopService();
                 DBUpdater.UpdateCommDatabase(DBversion, _sqlCnx);
+                SvcUtil.StartService();
             }
         }
 
@@ -1226,8 +1228,7 @@ namespace Valrovex.CommLib
                         logv.Value = am.LogValue;
                         cmd.Parameters.Add(logv);
                         SqlCeParameter details = new SqlCeParameter("@Details", SqlDbType.NVarChar, 1024);
-                        // Details receives the LogKey, not am.Details.
-                        details.Value = LittleDBHelp.StringOrDBNull(am.LogKey);
+                        details.Value = LittleDBHelp.StringOrDBNull(am.Details);
                         cmd.Parameters.Add(details);
 
                         cmd.Transaction = tr;
@@ -1351,7 +1352,7 @@ namespace Valrovex.CommLib
                                     logv.Value = am.LogValue;
                                     cmd.Parameters.Add(logv);
                                     SqlCeParameter details = new SqlCeParameter("@Details", SqlDbType.NVarChar, 1024);
-                                    details.Value = LittleDBHelp.StringOrDBNull(am.LogKey);
+                                    details.Value = LittleDBHelp.StringOrDBNull(am.Details);
                                     cmd.Parameters.Add(details);
 
                                     cmd.Transaction = tr;

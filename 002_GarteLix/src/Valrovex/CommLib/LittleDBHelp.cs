@@ -5,7 +5,7 @@ using log4net;
 
 namespace Valrovex.CommLib
 {
-    public class LittleDBHelp
+    public static class LittleDBHelp
     {
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Valrovex.CommLib
             return sqlParam;
         }
 
-        public static object StringOrDBNull(string s)
+        public static object StringOrDBNull(this string s)
         {
             if (s == null)
             {
@@ -48,7 +48,7 @@ namespace Valrovex.CommLib
             }
         }
 
-        public static object GuidOrDBNull (Guid? g)
+        public static object GuidOrDBNull (this Guid? g)
         {
             if (g== null)
             {
@@ -63,7 +63,7 @@ namespace Valrovex.CommLib
         /// <summary>
         /// Only DBNull maps to null; an empty string in the column stays empty.
         /// </summary>
-        public static string StringOrNull (SqlCeDataReader reader, int ordinal)
+        public static string StringOrNull (this SqlCeDataReader reader, int ordinal)
         {
             if (reader[ordinal] == DBNull.Value)
             {
@@ -75,7 +75,7 @@ namespace Valrovex.CommLib
             }
         }
 
-        internal static Guid? GuidOrNull(SqlCeDataReader reader, int ordinal)
+        internal static Guid? GuidOrNull(this SqlCeDataReader reader, int ordinal)
         {
             if (reader[ordinal] == DBNull.Value)
             {
@@ -87,7 +87,7 @@ namespace Valrovex.CommLib
             }
         }
 
-        internal static string StringOrNull(System.Data.Common.DbDataReader reader, int ordinal)
+        internal static string StringOrNull(this System.Data.Common.DbDataReader reader, int ordinal)
         {
             if (reader[ordinal] == DBNull.Value)
             {
@@ -103,7 +103,7 @@ namespace Valrovex.CommLib
         /// Pairs with DateDimeOrMinValue: DateTime.MinValue is written as NULL and read back as
         /// MinValue, so the value survives a round trip.
         /// </summary>
-        public static object DateTimeOrDBNull(DateTime dt)
+        public static object DateTimeOrDBNull(this DateTime dt)
         {
             if (dt < SqlCeMinDateTime)
             {
@@ -118,7 +118,7 @@ namespace Valrovex.CommLib
         /// <summary>
         /// A NULL column comes back as DateTime.MinValue rather than as a nullable date.
         /// </summary>
-        internal static DateTime DateDimeOrMinValue(SqlCeDataReader reader, int ordinal)
+        internal static DateTime DateDimeOrMinValue(this SqlCeDataReader reader, int ordinal)
         {
             if (reader[ordinal] == DBNull.Value)
             {

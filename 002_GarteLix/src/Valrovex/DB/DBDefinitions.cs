@@ -1,6 +1,4 @@
 using System;
-using Valrovex.Api; 
-using Valrovex.Const;
 
 namespace Valrovex.DB
 {

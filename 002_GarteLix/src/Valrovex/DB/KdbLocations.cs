@@ -176,7 +176,7 @@ namespace Valrovex.DB
                 string cardQry = "Select Status from Cards " +
                     " WHERE SBLocation=@SBLocation";
 
-                int[] indexes = new int[] { (int)KdbCards.CardDB.Status };
+                int[] indexes = new int[] { KdbCards.FLD_SBLOCATION };
                 SqlCeCommand cmdR = dbCards.CreateQueryCards(cardQry, indexes);
 
                 cmdR.Parameters[0].Value = cloc.sb.SBLocation;

@@ -415,8 +415,8 @@ namespace Valrovex.DB
                 ret.wo.isPayPal = reader.GetBoolean(_tableOrdinals[FLD_ISPAYPAL]);
                 ret.wo.isPaid = reader.GetBoolean(_tableOrdinals[FLD_ISPAID]);
                 ret.wo.isCancelled = reader.GetBoolean(_tableOrdinals[FLD_ISCANCELLED]);
-                ret.RateEase = reader.GetByte(_tableOrdinals[FLD_RATEEASE]);
-                ret.RateFast = reader.GetByte(_tableOrdinals[FLD_RATEFAST]);
+                ret.RateEase = reader[_tableOrdinals[FLD_RATEEASE]] == DBNull.Value ? 0 : reader.GetByte(_tableOrdinals[FLD_RATEEASE]);
+                ret.RateFast = reader[_tableOrdinals[FLD_RATEFAST]] == DBNull.Value ? 0 : reader.GetByte(_tableOrdinals[FLD_RATEFAST]);
                 ret.Origin = LittleDBHelp.StringOrNull(reader, _tableOrdinals[FLD_ORIGIN]);
                 // Rows stored with a null or empty Origin are reported with this default.
                 if (string.IsNullOrEmpty(ret.Origin))

@@ -90,6 +90,7 @@ namespace Valrovex.DB
         {
             try
             {
+                DBSchema.CreateIfMissing(_connectionString, DBSchema.eBay);
                 _sqlCnx = new SqlCeConnection(_connectionString);
                 _sqlCnx.InfoMessage += _sqlCnx_InfoMessage;
                 // A new connection always starts Closed, so this check matters only if the
@@ -418,7 +419,7 @@ namespace Valrovex.DB
                 try
                 {
                     using (SqlCeCommand scc = new SqlCeCommand("Select Id, CardId, eBayUUID, DtStart, DtEnd, Fees, Status, DtModif, "
-                        + "Title, TrId, Site, Currency, Flag, Scheduled, Duration, ShippingConfig From Listings where eBayId = @eBayId", SqlCnx))
+                        + "Title, TrId, Site, Currency, Flag, Scheduled, Duration, ShippingConfig, ListingGroupId From Listings where eBayId = @eBayId", SqlCnx))
                     {
                         scc.Parameters.Add(sceParam);
                         using (SqlCeDataReader reader = scc.ExecuteReader())
@@ -449,6 +450,7 @@ namespace Valrovex.DB
                                 ebf._ScheduledStart = reader.DateDimeOrMinValue(13);
                                 ebf.Duration = reader.GetInt16(14);
                                 ebf.ShippingConfig = reader.StringOrNull(15);
+                                ebf.ListingGroupId = reader.GuidOrNull(16);
                             }
                         }
                     }
@@ -544,7 +546,7 @@ namespace Valrovex.DB
                 try
                 {
                     using (SqlCeCommand scc = new SqlCeCommand("Select Id, CardId, eBayUUID, DtStart, DtEnd, Fees, Status, DtModif, "
-                        + "Title, TrId, Site, Currency, Flag, Scheduled, Duration, ShippingConfig, eBayId From Listings where CardId = @CardId", SqlCnx))
+                        + "Title, TrId, Site, Currency, Flag, Scheduled, Duration, ShippingConfig, eBayId, ListingGroupId From Listings where CardId = @CardId", SqlCnx))
                     {
                         scc.Parameters.Add(sceParam);
                         using (SqlCeDataReader reader = scc.ExecuteReader())
@@ -585,6 +587,7 @@ namespace Valrovex.DB
                                 ebf._ScheduledStart = reader.DateDimeOrMinValue(13);
                                 ebf.Duration = reader.GetInt16(14);
                                 ebf.ShippingConfig = reader.StringOrNull(15);
+                                ebf.ListingGroupId = reader.GuidOrNull(17);
                             }
                         }
                     }
@@ -609,7 +612,7 @@ namespace Valrovex.DB
                 try
                 {
                     using (SqlCeCommand scc = new SqlCeCommand("Select Id, CardId, eBayUUID, DtStart, DtEnd, Fees, Status, DtModif, " +
-                        "Title, TrId, Site, Currency, Flag, Scheduled, Duration, ShippingConfig, eBayId From Listings where eBayUUID = @eBayUUID", SqlCnx))
+                        "Title, TrId, Site, Currency, Flag, Scheduled, Duration, ShippingConfig, eBayId, ListingGroupId From Listings where eBayUUID = @eBayUUID", SqlCnx))
                     {
                         scc.Parameters.Add(sceParam);
                         using (SqlCeDataReader reader = scc.ExecuteReader())
@@ -648,6 +651,7 @@ namespace Valrovex.DB
                                 ebf._ScheduledStart = reader.DateDimeOrMinValue(13);
                                 ebf.Duration = reader.GetInt16(14);
                                 ebf.ShippingConfig = reader.StringOrNull(15);
+                                ebf.ListingGroupId = reader.GuidOrNull(17);
                             }
                         }
                     }
@@ -671,7 +675,7 @@ namespace Valrovex.DB
                 {
 
                     string selectQuery = "Select Id, CardId, eBayId, eBayUUID, DtStart, DtEnd, Fees, Status, DtModif, "
-                                         + "Title, TrId, Site, Currency, Flag, Scheduled, Duration, ShippingConfig From Listings where eBayId IN ({0})";
+                                         + "Title, TrId, Site, Currency, Flag, Scheduled, Duration, ShippingConfig, ListingGroupId From Listings where eBayId IN ({0})";
 
                     string[] paramTags = eBayIds.Select((s, i) => "@tag" + i.ToString()).ToArray();
 
@@ -717,6 +721,7 @@ namespace Valrovex.DB
                                 ebf._ScheduledStart = reader.DateDimeOrMinValue(14);
                                 ebf.Duration = reader.GetInt16(15);
                                 ebf.ShippingConfig = reader.StringOrNull(16);
+                                ebf.ListingGroupId = reader.GuidOrNull(17);
                                 ebayCards.Add(ebf);
                             }
                         }
@@ -788,7 +793,7 @@ namespace Valrovex.DB
                 try
                 {
                     using (SqlCeCommand scc = new SqlCeCommand("Select Id, eBayId, eBayUUID, DtStart, DtEnd, Fees, Status, DtModif, "
-                        + "Title, TrId,  Site, Currency, Flag, Scheduled, Duration, ShippingConfig From Listings where CardId = @CardId", SqlCnx))
+                        + "Title, TrId,  Site, Currency, Flag, Scheduled, Duration, ShippingConfig, ListingGroupId From Listings where CardId = @CardId", SqlCnx))
                     {
                         scc.Parameters.Add(sceGuid);
                         foreach (var card in cards)
@@ -823,6 +828,7 @@ namespace Valrovex.DB
                                     ebf._ScheduledStart = reader.DateDimeOrMinValue(13);
                                     ebf.Duration = reader.GetInt16(14);
                                     ebf.ShippingConfig = reader.StringOrNull(15);
+                                    ebf.ListingGroupId = reader.GuidOrNull(16);
                                 }
                                 else
                                 {
@@ -859,7 +865,7 @@ namespace Valrovex.DB
             sceTo.Value = utcTo;
 
             string sql = "Select Id, CardId, eBayId, eBayUUID, DtStart, DtEnd, Fees, Status, DtModif, "
-                + "Title, TrId, Site, Currency, Flag, Scheduled, Duration, ShippingConfig From Listings where DtModif >= @DtFrom and DtModif <= @DtTo";
+                + "Title, TrId, Site, Currency, Flag, Scheduled, Duration, ShippingConfig, ListingGroupId From Listings where DtModif >= @DtFrom and DtModif <= @DtTo";
             SqlCeParameter sceStatus = new SqlCeParameter("@Status", SqlDbType.NVarChar, 10);  //for now max 6
             if (!string.IsNullOrEmpty(status))
             {
@@ -908,6 +914,7 @@ namespace Valrovex.DB
                                 ebf._ScheduledStart = reader.DateDimeOrMinValue(14);
                                 ebf.Duration = reader.GetInt16(15);
                                 ebf.ShippingConfig = reader.StringOrNull(16);
+                                ebf.ListingGroupId = reader.GuidOrNull(17);
 
                                 ebfList.Add(ebf);
                             }
@@ -947,7 +954,7 @@ namespace Valrovex.DB
 
             string dateFilter = filterModDate ? "DtModif" : "DtEnd";
             string sql = "Select Id, CardId, eBayId, eBayUUID, DtStart, DtEnd, Fees, Status, DtModif, "
-                + "Title, TrId, Site, Currency, Flag, Scheduled, Duration, ShippingConfig " +
+                + "Title, TrId, Site, Currency, Flag, Scheduled, Duration, ShippingConfig, ListingGroupId " +
                 " From Listings where " + dateFilter + " >= @DtFrom and " + dateFilter + " <= @DtTo";
             if (!string.IsNullOrEmpty(status))
             {
@@ -1033,6 +1040,7 @@ namespace Valrovex.DB
                             ebf._ScheduledStart = reader.DateDimeOrMinValue(14);
                             ebf.Duration = reader.GetInt16(15);
                             ebf.ShippingConfig = reader.StringOrNull(16);
+                            ebf.ListingGroupId = reader.GuidOrNull(17);
                             ebfList.Add(ebf);
                         }
                     }
@@ -1159,7 +1167,7 @@ namespace Valrovex.DB
                                 {
                                     if (_scc_si == null)
                                     {
-                                        _scc_si = new SqlCeCommand(@"INSERT INTO [Listings] ([CardId], [eBayId], [eBayUUID], [DtStart], [DtEnd], [Fees], [Status], [DtModif], [Title], [TitleCrc32], [Site], [Currency], [Flag], [Scheduled], [Duration], [ShippingConfig]) VALUES ( @CardId, @eBayId, @uuid, @DtStart, @DtEnd, @Fees, @Status, @DtModif, @Title, @Crc32, @Site, @Currency, @Flag, @Scheduled, @Duration, @ShippingConfig);");
+                                        _scc_si = new SqlCeCommand(@"INSERT INTO [Listings] ([CardId], [eBayId], [eBayUUID], [DtStart], [DtEnd], [Fees], [Status], [DtModif], [Title], [TitleCrc32], [Site], [Currency], [Flag], [Scheduled], [Duration], [ShippingConfig], [ListingGroupId]) VALUES ( @CardId, @eBayId, @uuid, @DtStart, @DtEnd, @Fees, @Status, @DtModif, @Title, @Crc32, @Site, @Currency, @Flag, @Scheduled, @Duration, @ShippingConfig, @ListingGroup);");
                                     }
                                     _scc_si.Connection = SqlCnx;
                                     _scc_si.Transaction = trans;
@@ -1193,7 +1201,7 @@ namespace Valrovex.DB
                                 {
                                     if (_scc_su == null)
                                     {
-                                        _scc_su = new SqlCeCommand(@"UPDATE Listings SET [eBayId]=@eBayId, [eBayUUID]=@uuid, [DtStart]=@DtStart, [DtEnd]=@DtEnd, [Fees]=@Fees, [Status]=@Status, [DtModif]=@DtModif, [Title]=@Title, [TitleCrc32]=@Crc32, [TrId]=@TrId, [Site]=@Site, [Currency]=@Currency, [Flag]=@Flag, [Scheduled]=@Scheduled, [Duration]=@Duration, [ShippingConfig]=@ShippingConfig Where Id=@Id");
+                                        _scc_su = new SqlCeCommand(@"UPDATE Listings SET [eBayId]=@eBayId, [eBayUUID]=@uuid, [DtStart]=@DtStart, [DtEnd]=@DtEnd, [Fees]=@Fees, [Status]=@Status, [DtModif]=@DtModif, [Title]=@Title, [TitleCrc32]=@Crc32, [TrId]=@TrId, [Site]=@Site, [Currency]=@Currency, [Flag]=@Flag, [Scheduled]=@Scheduled, [Duration]=@Duration, [ShippingConfig]=@ShippingConfig, [ListingGroupId]=@ListingGroup Where Id=@Id");
                                     }
 
                                     _scc_su.Connection = SqlCnx;

@@ -14,6 +14,7 @@ namespace Valrovex.DB
         public int tsize;
 
         public KdbFields(string n, SqlDbType st, int sz) { name = n; dbType = st; tsize = sz; }
+        public KdbFields(string n, SqlDbType st) : this(n, st, 0) { }
     }
 
     public class KdbTable
@@ -32,6 +33,10 @@ namespace Valrovex.DB
         public const string EXPIRED = "EXPIRED";
         public const string REMOVED = "REMOVED";
         public const string SPECIAL = "SPECIAL";
+        public const string Soon = SOON;
+        public const string Fixed = FIXED;
+        public const string Auction = AUCTION;
+        public const string Expired = EXPIRED;
 
         /// <summary>
         /// Only FIXED and AUCTION count as live listings; SOON, SPECIAL and the terminal states do

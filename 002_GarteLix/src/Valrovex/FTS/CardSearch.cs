@@ -64,6 +64,7 @@ namespace Valrovex.FTS
         /// </summary>
         public bool OpenDatabase()
         {
+            Valrovex.DB.DBSchema.CreateIfMissing(_connectionString, Valrovex.DB.DBSchema.Search);
             _sqlCnx = new SqlCeConnection(_connectionString);
             _sqlCnx.InfoMessage += new SqlCeInfoMessageEventHandler(_sqlCnx_InfoMessage);
             if (_sqlCnx.State == ConnectionState.Closed) _sqlCnx.Open();
