@@ -53,6 +53,7 @@ namespace System.Data.SqlServerCe
             if (!_collationRegistered)
             {
                 SqliteFunction.RegisterFunction(typeof(NoCaseCollation));
+                SqliteFunction.RegisterFunction(typeof(CaseInsensitiveLike));
                 _collationRegistered = true;
             }
             var db = new SqliteConnection("Data Source=" + path + ";Version=3;BinaryGUID=False;Default Timeout=30");
@@ -163,13 +164,48 @@ namespace System.Data.SqlServerCe
     }
 
     // SQL CE compares text without regard to case, accented letters included; SQLite's own NOCASE
-    // folds ASCII letters only, so the stand-in puts this one in its place.
+    // and LIKE fold ASCII letters only, so the stand-in puts these two in their place.
     [SqliteFunction(Name = "NOCASE", FuncType = FunctionType.Collation)]
     internal sealed class NoCaseCollation : SqliteFunction
     {
         public override int Compare(string param1, string param2)
         {
             return string.Compare(param1, param2, StringComparison.OrdinalIgnoreCase);
+        }
+    }
+
+    // X LIKE Y [ESCAPE Z] reaches SQLite as like(Y, X[, Z]).
+    [SqliteFunction(Name = "like", Arguments = -1, FuncType = FunctionType.Scalar)]
+    internal sealed class CaseInsensitiveLike : SqliteFunction
+    {
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, System.Text.RegularExpressions.Regex> Patterns =
+            new System.Collections.Concurrent.ConcurrentDictionary<string, System.Text.RegularExpressions.Regex>();
+
+        public override object Invoke(object[] args)
+        {
+            if (args[0] is DBNull || args[1] is DBNull) return DBNull.Value;
+            string escape = args.Length > 2 && !(args[2] is DBNull) ? Convert.ToString(args[2]) : "";
+            var regex = Patterns.GetOrAdd(escape + "\u0000" + Convert.ToString(args[0]), key => ToRegex(Convert.ToString(args[0]), escape));
+            return regex.IsMatch(Convert.ToString(args[1])) ? 1L : 0L;
+        }
+
+        private static System.Text.RegularExpressions.Regex ToRegex(string pattern, string escape)
+        {
+            var sb = new System.Text.StringBuilder("^");
+            for (int i = 0; i < pattern.Length; i++)
+            {
+                char c = pattern[i];
+                if (escape.Length > 0 && c == escape[0] && i + 1 < pattern.Length)
+                    sb.Append(System.Text.RegularExpressions.Regex.Escape(pattern[++i].ToString()));
+                else if (c == '%')
+                    sb.Append(".*");
+                else if (c == '_')
+                    sb.Append('.');
+                else
+                    sb.Append(System.Text.RegularExpressions.Regex.Escape(c.ToString()));
+            }
+            return new System.Text.RegularExpressions.Regex(sb.Append('$').ToString(),
+                System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline | System.Text.RegularExpressions.RegexOptions.CultureInvariant);
         }
     }
 }
