@@ -238,7 +238,7 @@ namespace Valrovex.CommLib
         /// The caller's transaction is passed through so this insert can commit together with the
         /// caller's own changes.
         /// </summary>
-        public void SaveOutComm(Guid resId, string Genre, SqlCeTransaction trans)
+        public void SaveOutComm(Guid resId, string Genre, SqlCeTransaction trans = null)
         {
             SaveTableComm("OutComm", resId, Genre, trans);
         }

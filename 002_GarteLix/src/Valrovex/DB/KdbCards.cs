@@ -188,7 +188,7 @@ namespace Valrovex.DB
 
         #region ----- INSERT -----
 
-        public int InsertCard(Card c, string imageSubFolder, SqlCeTransaction trans)
+        public int InsertCard(Card c, string imageSubFolder, SqlCeTransaction trans = null)
         {
             int id = 0;
             if (_cmdInsertCard == null)
@@ -520,7 +520,7 @@ namespace Valrovex.DB
         /// the free-text update and the sync decision all happen after the lock is released,
         /// whatever the outcome of the update.
         /// </summary>
-        public bool UpdateCardInfos(Card c, bool UpdFTS, SqlCeTransaction trans, SqlCeTransaction commTrans)
+        public bool UpdateCardInfos(Card c, bool UpdFTS, SqlCeTransaction trans = null, SqlCeTransaction commTrans = null)
         {
             bool Result = false;
             lock (_dbMan.CardsDBLock)
@@ -971,7 +971,7 @@ namespace Valrovex.DB
         /// that Guid.ToString() produces. Returns null when no row matches or a SqlCeException
         /// occurs.
         /// </summary>
-        public Card GetCardFromGuid(string cardGuid, bool IsDocumenter)
+        public Card GetCardFromGuid(string cardGuid, bool IsDocumenter = false)
         {
             Card c = null;
             string tableName = (IsDocumenter ? "D" : "") + TABLENAME;

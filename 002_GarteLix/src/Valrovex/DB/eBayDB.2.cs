@@ -1541,7 +1541,7 @@ namespace Valrovex.DB
         /// task, details and Ticks. When trans is null, a local transaction is opened and committed
         /// here. Otherwise the caller owns the commit.
         /// </summary>
-        public void UpsertEbayTask(Guid CardGuid, string ebTask, string details, SqlCeTransaction trans)
+        public void UpsertEbayTask(Guid CardGuid, string ebTask, string details, SqlCeTransaction trans = null)
         {
             log.Info("Ebay Task Added " + ebTask + ":" + CardGuid.ToString());
 
