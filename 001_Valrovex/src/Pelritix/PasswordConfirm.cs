@@ -7,9 +7,10 @@ namespace Valrovex.Pelritix
 {
     /// <summary>
     /// Asks for a code (the daily code Valrovex gives); OK only once the code typed is the one
-    /// expected, Cancel otherwise.
+    /// expected, Cancel otherwise. A plain Form: it is opened from WebRealTime's sign-in, also where
+    /// the icon font cannot be loaded from the starting program's folder.
     /// </summary>
-    public class PasswordConfirm : CustomFontBaseForm
+    public class PasswordConfirm : Form
     {
         private static readonly log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
@@ -58,7 +59,7 @@ namespace Valrovex.Pelritix
             // 
             // lbIcon
             // 
-            this.lbIcon.Font = this.CreateCustomFont(36F, FontStyle.Regular, GraphicsUnit.Point, 0);
+            this.lbIcon.Font = new Font("FontAwesome", 36F, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.lbIcon.ForeColor = Color.DarkOrange;
             this.lbIcon.Location = new Point(12, 12);
             this.lbIcon.Name = "lbIcon";
