@@ -1,18 +1,159 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using BrateFen;
+using BrateFen.Transfer;
+using Newtonsoft.Json;
+using Valrovex.CommLib;
+using Valrovex.DB;
+using Valrovex.FTS;
+using Valrovex.PelritixLib;
 using Xunit;
 
 namespace Valrovex.Tests
 {
+    // BrateFen's jobs read the data folder setting when they start: they run alone.
+    [CollectionDefinition("BrateFen", DisableParallelization = true)]
+    public class BrateFenCollection { }
+
+    /// <summary>
+    /// BrateFen's jobs as its form runs them, on temporary data folders made by the program's
+    /// own classes, and the image hashing.
+    /// </summary>
+    [Collection("BrateFen")]
     public class BrateFenTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-bratefen-" + Guid.NewGuid().ToString("N"));
 
         public BrateFenTests() { Directory.CreateDirectory(_dir); }
 
-        public void Dispose() { try { Directory.Delete(_dir, true); } catch { } }
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, null);
+            try { Directory.Delete(_dir, true); } catch { }
+        }
+
+        // A data folder as the program leaves it (its databases made and upgraded as MCMain opens
+        // them), set for the jobs that follow.
+        private ValrovexMain DataFolder(string name)
+        {
+            Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, Path.Combine(_dir, name));
+            var km = new ValrovexMain("Pelritix", "BrateFen");
+            var comm = new CommDBManager(km.CommFile, BrateFenForm.DBPassword);
+            comm.OpenDatabase(true, km);
+            var db = new DBManager(km);
+            db.OpenDatabase(null, comm, true);
+            var ebay = new eBayDB(km.EbayFile, BrateFenForm.DBPassword);
+            ebay.OpenDatabase(true, km);
+            ebay.CloseDatabase();
+            db.CloseDatabase();
+            comm.CloseDatabase();
+            return km;
+        }
+
+        // A card put in the program's database as the scanner does: group, card, link, images.
+        private static Card AddCard(ValrovexMain km, string description, string location)
+        {
+            var group = new GroupOfCards { Description = "Scan of " + description, fowardInfo = "" };
+            var card = new Card { category = "Hockey", year = 1990, description = description, SaleStatus = "RDY" };
+            card.RectoVersoFiles(km.ImagesFolder, "1990");
+            card.storeBox = new StorageBox { SBLocation = location, position = 1 };
+            card.group = group;
+            card.groupGuid = group.guid;
+            var db = new DBManager(km);
+            db.OpenDatabase(null, null, false);
+            db.kdbGroups.InsertGroup(group, null, DateTime.Today);
+            card.setDBId(db.kdbCards.InsertCard(card, card.SubFolder, null));
+            db.kdbGroupsCards.InsertGroupCard(card);
+            db.CloseDatabase();
+            Directory.CreateDirectory(Path.Combine(km.ImagesFolder, card.SubFolder));
+            using (var bmp = new Bitmap(10, 14))
+            {
+                bmp.Save(card.recto.fileName, ImageFormat.Jpeg);
+                bmp.Save(card.verso.fileName, ImageFormat.Jpeg);
+            }
+            return card;
+        }
+
+        private static T WithDb<T>(ValrovexMain km, Func<DBManager, T> f)
+        {
+            var db = new DBManager(km);
+            db.OpenDatabase(null, null, false);
+            try { return f(db); } finally { db.CloseDatabase(); }
+        }
+
+        // The form's job methods on a form without its window: its icon buttons load the icon font
+        // from the starting program's folder, which in the test host is not the program's own.
+        private static BrateFenForm JobsForm()
+        {
+            var form = (BrateFenForm)FormatterServices.GetUninitializedObject(typeof(BrateFenForm));
+            typeof(BrateFenForm).GetField("listBox1", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, new ListBox());
+            return form;
+        }
+
+        private static void Call(BrateFenForm form, string method)
+        {
+            typeof(BrateFenForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+        }
+
+        [Fact]
+        public void Transfer_ExportThenImport_BringsCardsGroupsAndImages()
+        {
+            ValrovexMain from = DataFolder("from");
+            Card card = AddCard(from, "Wayne Gretzky", "JBX-A-12-1-B");
+            Card other = AddCard(from, "Other box", "JBX-A-13-1-B");
+            string export = Path.Combine(_dir, "export");
+            Directory.CreateDirectory(export);
+            new TransferController(new TransferOptions { BoxesToTransfer = new List<string> { "JBX-A-12" }, FolderOut = export }).DoTransfer();
+            Assert.True(File.Exists(Path.Combine(export, "Images", card.SubFolder, card.guid + "r.jpg")));
+
+            ValrovexMain to = DataFolder("to");
+            new TransferController(new TransferOptions { FolderIn = export }).DoImportCards();
+            Card back = WithDb(to, db => db.kdbCards.GetCardFromGuid(card.guid.ToString(), false));
+            Assert.Equal("Wayne Gretzky", back.description);
+            Assert.Equal("JBX-A-12-1-B", back.storeBox.SBLocation);
+            Assert.Equal("Scan of Wayne Gretzky", WithDb(to, db => db.kdbGroups.ReadGroup(card.groupGuid.ToString())).Description);
+            Assert.Equal(card.groupGuid, WithDb(to, db => db.kdbGroups.GetGroupGuidFromCardGuid(card.guidTxt)));
+            Assert.True(File.Exists(Path.Combine(to.ImagesFolder, card.SubFolder, card.guid + "r.jpg")));
+            Assert.True(File.Exists(Path.Combine(to.ImagesFolder, card.SubFolder, card.guid + "v.jpg")));
+            Assert.Null(WithDb(to, db => db.kdbCards.GetCardFromGuid(other.guid.ToString(), false)));
+        }
+
+        [Fact]
+        public void PartialRecover_ImportsTheCardsOfAnRfFile()
+        {
+            ValrovexMain km = DataFolder("recover");
+            var lost = new CardRecovery { Id = Guid.NewGuid(), Category = "Hockey", Year = 1979, Description = "Mark Messier", ListingFormat = "BestOffer", BuyNow = 12.5 };
+            string rf = Path.Combine(_dir, "lost.rf");
+            File.WriteAllText(rf, JsonConvert.SerializeObject(new[] { lost }));
+            BrateFenForm form = JobsForm();
+            typeof(BrateFenForm).GetField("_fileName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, rf);
+            Call(form, "DoPartialRecover");
+            Card back = WithDb(km, db => db.kdbCards.GetCardFromGuid(lost.Id.ToString(), false));
+            Assert.Equal("Mark Messier", back.description);
+            Assert.Equal("BUY", back.SaleStatus);
+            Assert.Equal(12.5, back.PriceBuyNow);
+        }
+
+        [Fact]
+        public void RebuildSearchAndLocations_IndexTheCards()
+        {
+            ValrovexMain km = DataFolder("search");
+            Card card = AddCard(km, "Bobby Orr", "JBX-A-12-1-B");
+            BrateFenForm form = JobsForm();
+            Call(form, "BuildSearchDB");
+            Call(form, "DoBuildLocations");
+            var search = new CardSearch(km.FTSFile, BrateFenForm.DBPassword);
+            search.OpenDatabase();
+            Assert.Contains(card.dbId, search.Search("Orr", false, true));
+            search.CloseDatabase();
+            Assert.Equal(1, WithDb(km, db => db.kdbLocations.GetCardLocation(card.storeBox)).nRDY);
+        }
 
         // A scanned card: 800x1100, shapes of many colours over the whole face.
         private static Bitmap Card(int seed)

@@ -85,13 +85,13 @@ namespace BrateFen
 
                 lock (_dbMan.CardsDBLock)
                 {
-                    c.setDBId(_dbMan.kdbCards.InsertCard(c, "XXXX\\XXXX", null));
+                    c.setDBId(_dbMan.kdbCards.InsertCard(c, "XXXX\\XXXX"));
                     // A zero id means the insert did not store the card, so no group link, info
                     // update or display entry is made for it.
                     if (c.dbId != 0)
                     {
                         _dbMan.kdbGroupsCards.InsertGroupCard(c);
-                        _dbMan.kdbCards.UpdateCardInfos(c, false, null, null);
+                        _dbMan.kdbCards.UpdateCardInfos(c, false);
                     }
                 }
 
