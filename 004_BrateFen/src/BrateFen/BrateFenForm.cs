@@ -203,13 +203,13 @@ namespace BrateFen
 
         private void btnStartStopService_Click(object sender, EventArgs e)
         {
-            ServiceController sc = new ServiceController
-            {
-                ServiceName = "ValrovexCommSrv"
-            };
-
+            // Inside the try: under Mono naming the service already throws (NotImplementedException).
             try
             {
+                ServiceController sc = new ServiceController
+                {
+                    ServiceName = "ValrovexCommSrv"
+                };
                 MessageBox.Show("ValrovexCommSrv status is " + sc.Status.ToString());
                 btnStartStopService.Text = "Service " + sc.Status.ToString();
                 // StopPending counts as stopped here, so a service that is stopping is sent a
@@ -402,13 +402,13 @@ namespace BrateFen
         /// </summary>
         private void Form1_Load(object sender, EventArgs e)
         {
-            ServiceController sc = new ServiceController
-            {
-                ServiceName = "ValrovexCommSrv"
-            };
-
+            // Inside the try: under Mono naming the service already throws (NotImplementedException).
             try
             {
+                ServiceController sc = new ServiceController
+                {
+                    ServiceName = "ValrovexCommSrv"
+                };
                 btnStartStopService.Text = "Service " + sc.Status.ToString();
 
             }
@@ -753,13 +753,13 @@ namespace BrateFen
 
             if (closed)
             {
-                ServiceController sc = new ServiceController
-                {
-                    ServiceName = "ValrovexCommSrv"
-                };
-
+                // Inside the try: under Mono naming the service already throws (NotImplementedException).
                 try
                 {
+                    ServiceController sc = new ServiceController
+                    {
+                        ServiceName = "ValrovexCommSrv"
+                    };
 
                     if (sc.Status != ServiceControllerStatus.Stopped)
                     {
