@@ -85,6 +85,16 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void WebCard_InsertedTwice_TheDuplicateCountsAsStored()
+        {
+            Guid id = Guid.NewGuid();
+            WebCard wc = new WebCard { Category = "Hockey", Year = 1999, Status = CardStatuses.CS_BUY, CardType = "Standard" };
+            Assert.True(_db.kdbCards.InsertWebCard(id, wc, false, null));
+            Assert.True(_db.kdbCards.InsertWebCard(id, wc, false, null));
+            Assert.Equal(1, _db.kdbCards.CardCount());
+        }
+
+        [Fact]
         public void Group_AndItsCards()
         {
             GroupOfCards g = new GroupOfCards { Description = "Box lot", fowardInfo = "" };
