@@ -86,10 +86,10 @@ namespace System.Data.SqlServerCe
 
         public new SqlCeDataReader ExecuteReader()
         {
-            return ExecuteReader(CommandBehavior.Default);
+            return Execute(CommandBehavior.Default);
         }
 
-        public new SqlCeDataReader ExecuteReader(CommandBehavior behavior)
+        private SqlCeDataReader Execute(CommandBehavior behavior)
         {
             var cnx = CheckConnection();
             lock (cnx.Sync)
@@ -101,7 +101,7 @@ namespace System.Data.SqlServerCe
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
-            return ExecuteReader(behavior);
+            return Execute(behavior);
         }
 
         private SqlCeConnection CheckConnection()

@@ -88,17 +88,12 @@ namespace System.Data.SqlServerCe
 
         public new SqlCeTransaction BeginTransaction()
         {
-            return BeginTransaction(IsolationLevel.ReadCommitted);
-        }
-
-        public new SqlCeTransaction BeginTransaction(IsolationLevel isolationLevel)
-        {
-            return new SqlCeTransaction(this, isolationLevel);
+            return new SqlCeTransaction(this, IsolationLevel.ReadCommitted);
         }
 
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
-            return BeginTransaction(isolationLevel);
+            return new SqlCeTransaction(this, isolationLevel);
         }
 
         protected override DbCommand CreateDbCommand()

@@ -4,7 +4,7 @@ using System.IO;
 
 namespace System.Data.SqlServerCe
 {
-    public sealed class SqlCeEngine : IDisposable
+    public sealed class SqlCeEngine
     {
         private readonly string _connectionString;
 
@@ -32,7 +32,5 @@ namespace System.Data.SqlServerCe
             using (var cmd = new Mono.Data.Sqlite.SqliteCommand("VACUUM", db))
                 cmd.ExecuteNonQuery();
         }
-
-        public void Dispose() { }
     }
 }

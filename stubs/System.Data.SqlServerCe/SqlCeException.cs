@@ -10,12 +10,12 @@ namespace System.Data.SqlServerCe
         // SQL CE's number for "A duplicate value cannot be inserted into a unique index".
         internal const int DuplicateKey = 25016;
 
-        public SqlCeException(string message, int nativeError) : base(message)
+        internal SqlCeException(string message, int nativeError) : base(message)
         {
             NativeError = nativeError;
         }
 
-        public SqlCeException(string message, int nativeError, Exception inner) : base(message, inner)
+        internal SqlCeException(string message, int nativeError, Exception inner) : base(message, inner)
         {
             NativeError = nativeError;
         }
@@ -30,16 +30,9 @@ namespace System.Data.SqlServerCe
         }
     }
 
+    // SQLite sends no informational messages: the event is never raised.
     public class SqlCeInfoMessageEventArgs : EventArgs
     {
-        public SqlCeInfoMessageEventArgs(string message, int nativeError)
-        {
-            Message = message;
-            NativeError = nativeError;
-        }
-
-        public string Message { get; private set; }
-        public int NativeError { get; private set; }
     }
 
     public delegate void SqlCeInfoMessageEventHandler(object sender, SqlCeInfoMessageEventArgs e);

@@ -21,7 +21,6 @@ namespace System.Data.SqlServerCe
             _isolationLevel = isolationLevel;
         }
 
-        public new SqlCeConnection Connection { get { return _cnx; } }
         protected override DbConnection DbConnection { get { return _cnx; } }
         public override IsolationLevel IsolationLevel { get { return _isolationLevel; } }
 
