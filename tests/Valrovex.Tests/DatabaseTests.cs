@@ -13,10 +13,15 @@ using Xunit;
 
 namespace Valrovex.Tests
 {
+    // The data folder is a process-wide setting: these tests run apart from the others.
+    [CollectionDefinition("Databases", DisableParallelization = true)]
+    public class DatabasesCollection { }
+
     /// <summary>
     /// The databases as the program opens them (MCMain's order), on new files in a temporary
     /// data folder: each file is created from its base schema and upgraded to the current version.
     /// </summary>
+    [Collection("Databases")]
     public class DatabaseTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-db-" + Guid.NewGuid().ToString("N"));
@@ -46,6 +51,7 @@ namespace Valrovex.Tests
             _db.CloseDatabase();
             _comm.CloseDatabase();
             _search.CloseDatabase();
+            Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, null);
             try { Directory.Delete(_dir, true); } catch { }
         }
 
