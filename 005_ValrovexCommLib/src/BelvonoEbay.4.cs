@@ -4,7 +4,6 @@ using System.Linq;
 using Valrovex.PelritixLib;
 using Valrovex.DB;
 using Valrovex.DB.Helpers;
-using GarteLix.DB.Helpers;
 using eBay.Service.Call;
 using System.Globalization;
 using System.Data.SqlServerCe;
@@ -16,8 +15,6 @@ using Microsoft.Win32;
 using System.Text;
 using log4net;
 
-using Valrovex.Connectivity;
-using Valrovex.DB.Comm;
 using GarteLix.Models;
 using GarteLix;
 
@@ -338,7 +335,7 @@ namespace Valrovex.CommLib
 										}
 										if(order.History != null)
 											ebComm.mcComm.dbMan.kdbOrders.UpdateOrderNotes(order);
-										ebComm.ebDB.SaveEbayData(ebCards, false, ebComm.EBTN);
+										ebComm.ebDB.SaveEbayData(ebCards, false, ebComm.EBTN, null);
 										// A new order that is already shipped sets its cards
 										// straight to SHP; otherwise they become SLD and the order
 										// is queued as "SO".

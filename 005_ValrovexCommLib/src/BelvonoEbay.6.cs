@@ -370,12 +370,12 @@ namespace Valrovex.CommLib
 
             // An unrotated image uses the plain image root. A rotated one goes through the
             // rotating root with the rotation value and quality 80 in the query.
-            if (card.recto.originalRotation == System.Drawing.RotateFlipType.RotateNoneFlipNone)
+            if (card.recto.originalRotation == (int)System.Drawing.RotateFlipType.RotateNoneFlipNone)
                 result.PictureDetails.PictureURL.Add(ValrovexMain.ImagesRootUrl + card.guid.ToString("N") + "_front.jpg");
             else
                 result.PictureDetails.PictureURL.Add(ValrovexMain.ImagesRootUrlRot + card.guid.ToString("N") + "_front.jpg?rotate=" + card.recto.originalRotation.ToString("F0") + "&quality=80");
 
-            if (card.verso.originalRotation == System.Drawing.RotateFlipType.RotateNoneFlipNone)
+            if (card.verso.originalRotation == (int)System.Drawing.RotateFlipType.RotateNoneFlipNone)
                 result.PictureDetails.PictureURL.Add(ValrovexMain.ImagesRootUrl + card.guid.ToString("N") + "_back.jpg");
             else
                 result.PictureDetails.PictureURL.Add(ValrovexMain.ImagesRootUrlRot + card.guid.ToString("N") + "_back.jpg?rotate=" + card.verso.originalRotation.ToString("F0") + "&quality=80");
@@ -622,12 +622,12 @@ namespace Valrovex.CommLib
             var imagesElement = new List<string>();
             // The image order is front, back, then the optional extra image, with the same
             // rotation handling as CreateItem.
-            if (card.recto.originalRotation == System.Drawing.RotateFlipType.RotateNoneFlipNone)
+            if (card.recto.originalRotation == (int)System.Drawing.RotateFlipType.RotateNoneFlipNone)
                 imagesElement.Add(ValrovexMain.ImagesRootUrl + card.guid.ToString("N") + "_front.jpg");
             else
                 imagesElement.Add(ValrovexMain.ImagesRootUrlRot + card.guid.ToString("N") + "_front.jpg?rotate=" + card.recto.originalRotation.ToString("F0") + "&quality=80");
 
-            if (card.verso.originalRotation == System.Drawing.RotateFlipType.RotateNoneFlipNone)
+            if (card.verso.originalRotation == (int)System.Drawing.RotateFlipType.RotateNoneFlipNone)
                 imagesElement.Add(ValrovexMain.ImagesRootUrl + card.guid.ToString("N") + "_back.jpg");
             else
                 imagesElement.Add(ValrovexMain.ImagesRootUrlRot + card.guid.ToString("N") + "_back.jpg?rotate=" + card.verso.originalRotation.ToString("F0") + "&quality=80");

@@ -9,6 +9,7 @@ namespace Valrovex.DB
     public enum ListingFlag
     {
         none = 0x0,
-        auction = 0x1
+        FIXED = none,
+        AUCTION = 0x1
     }
 }
