@@ -2,16 +2,37 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Valrovex.PelritixLib;
+using Valrovex.Pelritix;
 using Valrovex.PelritixUILib;
 using Xunit;
 
 namespace Valrovex.Tests
 {
-    public class UiControlsTests
+    /// <summary>
+    /// The controls load the icon font from the program's folder; under dotnet test the program
+    /// is the test host, so the font the build put beside the tests is laid beside the host (and
+    /// left there for any later run or test class).
+    /// </summary>
+    public class IconFontFixture
+    {
+        public IconFontFixture()
+        {
+            string target = Path.Combine(Application.StartupPath, "Valrovex.ttf");
+            if (!File.Exists(target))
+            {
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Valrovex.ttf"), target);
+            }
+        }
+    }
+
+    public class UiControlsTests : IClassFixture<IconFontFixture>
     {
         [Fact]
         public void GridAutoComplete_MatchesTheWordAtTheCaret()
@@ -72,6 +93,101 @@ namespace Valrovex.Tests
             File.Delete(file);
             ImageManager.RemoveFromCache(Path.GetFileNameWithoutExtension(file));
             Assert.Null((await ImageManager.GetImageAsync(file, 0.5, 90)).bmp);
+        }
+
+        private static void ClickOn(Control c)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
+        }
+
+        private static List<Card> Cards(int n)
+        {
+            var cards = new List<Card>();
+            for (int i = 0; i < n; i++) cards.Add(new Card(Guid.NewGuid()) { year = 2000 + i });
+            return cards;
+        }
+
+        [Fact]
+        public void CardTiles_SelectionByClicksAndKeys()
+        {
+            using (var form = new Form { ClientSize = new Size(700, 500) })
+            {
+                var flp = new FlowLayoutPanel { Dock = DockStyle.Fill };
+                form.Controls.Add(flp);
+                form.Show();
+                var view = new CardDetailsView(flp, null);
+                view.SetCards(Cards(5));
+                var tiles = view.ActiveKrvds;
+                // Two tiles a row; the first is selected.
+                Assert.Same(tiles[0], view.GetSelected());
+
+                view.SelectMode = FlowPanelSelectMode.single;
+                view.ControlClick(tiles[3], EventArgs.Empty);
+                Assert.Equal(1, view.SelectedCnt());
+                Assert.True(tiles[3].Selected);
+                Assert.False(view.ProcessKey(Keys.F5));
+                Assert.True(view.ProcessKey(Keys.Up));
+                Assert.Same(tiles[1], view.GetSelected());
+                view.ProcessKey(Keys.Shift | Keys.Right);
+                Assert.Equal(1, view.SelectedCnt());
+
+                view.SelectMode = FlowPanelSelectMode.multiple;
+                view.ProcessKey(Keys.Shift | Keys.Right);
+                view.ProcessKey(Keys.Shift | Keys.Right);
+                Assert.Equal(new[] { 2, 3, 4 }, Enumerable.Range(0, 5).Where(i => tiles[i].Selected));
+                view.ProcessKey(Keys.Control | Keys.A);
+                Assert.Equal(5, view.SelectedCnt());
+                view.ControlClick(tiles[0], EventArgs.Empty);
+                Assert.Equal(1, view.SelectedCnt());
+
+                // A tile made of parts: a click on a part, nested in it, selects the whole tile.
+                var summary = new kStateSummary { Cloc = new CardLocation { nRDY = 2 } };
+                summary.Click += view.fph.ControlClick;
+                flp.Controls.Add(summary);
+                ClickOn(summary.Controls.OfType<FlowLayoutPanel>().Single().Controls[1]);
+                Assert.Same(summary, view.fph.GetSelected());
+                Assert.True(summary.Selected);
+                Assert.Equal(0, view.SelectedCnt());
+            }
+        }
+
+        [Fact]
+        public void StateSummary_ShowsCountsAndGivesTheClickedStatus()
+        {
+            var summary = new kStateSummary { Text = "A0012" };
+            var cloc = new CardLocation();
+            cloc.AjustCounter(CardStatuses.CS_RDY);
+            cloc.AjustCounter(CardStatuses.CS_RDY);
+            cloc.AjustCounter(CardStatuses.CS_SLD);
+            summary.Cloc = cloc;
+            string clicked = null;
+            summary.StatusClick += (s, e) => clicked = (string)((Label)s).Tag;
+
+            var counts = summary.Controls.OfType<FlowLayoutPanel>().Single().Controls.Cast<Label>().ToList();
+            // A glyph and a count for each status that has cards, in status order.
+            Assert.Equal(new[] { "RDY", "RDY", "SLD", "SLD" }, counts.Select(l => (string)l.Tag));
+            Assert.Equal(new[] { "2", "1" }, new[] { counts[1].Text, counts[3].Text });
+
+            ClickOn(counts[3]);
+            Assert.Equal("SLD", clicked);
+        }
+
+        [Fact]
+        public void SortableList_BoundToGrid_SortsTheCardsItHolds()
+        {
+            using (var form = new Form())
+            {
+                var grid = new DataGridView { Dock = DockStyle.Fill };
+                form.Controls.Add(grid);
+                List<Card> cards = Cards(3);
+                // As CardEdit binds its cards.
+                grid.DataSource = new SortableBindingList<Card>(cards);
+                form.Show();
+
+                grid.Sort(grid.Columns["year"], ListSortDirection.Descending);
+                Assert.Equal(new[] { 2002, 2001, 2000 }, cards.Select(c => c.year));
+                Assert.Equal(2002, grid.Rows[0].Cells["year"].Value);
+            }
         }
     }
 }
