@@ -258,7 +258,10 @@ namespace Valrovex.Pelritix.Scanner
                 }
                 else
                 {
-                    c.recto.fileName = _mcScan.ScanSess.exportToFile.getNextFrontName();
+                    // A front scanned after its back (NextSwitchFB) takes its back's number.
+                    c.recto.fileName = (c.verso != null && _mcScan.ScanSess.exportToFile.useFrontBack)
+                        ? Path.Combine(Path.GetDirectoryName(c.verso.fileName), Path.GetFileName(c.verso.fileName).Replace("_back", "_front"))
+                        : _mcScan.ScanSess.exportToFile.getNextFrontName();
                 }
                 res = _mcScan.SaveJPeg(image, c.recto.fileName);
             }

@@ -35,6 +35,19 @@ namespace Valrovex.Pelritix.Scanner
             QRDecoder = new QRDecoder();
             ScanSess = new ScanSession(km);
             ScanParams.Instance.FolderCardOutput = km.ImagesFolder;
+
+            // The dict files the scanner reads (Sizes.kacl) ship beside the program; a data
+            // folder lacking one gets it.
+            string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dict");
+            if (Directory.Exists(shipped))
+            {
+                foreach (string file in Directory.GetFiles(shipped))
+                {
+                    string dest = Path.Combine(km.AppDataFolder, "dict", Path.GetFileName(file));
+                    if (!File.Exists(dest))
+                        File.Copy(file, dest);
+                }
+            }
         }
 
         /// <summary>

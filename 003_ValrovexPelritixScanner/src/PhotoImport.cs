@@ -1152,6 +1152,81 @@ namespace Valrovex.Pelritix.Scanner
 			}
 		}
 
+		/// <summary>
+		/// The card of the current tile, its side now the image file just read, at the display
+		/// scale of that image and turned by the page rotation.
+		/// </summary>
+		private PhotoCard SetCurrentImage(bool recto, PhotoImportType type)
+		{
+			PhotoCard pc = pim.AddCard(_curImgIdx, _mcScan.ScanSess.commonInfos, _actualGroup);
+			pc.SetImportType(recto, type);
+			pc.SetImage(recto, _currentImgFile, _pageRotation[recto ? 0 : 1]);
+			pc.SetShowScale(recto, _curImgScale);
+			pc.Borderless = chkBorderless.Checked;
+			pc.CardSize = cbCardSize.Text;
+			return pc;
+		}
+
+		private static Point[] WholeImageCorners(Image<Bgr, byte> img)
+		{
+			return new Point[] { new Point(0, 0), new Point(img.Width, 0), new Point(img.Width, img.Height), new Point(0, img.Height) };
+		}
+
+		/// <summary>
+		/// The side's tile shows the card as it will be saved; the corner markers are redrawn.
+		/// </summary>
+		private void ShowPhotoResult(PhotoCard pc, bool recto, Image<Bgr, byte> fullimg)
+		{
+			using (Image<Bgr, byte> img = pim.GetImage(pc.GetImportType(recto), pc, recto, fullimg))
+			{
+				cpMan.setImage(recto, _curImgIdx, img, false);
+			}
+			(recto ? imageBoxRecto : imageBoxVerso).Invalidate();
+		}
+
+		/// <summary>
+		/// A photo of a set of cards is kept whole, with the number of cards it shows.
+		/// </summary>
+		private void HandleSets(bool recto, Image<Bgr, byte> fullimg)
+		{
+			PhotoCard pc = SetCurrentImage(recto, PhotoImportType.PicturesOfSets);
+			pc.CardsInSet = Math.Max(1, Valrovex.PelritixLib.Util.Parse(txtCardsInSet.Text));
+			pc.card.CardsInPhoto = pc.CardsInSet;
+			pc.SetCorners(recto, WholeImageCorners(fullimg));
+			ShowPhotoResult(pc, recto, fullimg);
+		}
+
+		/// <summary>
+		/// An existing scan of one card: a borderless scan is the card itself; else the card is
+		/// found in it as in a photo, and cropped upright. With newImage false the current card's
+		/// side is done again (the borderless choice changed).
+		/// </summary>
+		private void HandleExistingScans(bool recto, bool newImage, Image<Bgr, byte> fullimg)
+		{
+			PhotoCard pc = newImage ? SetCurrentImage(recto, PhotoImportType.ExistingScans) : pim.photoCards[_curImgIdx];
+			if (pc.Borderless)
+			{
+				pc.SetCorners(recto, WholeImageCorners(fullimg));
+			}
+			else
+			{
+				pim.DetectPhotoCorners(pc, recto, fullimg);
+				pc.SetImportType(recto, PhotoImportType.ExistingScans);
+			}
+			ShowPhotoResult(pc, recto, fullimg);
+		}
+
+		/// <summary>
+		/// A photo of one card: its four corners are found (the whole photo when none are), and
+		/// the card is straightened from them.
+		/// </summary>
+		private void DetectPhotoCorners(bool recto, Image<Bgr, byte> fullimg)
+		{
+			PhotoCard pc = SetCurrentImage(recto, PhotoImportType.IndividualPictures);
+			pim.DetectPhotoCorners(pc, recto, fullimg);
+			ShowPhotoResult(pc, recto, fullimg);
+		}
+
 		private void UpdateBatchImportButtonText()
 		{
 			int remaining = _mcScan.ScanSess.commonInfos.storeBox.cardsPerSection - cpMan.count;

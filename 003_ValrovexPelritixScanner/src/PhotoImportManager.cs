@@ -248,7 +248,9 @@ namespace Valrovex.Pelritix.Scanner
         internal Image<Bgr, byte> GetImage(PhotoImportType type, PhotoCard pc, bool IsRecto, Image<Bgr, byte> source)
         {
             Image<Bgr, byte> image = null;
-            if (type == PhotoImportType.WholePhoto)
+            // A photo of one card is straightened from its corners (perspective), as a whole
+            // photo is.
+            if (type == PhotoImportType.WholePhoto || type == PhotoImportType.IndividualPictures)
                 image = GetImageFromPhoto(pc, IsRecto, source);
             else
                 image = GetImageFromScan(pc, IsRecto, source);

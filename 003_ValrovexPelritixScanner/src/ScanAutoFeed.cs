@@ -1291,9 +1291,8 @@ namespace Valrovex.Pelritix.Scanner
                 if (_mcScan.ScanSess._currentDeviceVintasoft.State == DeviceState.Open)
                 {
                     int idx = _mcScan.ScanSess._currentDeviceVintasoft.Capabilities.IndexOf((ushort)id);
-                    // IndexOf returns -1 when the capability is absent. The test for greater than
-                    // zero also skips the entry at index 0.
-                    if (idx > 0)
+                    // IndexOf returns -1 when the capability is absent.
+                    if (idx >= 0)
                         _mcScan.ScanSess._currentDeviceVintasoft.Capabilities[idx].SetValue(value);
                 }
             }
@@ -1309,7 +1308,7 @@ namespace Valrovex.Pelritix.Scanner
                 if (_mcScan.ScanSess._currentDeviceVintasoft.State == DeviceState.Open)
                 {
                     int idx = _mcScan.ScanSess._currentDeviceVintasoft.Capabilities.IndexOf((ushort)id);
-                    if (idx > 0)
+                    if (idx >= 0)
                         _mcScan.ScanSess._currentDeviceVintasoft.Capabilities[idx].SetValue((int)value);
                 }
             }
@@ -1325,7 +1324,7 @@ namespace Valrovex.Pelritix.Scanner
                 if (_mcScan.ScanSess._currentDeviceVintasoft.State == DeviceState.Open)
                 {
                     int idx = _mcScan.ScanSess._currentDeviceVintasoft.Capabilities.IndexOf((ushort)id);
-                    if (idx > 0)
+                    if (idx >= 0)
                         _mcScan.ScanSess._currentDeviceVintasoft.Capabilities[idx].SetValue((float)value);
                 }
             }
@@ -1475,9 +1474,7 @@ namespace Valrovex.Pelritix.Scanner
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 _actualGroup = new GroupOfCards();
-                // The group type is set to "FBS" here, while the constructor and the separator
-                // path use "AFS".
-                _actualGroup.type = "FBS";
+                _actualGroup.type = "AFS";
                 _actualGroup.SetDocumentationLevel(_mcScan.ScanSess.commonInfos);
                 UpdateCardCommonInfoText();
 
@@ -1563,7 +1560,9 @@ namespace Valrovex.Pelritix.Scanner
                     //-- Post Notification for first Save
                     if (_mcScan.km.Ini.ReadInt(ResNames.I_ACTION, "FeederSave", 0) == 0)
                     {
-                        Task.Run(() => _mcScan.seller.apiCallService.ScanAutoFeederCardsNotificationAsync(_feederManager.RectoVersoCount));
+                        // Counted now: the task may run after the cards are reset below.
+                        int savedCount = _feederManager.RectoVersoCount;
+                        Task.Run(() => _mcScan.seller.apiCallService.ScanAutoFeederCardsNotificationAsync(savedCount));
                         _mcScan.km.Ini.Write(ResNames.I_ACTION, "FeederSave", "1");
                         _mcScan.km.Ini.Save();
                     }

@@ -1558,7 +1558,9 @@ namespace Valrovex.Pelritix.Scanner
 			// Only notify the server on the first save
 			if (_mcScan.km.Ini.ReadInt(ResNames.I_ACTION, "FlatbedSave", 0) == 0)
 			{
-				Task.Run(() => _mcScan.seller.apiCallService.ScanFlatbedCardsNotificationAsync(_flatbedManager.RectoVersoCount));
+				// Counted now: the task may run after the cards are reset below.
+				int savedCount = _flatbedManager.RectoVersoCount;
+				Task.Run(() => _mcScan.seller.apiCallService.ScanFlatbedCardsNotificationAsync(savedCount));
 				_mcScan.km.Ini.Write(ResNames.I_ACTION, "FlatbedSave", "1");
 				_mcScan.km.Ini.Save();
 			}
