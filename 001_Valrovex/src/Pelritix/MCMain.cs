@@ -103,10 +103,10 @@ namespace Valrovex.Pelritix
                 {
                     _eBayDB = new eBayDB(_km.EbayFile, "DB_PASSWORD_PLACEHOLDER");
                     _eBayDB.OpenDatabase(true, km);
-                    if (_eBayDB.SpecialUpdate != SpecialUpdateType.eNone)
+                    if ((SpecialUpdateType)_eBayDB.SpecialUpdate != SpecialUpdateType.eNone)
                     {
                         _eBayDB.DoSpecialUpdate(dbMan);
-                        if (_eBayDB.SpecialUpdate == SpecialUpdateType.eConfigCanada)
+                        if ((SpecialUpdateType)_eBayDB.SpecialUpdate == SpecialUpdateType.eConfigCanada)
                         {
                             KE.SpecialCanadaMigration(_eBayDB);
                         }
@@ -363,7 +363,7 @@ namespace Valrovex.Pelritix
             {
                 // The dialog receives the account password, and cards are deleted only when it
                 // returns OK.
-                DeleteCardsConfirm dcc = new DeleteCardsConfirm(String.Format(LanguageManager.Instance.GetAppText("ConfDelCards"), cards.Count()), seller.AccountPassword, "\uF014");
+                PasswordConfirm dcc = new PasswordConfirm(String.Format(LanguageManager.Instance.GetAppText("ConfDelCards"), cards.Count()), seller.AccountPassword, "\uF014", LanguageManager.Instance.GetCommonText("Password"));
                 if (dcc.ShowDialog() == DialogResult.OK)
                 {
                     GoDeleteThoseCards(cards);
