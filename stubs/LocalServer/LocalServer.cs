@@ -25,6 +25,8 @@ namespace LocalServer
         public int Port { get; }
         public WebServerResources Web { get; } = new WebServerResources("/web/");
         public FileResources Files { get; } = new FileResources("/files/");
+        public EbayResources Ebay { get; } = new EbayResources("/ebay/");
+        public FixerResources Fixer { get; } = new FixerResources("/fixer/");
         public string BaseUrl => $"http://127.0.0.1:{Port}/";
 
         public Server(int port)
@@ -35,6 +37,8 @@ namespace LocalServer
             _groups.Add(new DashboardResources("/dashboard/"));
             _groups.Add(Web);
             _groups.Add(Files);
+            _groups.Add(Ebay);
+            _groups.Add(Fixer);
         }
 
         public void Start()
@@ -59,6 +63,7 @@ namespace LocalServer
         {
             try
             {
+                foreach (var g in _groups) if (g is IRawRouteGroup raw && raw.HandleRaw(ctx, ctx.Request.Url.AbsolutePath)) return;
                 string body;
                 using (var r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
                     body = r.ReadToEnd();
@@ -92,6 +97,8 @@ namespace LocalServer
         /// <summary>
         /// LocalServer.exe [port] [--account user:password[:credits]]... [--files folder]: serves on
         /// 127.0.0.1 until stopped; the web server's accounts and the files server's folder as given.
+        /// eBay: [--ebay-code code]... (authorization codes the token exchange takes) [--ebay-setup file.xml]
+        /// (the seller's store, discount profiles, site details); fixer: [--rates rates.json].
         /// </summary>
         public static void Main(string[] args)
         {
@@ -103,6 +110,9 @@ namespace LocalServer
                     string[] acc = args[i + 1].Split(':');
                     if (args[i] == "--account") s.Web.AddAccount(acc[0], acc[1], acc.Length > 2 ? int.Parse(acc[2]) : 0);
                     if (args[i] == "--files") s.Files.Folder = args[i + 1];
+                    if (args[i] == "--ebay-code") s.Ebay.AddAuthCode(args[i + 1]);
+                    if (args[i] == "--ebay-setup") s.Ebay.LoadSetUp(args[i + 1]);
+                    if (args[i] == "--rates") s.Fixer.RatesFile = args[i + 1];
                 }
                 s.Start();
                 Console.WriteLine("LocalServer listening on " + s.BaseUrl);
