@@ -743,7 +743,7 @@ namespace Valrovex.CommLib
                             // start.
                             memStream.Position = 0;
                             // Upload the file to the FTP server
-                            FtpWebRequest ftpRequest = (FtpWebRequest)WebRequest.Create($"ftp://ftp.uploads.example/{ftpFileRemoteName}");
+                            FtpWebRequest ftpRequest = (FtpWebRequest)WebRequest.Create($"{KeBayConsts.FtpUploadUrl}{ftpFileRemoteName}");
                             ftpRequest.Method = WebRequestMethods.Ftp.UploadFile;
                             ftpRequest.UseBinary = true;
                             ftpRequest.Credentials = new System.Net.NetworkCredential("ftp-user", "<FTP_PASSWORD>");
@@ -796,7 +796,7 @@ namespace Valrovex.CommLib
                 {
                     var stream = getFileResponseResult.RawBytes;
 
-                    var familyNameHeader = getFileResponseResult.Headers.FirstOrDefault(p => p.Name.Equals("family-name", StringComparison.OrdinalIgnoreCase));
+                    var familyNameHeader = getFileResponseResult.Headers.FirstOrDefault(p => p.Name.Equals("content-disposition", StringComparison.OrdinalIgnoreCase));
                     string accountName = familyNameHeader is null ? null : familyNameHeader.Value.ToString();
 
                     using (var ms = new MemoryStream(getFileResponseResult.RawBytes))
@@ -809,7 +809,7 @@ namespace Valrovex.CommLib
                             foreach (var entry in archive.Entries)
                             {
                                 // An entry is read only when its name is contained in the
-                                // family-name header value. Without that header accountName is
+                                // content-disposition header value (the file name eBay gives). Without that header accountName is
                                 // null, Contains throws, and the outer catch rethrows with only
                                 // the message. If several entries match, the last one wins.
                                 if (accountName.Contains(entry.FullName))

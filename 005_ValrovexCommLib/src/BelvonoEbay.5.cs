@@ -46,13 +46,13 @@ namespace Valrovex.CommLib
 				var dtTo = DateTime.UtcNow.AddMinutes(-5); // avoid the last minutes because it can lose some records!
 				if (dtTo.Subtract(dtFrom).TotalDays > 5)
 				{
-					// If the window is longer than five days, the start moves forward by five days
-					// rather than being capped at five; a 60-day window becomes 55 days.
-					dtFrom = dtFrom.Add(new TimeSpan(5, 0, 0, 0));
+					// A window longer than five days is capped at five; the next pass goes on from its end.
+					dtTo = dtFrom.Add(new TimeSpan(5, 0, 0, 0));
 				}
 				log.Info("Ebay GetOrders from " + dtFrom.ToString() + " to " + dtTo.ToString());
 				var page = 1;
 				var totPages = 0;
+				var failed = false;
 				do
 				{
 					var request = new RestRequest(Method.POST);
@@ -79,8 +79,9 @@ namespace Valrovex.CommLib
 					request.AddParameter("text/xml", plainTextParams, ParameterType.RequestBody);
 					IRestResponse response = client.Execute(request);
 
-					// A failed HTTP call stops paging. Pages already processed stay applied.
-					if (!response.IsSuccessful) { break; }
+					// A failed HTTP call stops paging and leaves the window to the next pass. Pages
+					// already processed stay applied.
+					if (!response.IsSuccessful) { failed = true; break; }
 					var lmsResponse = Deserialize<GetOrdersResponseType>(response.Content);
 					// A missing pagination result gives zero pages, so the loop ends after this
 					// page.
@@ -396,7 +397,7 @@ namespace Valrovex.CommLib
 				}
 				// The end of the window is saved only when the run was neither suspended nor
 				// failed. Otherwise the next run starts again from the last per-page checkpoint.
-				if (!ValrovexEnd.suspend && _ResMan.Success)
+				if (!ValrovexEnd.suspend && _ResMan.Success && !failed)
 				{
 					ebComm.ebDB.SaveLastGetOrdersUtc(dtTo);
 				}

@@ -15,6 +15,9 @@ namespace Valrovex.CommLib
     	public static string SoapApiServerUrl = Environment.GetEnvironmentVariable(SettingSoapApiUrl) ?? "https://api.ebay.com/wsapi";
         public static string TradingApiUrl = Environment.GetEnvironmentVariable(SettingTradingApiUrl) ?? "https://api.ebay.com/ws/api.dll";
         public static string SellFeedTaskUrl = Environment.GetEnvironmentVariable(SettingSellFeedTaskUrl) ?? "https://api.ebay.com/sell/feed/v1/task";
+        /// <summary>Environment variable that sets the FTP folder the failed LMS result files are uploaded to (ends with /).</summary>
+        public const string SettingFtpUploadUrl = "VALROVEX_EBAY_FTP_URL";
+        public static string FtpUploadUrl = Environment.GetEnvironmentVariable(SettingFtpUploadUrl) ?? "ftp://ftp.uploads.example/";
         public static string urlSignin="https://signin.ebay.com/ws/eBayISAPI.dll?";
 
         public static void Sandbox() { }
