@@ -51,6 +51,11 @@ namespace Valrovex.CommLib
             _km = km;
             _seller = seller;
             Directory.CreateDirectory(Path.Combine(km.AppDataFolder, "ebay"));
+            // The description template ships with the program; a data folder without one gets a copy.
+            string template = Path.Combine(km.AppDataFolder, "ebay", "template.html");
+            string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ebay", "template.html");
+            if (!File.Exists(template) && File.Exists(shipped))
+                File.Copy(shipped, template);
             _ebInt = new eBayInternational(km);
             _DictionnaryMan = new DictionnaryManager(Path.Combine(km.AppDataFolder, @"ebay\"));
             apiContext.SoapApiServerUrl = KeBayConsts.SoapApiServerUrl;
