@@ -51,11 +51,18 @@ namespace Valrovex.CommLib
             _km = km;
             _seller = seller;
             Directory.CreateDirectory(Path.Combine(km.AppDataFolder, "ebay"));
-            // The description template ships with the program; a data folder without one gets a copy.
-            string template = Path.Combine(km.AppDataFolder, "ebay", "template.html");
-            string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ebay", "template.html");
-            if (!File.Exists(template) && File.Exists(shipped))
-                File.Copy(shipped, template);
+            // The eBay data files (description template, site list) ship with the program; a data
+            // folder without them gets a copy.
+            string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ebay");
+            if (Directory.Exists(shipped))
+            {
+                foreach (string file in Directory.GetFiles(shipped))
+                {
+                    string target = Path.Combine(km.AppDataFolder, "ebay", Path.GetFileName(file));
+                    if (!File.Exists(target))
+                        File.Copy(file, target);
+                }
+            }
             _ebInt = new eBayInternational(km);
             _DictionnaryMan = new DictionnaryManager(Path.Combine(km.AppDataFolder, @"ebay\"));
             apiContext.SoapApiServerUrl = KeBayConsts.SoapApiServerUrl;
