@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Xml.Linq;
@@ -50,6 +49,7 @@ namespace Valrovex.CommLib
         {
             _km = km;
             _seller = seller;
+            _sellerFileTime = SellerFileTime();
             Directory.CreateDirectory(Path.Combine(km.AppDataFolder, "ebay"));
             // The eBay data files (description template, site list) ship with the program; a data
             // folder without them gets a copy.
@@ -178,8 +178,7 @@ namespace Valrovex.CommLib
         /// </summary>
         public void RefreshSellerIfNeeded()
         {
-            string sellerFile = Path.Combine(_km.AppDataFolder, "Store", "Seller.json");
-            DateTime saved = File.Exists(sellerFile) ? File.GetLastWriteTime(sellerFile) : DateTime.MinValue;
+            DateTime saved = SellerFileTime();
             if (saved != _sellerFileTime)
             {
                 _sellerFileTime = saved;
@@ -187,7 +186,13 @@ namespace Valrovex.CommLib
                 ReadEbaySetup();
             }
         }
-        private DateTime _sellerFileTime = DateTime.MinValue;
+        private DateTime _sellerFileTime;
+
+        private DateTime SellerFileTime()
+        {
+            string sellerFile = Path.Combine(_km.AppDataFolder, "Store", "Seller.json");
+            return File.Exists(sellerFile) ? File.GetLastWriteTime(sellerFile) : DateTime.MinValue;
+        }
 
         #region TRADING CALLS
 
