@@ -21,7 +21,7 @@ namespace Valrovex.Pelritix
     using log4net;
     using PelritixLib;
     using System.Reflection;
-    using StartSetup;
+    using Valrovex.StartSetup;
     /// <summary>
     /// Holds the databases, managers and web clients of the application. The constructor opens all
     /// of them; the workers start only in StartWorkers.

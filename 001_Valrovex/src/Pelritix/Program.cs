@@ -65,12 +65,12 @@ namespace Valrovex.Pelritix
                 {
                     if (MCHelpers.IsProProduct(mcMain.seller)) // Vault
                     {
-                        StartSetup.SplashScreenPro splashScreen = new SplashScreenPro();
+                        SplashScreenPro splashScreen = new SplashScreenPro();
                         splashScreen.ShowDialog();
                     }
                     else  // Pelritix
                     {
-                        StartSetup.SplashScreen splashScreen = new SplashScreen();
+                        SplashScreen splashScreen = new SplashScreen();
                         splashScreen.ShowDialog();
                     }
 
@@ -105,7 +105,7 @@ namespace Valrovex.Pelritix
                 }
                 catch(Exception)
                 {
-                    throw new Exception(""); // too late
+                    throw; // too late
                 }
             }
         }
