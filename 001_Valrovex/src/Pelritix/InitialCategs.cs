@@ -74,7 +74,6 @@ namespace Valrovex.Pelritix
 
         private void checkedListBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // ItemCheck reads the category through this index rather than e.Index.
             _idxCurCateg = checkedListBox1.SelectedIndex;
             Category ct = (Category)checkedListBox1.Items[_idxCurCateg];
 
@@ -85,7 +84,7 @@ namespace Valrovex.Pelritix
         {
             if (!_user)
                 return;
-            Category ct = (Category)checkedListBox1.Items[_idxCurCateg];
+            Category ct = (Category)checkedListBox1.Items[e.Index];
             // ItemCheck fires before the state changes, so the new state is the opposite of the
             // current one.
             ct.Active = !checkedListBox1.GetItemChecked(e.Index);
