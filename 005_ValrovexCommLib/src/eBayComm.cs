@@ -775,6 +775,7 @@ namespace Valrovex.CommLib
                             using (var t = _mcComm.dbMan.GetTransaction())
                             {
                                 _mcComm.dbMan.kdbCards.UpdateCardStatus(ebcItem.card.guid, "EBF", ebcItem.card.storeBox, ebcItem.card.SaleStatus, t);
+                                _mcComm.dbMan.EndTransaction(t);
                             }
                             eBayTasksWithReviewAnnotations.Add(task);
                         }
@@ -864,6 +865,7 @@ namespace Valrovex.CommLib
                             using (var t = _mcComm.dbMan.GetTransaction())
                             {
                                 _mcComm.dbMan.kdbCards.UpdateCardStatus(ebcItem.card.guid, "EBA", ebcItem.card.storeBox, ebcItem.card.SaleStatus, t);
+                                _mcComm.dbMan.EndTransaction(t);
                             }
                             eBayTasksWithReviewAnnotations.Add(task);
                         }
@@ -953,6 +955,7 @@ namespace Valrovex.CommLib
                             using (var t = _mcComm.dbMan.GetTransaction())
                             {
                                 _mcComm.dbMan.kdbCards.UpdateCardStatus(ebcItem.card.guid, "EBF", ebcItem.card.storeBox, ebcItem.card.SaleStatus, t);
+                                _mcComm.dbMan.EndTransaction(t);
                             }
                             eBayTasksWithReviewAnnotations.Add(task);
                         }
@@ -1044,6 +1047,7 @@ namespace Valrovex.CommLib
                             using (var t = _mcComm.dbMan.GetTransaction())
                             {
                                 _mcComm.dbMan.kdbCards.UpdateCardStatus(ebcItem.card.guid, "EBA", ebcItem.card.storeBox, ebcItem.card.SaleStatus, t);
+                                _mcComm.dbMan.EndTransaction(t);
                             }
                             eBayTasksWithReviewAnnotations.Add(task);
                         }
@@ -1796,8 +1800,7 @@ namespace Valrovex.CommLib
         /// <summary>
         /// Sends bulk fixed-price adds. Items rejected because their UUID was already used or the
         /// item had ended are retried as bulk relists. Relist successes are copied onto the
-        /// original results. Any UUIDAlreadyUsed error still left is then counted as success, with
-        /// a 30-day FIXED listing window starting now.
+        /// original results; an item whose relist failed stays in error.
         /// </summary>
         private List<NL.BulkDataExchangeItemValidation> SmartAddFixed_New(eBayCard[] ebcs, NL.BulkDataExchangeRequestsType AFPItem, string taskId, int siteCode)
         {
@@ -1861,37 +1864,12 @@ namespace Valrovex.CommLib
                     }
                 }
 
-                foreach (var itemFix in result)
-                {
-                    if (itemFix.BulkDataExchangeResponseTypeValue == NL.BulkDataExchangeItemValidation.BulkDataExchangeResponseType.Error)
-                    {
-                        if (itemFix.Error == eBaySpecialError.UUIDAlreadyUsed)
-                        {
-                            itemFix.Error = eBaySpecialError.None;
-                            itemFix.BulkDataExchangeResponseTypeValue = NL.BulkDataExchangeItemValidation.BulkDataExchangeResponseType.Success;
-                            bool found = false;
-                            for (int i = 0; !found && i < ebcs.Length; i++)
-                            {
-                                if (ebcs[i].CardGuid == itemFix.CardGuid)
-                                {
-                                    ebcs[i].status = "FIXED";
-                                    ebcs[i]._eB_Start = DateTime.Now;
-                                    ebcs[i]._dtModif = DateTime.Now;
-                                    ebcs[i]._eB_End = DateTime.Now.AddDays(30);
-
-                                    found = true;
-                                }
-                            }
-                        }
-                    }
-                }
             }
 
             return result;
         }
         /// <summary>
-        /// Auction counterpart of SmartAddFixed_New. Leftover UUIDAlreadyUsed errors become AUCTION
-        /// listings with a 30-day window.
+        /// Auction counterpart of SmartAddFixed_New.
         /// </summary>
         private List<NL.BulkDataExchangeItemValidation> SmartAddAuction_New(eBayCard[] ebcs, NL.BulkDataExchangeRequestsType AFPItem, string taskId, int siteCode)
         {
@@ -1952,30 +1930,6 @@ namespace Valrovex.CommLib
                     }
                 }
 
-                foreach (var itemAuc in result)
-                {
-                    if (itemAuc.BulkDataExchangeResponseTypeValue == NL.BulkDataExchangeItemValidation.BulkDataExchangeResponseType.Error)
-                    {
-                        if (itemAuc.Error == eBaySpecialError.UUIDAlreadyUsed)
-                        {
-                            itemAuc.Error = eBaySpecialError.None;
-                            itemAuc.BulkDataExchangeResponseTypeValue = NL.BulkDataExchangeItemValidation.BulkDataExchangeResponseType.Success;
-                            bool found = false;
-                            for (int i = 0; !found && i < ebcs.Length; i++)
-                            {
-                                if (ebcs[i].CardGuid == itemAuc.CardGuid)
-                                {
-                                    ebcs[i].status = "AUCTION";
-                                    ebcs[i]._eB_Start = DateTime.Now;
-                                    ebcs[i]._dtModif = DateTime.Now;
-                                    ebcs[i]._eB_End = DateTime.Now.AddDays(30);
-
-                                    found = true;
-                                }
-                            }
-                        }
-                    }
-                }
             }
 
             return result;
