@@ -431,15 +431,18 @@ namespace Valrovex.Pelritix
 			else if (_action == "Email")
 			{
 				// The email step writes score 20 only if the stored KrcScore is below 20, so a
-				// seller already at 40 is never lowered.
-				if (await ValidateLogin() && _mcMain.km.Ini.ReadInt(ResNames.I_SETUP, "KrcScore", 0) < journeyScore) // Email validation
+				// seller already at 40 is never lowered; an accepted login always goes on.
+				if (await ValidateLogin()) // Email validation
 				{
-					var attrs = new Dictionary<string, string>();
-					attrs.Add("KRC_JOURNEY_SCORE", "20");
-					attrs.Add("KRC_JOURNEY_DATE_UPDATED", DateTime.Now.ToString("yyyy-MM-dd"));
-					Task.Run(() => _mcMain.seller.apiCallService.UpdateContactAttributesAsync(_mcMain.seller.AccountEmail, attrs));
-					_mcMain.km.Ini.Write(ResNames.I_SETUP, "KrcScore", journeyScore.ToString());
-					_mcMain.km.Ini.Save();
+					if (_mcMain.km.Ini.ReadInt(ResNames.I_SETUP, "KrcScore", 0) < journeyScore)
+					{
+						var attrs = new Dictionary<string, string>();
+						attrs.Add("KRC_JOURNEY_SCORE", "20");
+						attrs.Add("KRC_JOURNEY_DATE_UPDATED", DateTime.Now.ToString("yyyy-MM-dd"));
+						Task.Run(() => _mcMain.seller.apiCallService.UpdateContactAttributesAsync(_mcMain.seller.AccountEmail, attrs));
+						_mcMain.km.Ini.Write(ResNames.I_SETUP, "KrcScore", journeyScore.ToString());
+						_mcMain.km.Ini.Save();
+					}
 					LoadNextStep();
 				}
 			}

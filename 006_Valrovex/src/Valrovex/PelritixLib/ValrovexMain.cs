@@ -84,15 +84,19 @@ namespace Valrovex.PelritixLib
             CreateDirectorySecurity();
             foreach (string folder in new[] { AppDataFolder, LogFolder, ImagesFolder, ImageCacheFolder, dbFolder, Path.Combine(AppDataFolder, "dict") })
                 Directory.CreateDirectory(folder, DirectorySecurity);
-            // The query and report files shipped in the program's Reports folder go to the data
-            // folder's Reports on first start, where the screens read them (as the setup laid them).
-            string reports = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Reports");
-            if (Directory.Exists(reports))
-                foreach (string f in Directory.GetFiles(reports))
-                {
-                    string dest = Path.Combine(Directory.CreateDirectory(Path.Combine(AppDataFolder, "Reports"), DirectorySecurity).FullName, Path.GetFileName(f));
-                    if (!File.Exists(dest)) File.Copy(f, dest);
-                }
+            // The query and report files shipped in the program's Reports folder (and the store
+            // setup pages of Store, the banners) go to the data folder's same-named folder on first
+            // start, where the screens read them (as the setup laid them).
+            foreach (string shipped in new[] { "Reports", "Store", "banners" })
+            {
+                string reports = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, shipped);
+                if (Directory.Exists(reports))
+                    foreach (string f in Directory.GetFiles(reports))
+                    {
+                        string dest = Path.Combine(Directory.CreateDirectory(Path.Combine(AppDataFolder, shipped), DirectorySecurity).FullName, Path.GetFileName(f));
+                        if (!File.Exists(dest)) File.Copy(f, dest);
+                    }
+            }
 
             StartLog();
 

@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Valrovex.PelritixLib;
+using Valrovex.PelritixUILib;
+
+namespace Valrovex.Pelritix
+{
+    /// <summary>
+    /// StartSetup's auto-answer panel: whether offers are answered by rules, and the rules (price
+    /// range, percent of the asked price under which an offer is declined and from which it is
+    /// accepted). The panel edits copies, so the seller's rules change only once validated.
+    /// </summary>
+    public class AcceptDecline : UserControl
+    {
+        private BindingList<AutoAnswerRule> _rules;
+        private CheckBox chkUseRules;
+        private DataGridView grdRules;
+
+        public AcceptDecline(List<AutoAnswerRule> rules)
+        {
+            InitializeComponent();
+            _rules = new BindingList<AutoAnswerRule>(rules.Select(r => r.Copy()).ToList());
+            grdRules.AutoGenerateColumns = false;
+            LanguageManager lm = LanguageManager.Instance;
+            string[,] cols = {
+                { "txtPriceFrom", lm.GetAppText("AAFrom"), "t", "100", "r" },
+                { "txtPriceTo", lm.GetAppText("AATo"), "t", "100", "r" },
+                { "txtPcntDecline", lm.GetAppText("AADecline"), "t", "100", "r" },
+                { "txtPcntAccept", lm.GetAppText("AAAccept"), "t", "100", "r" },
+                { "Remark", "", "t", "400", "" } };
+            ValrovexUIHelper.InitializeGridColunms(grdRules, cols);
+            grdRules.Columns[4].ReadOnly = true;
+            grdRules.DataSource = _rules;
+        }
+
+        public bool UseAutoRules
+        {
+            get { return chkUseRules.Checked; }
+            set { chkUseRules.Checked = value; }
+        }
+
+        public AutoAnswerRule[] GetAARules()
+        {
+            grdRules.EndEdit();
+            return _rules.Where(r => r.Validate()).Select(r => r.Copy()).ToArray();
+        }
+
+        private void InitializeComponent()
+        {
+            this.chkUseRules = new CheckBox();
+            this.grdRules = new DataGridView();
+            ((ISupportInitialize)(this.grdRules)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // chkUseRules
+            // 
+            this.chkUseRules.AutoSize = true;
+            this.chkUseRules.Location = new Point(10, 5);
+            this.chkUseRules.Name = "chkUseRules";
+            this.chkUseRules.TabIndex = 0;
+            this.chkUseRules.Text = "@AAUse";
+            // 
+            // grdRules
+            // 
+            this.grdRules.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.grdRules.AllowUserToAddRows = true;
+            this.grdRules.AllowUserToDeleteRows = true;
+            this.grdRules.BorderStyle = BorderStyle.None;
+            this.grdRules.Location = new Point(10, 30);
+            this.grdRules.Name = "grdRules";
+            this.grdRules.Size = new Size(880, 160);
+            this.grdRules.TabIndex = 1;
+            // 
+            // AcceptDecline
+            // 
+            this.AutoScaleDimensions = new SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.Controls.Add(this.chkUseRules);
+            this.Controls.Add(this.grdRules);
+            this.Name = "AcceptDecline";
+            this.Size = new Size(900, 200);
+            ((ISupportInitialize)(this.grdRules)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}
