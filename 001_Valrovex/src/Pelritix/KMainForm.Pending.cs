@@ -23,6 +23,7 @@ namespace Valrovex.Pelritix
 		}
 
 		public ContextMenuStrip CardMenu { get { throw Pending(); } }
+		public event EventHandler OffersReceived;
 
 		private static Exception Pending() { return new NotImplementedException("KMainForm.cs is not in the build yet"); }
 
