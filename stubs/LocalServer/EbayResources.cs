@@ -88,15 +88,15 @@ namespace LocalServer
 
         public void LoadSetUp(string file) { SetUp = Normalize(XElement.Load(file)); }
 
-        /// <summary>A buyer buys one of the listings: the order is paid at once; GetOrders then gives it.</summary>
-        public string Buy(string itemId, string buyer, string paymentMethod = "PayPal", decimal shipping = 0)
+        /// <summary>A buyer buys one of the listings (at the given time, default now): the order is paid at once; GetOrders then gives it.</summary>
+        public string Buy(string itemId, string buyer, string paymentMethod = "PayPal", decimal shipping = 0, DateTime? at = null)
         {
             lock (_lock)
             {
                 var l = Listings.FirstOrDefault(x => x.ItemID == itemId);
                 if (l == null || l.Ended) throw new InvalidOperationException("no active listing " + itemId);
                 var price = l.Item.Element(E + "StartPrice");
-                var now = DateTime.UtcNow;
+                var now = at ?? DateTime.UtcNow;
                 var o = new Order
                 {
                     OrderID = itemId + "-" + (_nextNumber++), TransactionID = (_nextNumber++).ToString(), BuyerUserID = buyer,
