@@ -140,5 +140,22 @@ namespace Valrovex.Tests
             Assert.NotNull(sold.Shipped);
             Assert.Contains("LX123456789CA", sold.Tracking.ToString());
         }
+
+        [Fact]
+        public void GetOrders_LongWindowIsCappedAtFiveDays_AndAFailedWindowIsAskedAgain()
+        {
+            DateTime from = DateTime.UtcNow.AddDays(-30);
+            _ke.GetOrders_New(from, new eBayComm(_mc, _ke));
+            var sent = _ebay.Requests.Last(r => r.Name.LocalName == "GetOrdersRequest");
+            DateTime modFrom = (DateTime)sent.Element(E.E + "ModTimeFrom"), modTo = (DateTime)sent.Element(E.E + "ModTimeTo");
+            Assert.Equal(from.AddMinutes(-2), modFrom.ToUniversalTime(), TimeSpan.FromSeconds(1));
+            Assert.Equal(TimeSpan.FromDays(5), modTo - modFrom);
+            DateTime saved = _mc.ebayDB.ReadLastGetOrdersUtc();
+            Assert.Equal(modTo.ToUniversalTime(), saved, TimeSpan.FromSeconds(1));
+
+            KeBayConsts.TradingApiUrl = "http://127.0.0.1:1/ws/api.dll";
+            _ke.GetOrders_New(saved, new eBayComm(_mc, _ke));
+            Assert.Equal(saved, _mc.ebayDB.ReadLastGetOrdersUtc());
+        }
     }
 }
