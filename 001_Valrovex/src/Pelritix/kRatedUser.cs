@@ -27,7 +27,7 @@ namespace Valrovex.Pelritix
         public kRatedUser()
         {
             _name = new LinkLabel { AutoSize = true, Dock = DockStyle.Left };
-            _star = new Label { AutoSize = true, Dock = DockStyle.Left, Font = CreateCustomFont(10), ForeColor = Color.DarkOrange };
+            _star = new Label { Width = 16, Dock = DockStyle.Left, TextAlign = ContentAlignment.MiddleCenter, Font = CreateCustomFont(10), ForeColor = Color.DarkOrange };
             _rating = new Label { AutoSize = true, Dock = DockStyle.Left };
             // Docked left in reverse order: name, star, rating.
             Controls.Add(_rating);

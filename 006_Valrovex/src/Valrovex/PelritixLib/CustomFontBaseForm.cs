@@ -16,13 +16,16 @@ namespace Valrovex.PelritixLib {
             // The font file must sit next to the executable; a missing file makes the static
             // constructor throw and the type unusable.
             _privateFonts.AddFontFile($"{path}\\Valrovex.ttf");
+            // Fonts are made from the family's name: under Mono (libgdiplus) a font made from the
+            // private family object draws no glyph and has no height, while the same name finds the
+            // installed copy of the icon font.
         }
 
         public static Font CreateStaticCustomFont(float emSize, FontStyle style, GraphicsUnit unit, byte gdiCharSet)
         {
             // Each call returns a new Font the caller owns and must dispose; the base form does
             // not track it.
-            return new Font(_privateFonts.Families[0], emSize, style, unit, gdiCharSet);
+            return new Font(_privateFonts.Families[0].Name, emSize, style, unit, gdiCharSet);
         }
         /// <summary>
         /// Only one custom font is held per form; creating another disposes the previous one, so
@@ -33,7 +36,7 @@ namespace Valrovex.PelritixLib {
                 _customFont.Dispose();
             }
 
-            _customFont = new System.Drawing.Font(_privateFonts.Families[0], emSize, style, unit, gdiCharSet);
+            _customFont = new System.Drawing.Font(_privateFonts.Families[0].Name, emSize, style, unit, gdiCharSet);
             return _customFont;
         }
         protected Font CreateCustomFont(float emSize, FontStyle style) {
@@ -41,7 +44,7 @@ namespace Valrovex.PelritixLib {
                 _customFont.Dispose();
             }
 
-            _customFont = new System.Drawing.Font(_privateFonts.Families[0], emSize, style);
+            _customFont = new System.Drawing.Font(_privateFonts.Families[0].Name, emSize, style);
             return _customFont;
         }
         protected Font CreateCustomFont(float emSize) {
@@ -49,7 +52,7 @@ namespace Valrovex.PelritixLib {
                 _customFont.Dispose();
             }
 
-            _customFont = new System.Drawing.Font(_privateFonts.Families[0], emSize);
+            _customFont = new System.Drawing.Font(_privateFonts.Families[0].Name, emSize);
             return _customFont;
         }
 

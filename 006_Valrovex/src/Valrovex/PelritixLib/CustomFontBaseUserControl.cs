@@ -16,6 +16,9 @@ namespace Valrovex.PelritixLib {
             var path = System.Windows.Forms.Application.StartupPath;
             // The font file must exist in the startup folder or the static constructor throws.
             _privateFonts.AddFontFile($"{path}\\Valrovex.ttf");
+            // Fonts are made from the family's name: under Mono (libgdiplus) a font made from the
+            // private family object draws no glyph and has no height, while the same name finds the
+            // installed copy of the icon font.
         }
 
         /// <summary>
@@ -28,7 +31,7 @@ namespace Valrovex.PelritixLib {
                 _customFont.Dispose();
             }
 
-            _customFont = new System.Drawing.Font(_privateFonts.Families[0], emSize, style, unit, gdiCharSet);
+            _customFont = new System.Drawing.Font(_privateFonts.Families[0].Name, emSize, style, unit, gdiCharSet);
             return _customFont;
         }
         protected Font CreateCustomFont(float emSize) {
@@ -36,7 +39,7 @@ namespace Valrovex.PelritixLib {
                 _customFont.Dispose();
             }
 
-            _customFont = new System.Drawing.Font(_privateFonts.Families[0], emSize);
+            _customFont = new System.Drawing.Font(_privateFonts.Families[0].Name, emSize);
             return _customFont;
         }
 
