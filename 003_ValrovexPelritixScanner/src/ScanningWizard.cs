@@ -108,14 +108,13 @@ namespace Valrovex.Pelritix.Scanner
             ini.Save();
             log.Info("Start " + mode + " scanner " + (ss.UseTwain ? ss._currentDeviceVintasoft.ToString() : "none") + (ss.exportToFile != null ? " export to " + ss.exportToFile.DestinationFolder : ""));
 
-            // The mode's screen (ScanFlatbed, ScanAutoFeed or PhotoImport), when this build has it.
-            Type screenType = GetType().Assembly.GetType(GetType().Namespace + "." + (rbAutoFeed.Checked ? "ScanAutoFeed" : rbPhoto.Checked ? "PhotoImport" : "ScanFlatbed"));
-            if (screenType == null)
-            {
-                ValrovexUIHelper.MsgBoxWarn(mode);
-                return;
-            }
-            Form screen = (Form)Activator.CreateInstance(screenType, _mcScan);
+            Form screen;
+            if (rbAutoFeed.Checked)
+                screen = new ScanAutoFeed(_mcScan);
+            else if (rbPhoto.Checked)
+                screen = new PhotoImport(_mcScan);
+            else
+                screen = new ScanFlatbed(_mcScan);
             Hide();
             screen.ShowDialog();
             screen.Dispose();
