@@ -194,7 +194,26 @@ namespace Valrovex.Helpers
         {
             // The current process is included in the count, so more than one means another
             // instance is running.
-            return Process.GetProcessesByName(Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location)).Count() > 1;
+            string exe = Path.GetFileName(Assembly.GetEntryAssembly().Location);
+            return Process.GetProcessesByName(Path.GetFileNameWithoutExtension(exe)).Count() > 1
+                || Process.GetProcesses().Count(p => IsMonoHostOf(p, exe)) > 1;
+        }
+
+        /// <summary>
+        /// Under Mono the program runs inside the mono host: its process bears the host's name and
+        /// the program is an argument on the host's command line (read from /proc).
+        /// </summary>
+        private static bool IsMonoHostOf(Process p, string exe)
+        {
+            try
+            {
+                string[] args = File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0');
+                return Path.GetFileName(args[0]).StartsWith("mono") && args.Skip(1).Any(a => Path.GetFileName(a) == exe);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         public static void SendFirstProProductAccessNotification(MCMain mcMain)
