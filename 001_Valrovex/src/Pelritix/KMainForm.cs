@@ -332,10 +332,8 @@ namespace Valrovex.Pelritix
 			this.menuStrip1.Visible = false;
 			if (_dbMan == null)
 			{
-				_dbMan = new DBManager(_km);
+				_dbMan = _mcMain.dbMan;
 			}
-			_mcMain.dbMan = _dbMan;
-			_dbMan.OpenDatabase(_mcMain.CardFreeTextSearcher, _mcMain.commDbMan, true);
 
 			if (_mcMain.EBayDB.SpecialUpdate == 6)
             {
@@ -347,6 +345,7 @@ namespace Valrovex.Pelritix
 			{
 				using (InitialCategs ic = new InitialCategs(_mcMain))
 				{
+					ic.ShowDialog();
 					DBUpdater.ExecuteNonQuery("INSERT INTO [Version] ([Genre], [Valeur]) VALUES ( 'CATEGS', '1');", _mcMain.dbMan.SqlCnx);
 				}
 			}
