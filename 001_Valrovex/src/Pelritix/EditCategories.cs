@@ -479,7 +479,7 @@ namespace Valrovex.Pelritix
 		{
 			if (_user)
 			{
-				Category category = (Category)checkedListBox1.Items[_idxCurCateg];
+				Category category = (Category)checkedListBox1.Items[e.Index];
 				// ItemCheck fires before the check state changes, so GetItemChecked still returns
 				// the old state.
 				category.Active = !checkedListBox1.GetItemChecked(e.Index);

@@ -105,11 +105,11 @@ namespace Valrovex.Pelritix
 						if (ebayCard != null)
 						{
 							// SKU key is "KRZ=" plus the dbId in upper-case hex, e.g. dbId 255
-							// gives "KRZ=FF". Matching upper-cases both sides and takes the first
-							// hit.
+							// gives "KRZ=FF". The SKU ends with the key, so KRZ=F does not match
+							// KRZ=FF; matching upper-cases both sides and takes the first hit.
 							string cardSku = "KRZ=" + ebayCard.card.dbId.ToString("X");
 
-							SellerItemResponse eBayItems = listEbayCards.Where(p => p.SKU.ToUpper().Contains(cardSku.ToUpper())).FirstOrDefault();
+							SellerItemResponse eBayItems = listEbayCards.Where(p => p.SKU.ToUpper().EndsWith(cardSku.ToUpper())).FirstOrDefault();
 							// No active listing: the card goes back to RDY and a FIXED or AUCTION
 							// listing status becomes NOT.
 							if (eBayItems == null)

@@ -617,11 +617,16 @@ namespace Valrovex.Pelritix
                     // The remaining allowance goes to cards in array order. For example, with can
                     // = 3 and five eligible cards, the first three are listed and the last two
                     // revert to BUY (buy-now price above zero) or RDY. Excluded duplicates revert
-                    // the same way.
-                    if (can > 0 && (!ecard.possibleDuplicate || !chkExclDups.Checked))
+                    // the same way. A recent SOON card is already in total, so it keeps its place
+                    // without taking from the allowance again.
+                    bool counted = eBayStatus.IsEbaySoonFixedAuctionStatus(ecard.status, Util.ParseDTO(ecard.DtModif));
+                    if ((counted || can > 0) && (!ecard.possibleDuplicate || !chkExclDups.Checked))
                     {
-                        eBayCntNew++;
-                        can--;
+                        if (!counted)
+                        {
+                            eBayCntNew++;
+                            can--;
+                        }
                     }
                     else
                     {

@@ -93,6 +93,15 @@ namespace Valrovex.PelritixLib
                     string dest = Path.Combine(Directory.CreateDirectory(Path.Combine(AppDataFolder, "Reports"), DirectorySecurity).FullName, Path.GetFileName(f));
                     if (!File.Exists(dest)) File.Copy(f, dest);
                 }
+            // The dict files shipped in the program's dict folder (categories, lists, field tips)
+            // go to the data folder's dict when missing, as BelvonoEbay does with its ebay folder.
+            string dict = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dict");
+            if (Directory.Exists(dict))
+                foreach (string f in Directory.GetFiles(dict))
+                {
+                    string dest = Path.Combine(AppDataFolder, "dict", Path.GetFileName(f));
+                    if (!File.Exists(dest)) File.Copy(f, dest);
+                }
 
             StartLog();
 
