@@ -858,7 +858,7 @@ namespace Valrovex.Pelritix {
 
 		private void rebuildTree() {
 			// This call empties the list, so each new location is inserted only once.
-			List<string> list = _mcMain.dbMan.kdbLocations.getNewLocationsThenClear();
+			string[] list = _mcMain.dbMan.kdbLocations.getNewLocationsThenClear();
 			foreach (string sbLocation in list) {
 				StorageBox sb = new StorageBox();
 				sb.SBLocation = sbLocation;
