@@ -156,6 +156,7 @@ namespace Valrovex
             this.chkexportSLDAndSHP = new System.Windows.Forms.CheckBox();
             this.chkRenameLabel = new System.Windows.Forms.RadioButton();
             this.chkRenameLocation = new System.Windows.Forms.RadioButton();
+            this.groupBoxRenameOptions = new System.Windows.Forms.GroupBox();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.numStart = new System.Windows.Forms.NumericUpDown();
@@ -239,7 +240,7 @@ namespace Valrovex
             // 
             this.chkRenameLabel.AutoSize = true;
             this.chkRenameLabel.BackColor = System.Drawing.SystemColors.Control;
-            this.chkRenameLabel.Location = new System.Drawing.Point(65, 108);
+            this.chkRenameLabel.Location = new System.Drawing.Point(5, 30);
             this.chkRenameLabel.Name = "chkRename";
             this.chkRenameLabel.Size = new System.Drawing.Size(419, 17);
             this.chkRenameLabel.TabIndex = 47;
@@ -250,12 +251,21 @@ namespace Valrovex
             // 
             this.chkRenameLocation.AutoSize = true;
             this.chkRenameLocation.BackColor = System.Drawing.SystemColors.Control;
-            this.chkRenameLocation.Location = new System.Drawing.Point(65, 85);
+            this.chkRenameLocation.Location = new System.Drawing.Point(5, 7);
             this.chkRenameLocation.Name = "chkRename";
             this.chkRenameLocation.Size = new System.Drawing.Size(419, 17);
             this.chkRenameLocation.TabIndex = 48;
             this.chkRenameLocation.Text = "Rename images as Location(SKU)";
             this.chkRenameLocation.UseVisualStyleBackColor = false;
+            // 
+            // groupBoxRenameOptions: the rename choices are a radio group of their own, apart
+            // from rbCopy/rbDataOnly.
+            // 
+            this.groupBoxRenameOptions.Controls.Add(this.chkRenameLocation);
+            this.groupBoxRenameOptions.Controls.Add(this.chkRenameLabel);
+            this.groupBoxRenameOptions.Location = new System.Drawing.Point(60, 78);
+            this.groupBoxRenameOptions.Name = "groupBoxRenameOptions";
+            this.groupBoxRenameOptions.Size = new System.Drawing.Size(430, 50);
             // 
             // label1
             // 
@@ -307,8 +317,7 @@ namespace Valrovex
             this.Controls.Add(this.numStart);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label1);
-            this.Controls.Add(this.chkRenameLocation);
-            this.Controls.Add(this.chkRenameLabel);
+            this.Controls.Add(this.groupBoxRenameOptions);
             this.Controls.Add(this.chkexportSLDAndSHP);
             this.Controls.Add(this.rbDataOnly);
             this.Controls.Add(this.btnExport);

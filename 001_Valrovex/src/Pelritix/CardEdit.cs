@@ -496,6 +496,10 @@ namespace Valrovex.Pelritix
                 case "ExpData":
                     ExportData();
                     break;
+                case "Img2Clip":
+                    if (imageBoxRecto.Image != null)
+                        Clipboard.SetImage(imageBoxRecto.Image);
+                    break;
             }
         }
 
@@ -1149,7 +1153,7 @@ namespace Valrovex.Pelritix
             }
             else if (c.SaleStatus == CardStatuses.RDY && !c.BasicDocumentation())
             {
-                c.SaleStatus = _mcMain.IsDocumentor ? CardStatuses.ASK : CardStatuses.DOC;
+                c.SaleStatus = _IsDocumenter ? CardStatuses.ASK : CardStatuses.DOC;
                 ret = true;
             }
             return ret;
@@ -1221,7 +1225,7 @@ namespace Valrovex.Pelritix
                 // rest of the row stays editable.
                 if( _cards[cardIndex].ActualSaleStatus == CardStatuses.EBA || _cards[cardIndex].ActualSaleStatus == CardStatuses.EBF )
                 {
-                    gridCards[22, row.Index].ReadOnly=true;// soldprice
+                    gridCards[23, row.Index].ReadOnly=true;// soldprice
                 }
             }
         }

@@ -548,12 +548,13 @@ namespace Valrovex.Pelritix
                     }
                 }
             }
-            // Worked example with 250 groups: pages/100 is 2, so the last page index is 2 and the
-            // label reads "Page x of 3". nextPage stays enabled only while _curPage is below 2.
+            // Worked example with 250 groups: (pages-1)/100 is 2, so the last page index is 2 and
+            // the label reads "Page x of 3"; 200 groups make 2 pages. nextPage stays enabled only
+            // while _curPage is below the last index.
             _curPage = page;
-            nextPage.Enabled = _curPage < pages / 100;
+            nextPage.Enabled = _curPage < (pages - 1) / 100;
             prevPage.Enabled = _curPage > 0;
-            labelPage.Text = string.Format("Page {0} of {1}", _curPage + 1, (pages / 100) + 1);
+            labelPage.Text = string.Format("Page {0} of {1}", _curPage + 1, ((pages - 1) / 100) + 1);
             cmdg.Dispose();
 
             flowLayoutPanel1.ResumeLayout();
