@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Valrovex.Pelritix;
+using Valrovex.PelritixLib;
+using Xunit;
+
+namespace Valrovex.Tests
+{
+    // The data folder is a process-wide setting: these tests run apart from the others.
+    [CollectionDefinition("CardScreens", DisableParallelization = true)]
+    public class CardScreensCollection { }
+
+    /// <summary>
+    /// The card screens' jobs on MCMain over a new temporary data folder: moving cards to another
+    /// box, exporting a location, saved queries.
+    /// </summary>
+    [Collection("CardScreens")]
+    public class CardScreensTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-cards-" + Guid.NewGuid().ToString("N"));
+        private readonly MCMain _mcMain;
+
+        public CardScreensTests()
+        {
+            Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, _dir);
+            _mcMain = new MCMain(new ValrovexMain("Pelritix", "Tests"));
+        }
+
+        public void Dispose()
+        {
+            _mcMain.Dispose();
+            _mcMain.dbMan.CloseDatabase();
+            Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, null);
+            try { Directory.Delete(_dir, true); } catch { }
+        }
+
+        private static T F<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+        private static void Click(object form, string handler) => form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+
+        /// <summary>
+        /// Cards stored at a location, with their images, in the order of the positions given.
+        /// </summary>
+        private List<Card> Insert(string location, string description, params int[] positions)
+        {
+            foreach (int p in positions)
+            {
+                var c = new Card { category = "Hockey", quality = "A", year = 1990, product = "Upper Deck", description = description + p };
+                c.storeBox = new StorageBox { SBLocation = location, position = p };
+                c.SaleStatus = CardStatuses.RDY;
+                Directory.CreateDirectory(Path.Combine(_mcMain.km.ImagesFolder, "2024"));
+                foreach (string side in new[] { "r", "v" })
+                    using (var bmp = new Bitmap(20, 30)) bmp.Save(Path.Combine(_mcMain.km.ImagesFolder, "2024", c.guid + side + ".jpg"));
+                _mcMain.dbMan.kdbCards.InsertCard(c, "2024", null);
+            }
+            _mcMain.dbMan.kdbLocations.UpdateLocationsStats(new List<string> { location }, _mcMain.dbMan.kdbCards);
+            var cards = new List<Card>();
+            _mcMain.dbMan.kdbCards.GetCardsFromLocation(location, ref cards);
+            return cards;
+        }
+
+        [Fact]
+        public void MoveBox_PutsTheSelectedCardsAfterTheLastCardOfTheBoxChosen_AndRecountsBoth()
+        {
+            List<Card> cards = Insert("HK-A-1-1-A", "Gretzky", 0, 1, 2);
+            Insert("HK-B-2-1-C", "Lemieux", 5);
+            var view = new CardDetailsView(new FlowLayoutPanel(), new ContextMenuStrip());
+            view.SetCards(cards);
+            view.ActiveKrvds[0].Selected = true;
+            view.ActiveKrvds[2].Selected = true;
+
+            using (var mb = new MoveBox(_mcMain, view, new CardLocation { sb = cards[0].storeBox }, null))
+            {
+                F<TextBox>(mb, "txtHeader").Text = "b";
+                F<NumericUpDown>(mb, "nudNo").Value = 2;
+                F<TextBox>(mb, "txtSeparator").Text = "C";
+                Click(mb, "btnOk_Click");
+                Assert.Equal(DialogResult.OK, mb.DialogResult);
+            }
+
+            var there = new List<Card>();
+            _mcMain.dbMan.kdbCards.GetCardsFromLocation("HK-B-2-1-C", ref there);
+            Assert.Equal(new[] { "Lemieux5", "Gretzky0", "Gretzky2" }, there.Select(c => c.description));
+            Assert.Equal(new[] { 5, 6, 7 }, there.Select(c => c.storeBox.position));
+            Assert.Equal(3, _mcMain.dbMan.kdbLocations.GetCardLocation(there[0].storeBox).nRDY);
+            Assert.Equal(1, _mcMain.dbMan.kdbLocations.GetCardLocation(cards[1].storeBox).nRDY);
+        }
+
+        [Fact]
+        public void Export_OfALocation_WritesItsCsv_AndTheImagesNamedByLocation()
+        {
+            List<Card> cards = Insert("HK-A-1-1-A", "Gretzky", 0, 1);
+            string dest = Path.Combine(_dir, "export");
+            Directory.CreateDirectory(dest);
+            var model = new LocationExportModel { Nodes = new List<LocationExportNode> { new LocationExportNode { SheetName = "Hockey A0001", Cards = cards } } };
+
+            using (var export = new Export(_mcMain, model))
+            {
+                F<TextBox>(export, "txtDestBackup").Text = dest;
+                F<RadioButton>(export, "rbCopy").Checked = true;
+                F<RadioButton>(export, "chkRenameLocation").Checked = true;
+                Assert.True(F<RadioButton>(export, "rbCopy").Checked);
+                Click(export, "btnExport_Click");
+            }
+
+            string[] csv = File.ReadAllLines(Path.Combine(dest, "Hockey A0001.csv"));
+            Assert.StartsWith("Location,Category,", csv[0]);
+            Assert.StartsWith("HK-A-1-1-A-1,Hockey,A,1990,Upper Deck,", csv[2]);
+            Assert.EndsWith(Path.Combine(dest, "HK-A-1-1-A-001A.jpg") + "," + Path.Combine(dest, "HK-A-1-1-A-001B.jpg"), csv[2]);
+            Assert.Equal(4, Directory.GetFiles(dest, "*.jpg").Length);
+            Assert.Equal(dest, _mcMain.km.Ini.Read("EXPORT", "Dest", ""));
+        }
+
+        [Fact]
+        public void SavedQuery_BuiltSavedReloadedAndRun()
+        {
+            Insert("HK-A-1-1-B", "Orr", 0);
+            List<Card> gretzky = Insert("HK-A-1-1-A", "Gretzky", 0, 1);
+            Card old = gretzky[1];
+            old.year = 1975;
+            _mcMain.dbMan.kdbCards.UpdateCardInfos(old, false, null, null);
+
+            using (var qb = new QueryBuilder(_mcMain, null, null))
+            {
+                ListBox fields = F<ListBox>(qb, "lstQryFlds");
+                fields.SelectedItem = fields.Items.Cast<QueryField>().First(f => f.FieldName == "Year");
+                F<ParamBetween>(qb, "paramBetween1").Params = new[] { "Is between", "1980", "1995" };
+                Click(qb, "btnAdd_Click");
+                fields.SelectedItem = fields.Items.Cast<QueryField>().First(f => f.FieldName == "Description");
+                F<ParamLike>(qb, "paramLike1").Params = new[] { "Text starts with", "Gret" };
+                Click(qb, "btnAdd_Click");
+                F<TextBox>(qb, "txtTitle").Text = "Gretzky of the eighties";
+                Click(qb, "btnSave_Click");
+            }
+
+            var lists = new QueryLists(Path.Combine(_mcMain.km.AppDataFolder, "Reports"));
+            List<Query> queries = lists.GetQueries();
+            Assert.Contains(queries, q => !q.IsCustom && q.title == "Cards ready for sale");
+            Query mine = queries.Single(q => q.IsCustom);
+            List<QueryElem> elems = lists.GetQueryElems(mine);
+            Assert.Equal("Year Is between 1980 and 1995 AND Description Text starts with Gret", string.Join(" ", elems));
+
+            var cmd = QueryElem.CreateSqlCommand(elems, _mcMain, "Id");
+            cmd.Connection = _mcMain.dbMan.SqlCnx;
+            Assert.Equal(new[] { gretzky[0].dbId }, _mcMain.dbMan.kdbCards.SelectCards(cmd));
+        }
+    }
+}
