@@ -84,10 +84,10 @@ namespace Valrovex.PelritixLib
             CreateDirectorySecurity();
             foreach (string folder in new[] { AppDataFolder, LogFolder, ImagesFolder, ImageCacheFolder, dbFolder, Path.Combine(AppDataFolder, "dict") })
                 Directory.CreateDirectory(folder, DirectorySecurity);
-            // The query and report files shipped in the program's Reports folder (and the store
-            // setup pages of Store, the banners) go to the data folder's same-named folder on first
-            // start, where the screens read them (as the setup laid them).
-            foreach (string shipped in new[] { "Reports", "Store", "banners" })
+            // The files shipped in the program's Reports (queries and reports), Store (the store
+            // setup pages), banners and dict (categories, lists, field tips) folders go to the data
+            // folder's same-named folder when missing, where the screens read them.
+            foreach (string shipped in new[] { "Reports", "Store", "banners", "dict" })
             {
                 string reports = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, shipped);
                 if (Directory.Exists(reports))
@@ -97,15 +97,6 @@ namespace Valrovex.PelritixLib
                         if (!File.Exists(dest)) File.Copy(f, dest);
                     }
             }
-            // The dict files shipped in the program's dict folder (categories, lists, field tips)
-            // go to the data folder's dict when missing, as BelvonoEbay does with its ebay folder.
-            string dict = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dict");
-            if (Directory.Exists(dict))
-                foreach (string f in Directory.GetFiles(dict))
-                {
-                    string dest = Path.Combine(AppDataFolder, "dict", Path.GetFileName(f));
-                    if (!File.Exists(dest)) File.Copy(f, dest);
-                }
 
             StartLog();
 
