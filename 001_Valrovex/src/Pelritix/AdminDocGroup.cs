@@ -205,7 +205,7 @@ namespace Valrovex.Pelritix
                         {
                             // This server error means the group is already documented, so the DONE
                             // step is skipped and approval goes ahead.
-                            if (_mcMain.wrt.GetLastError.IndexOf("GroupAlreadyDocumented") > 0)
+                            if (_mcMain.wrt.GetLastError.IndexOf("GroupAlreadyDocumented") > -1)
                             {
                                 IsDone = true;
                             }

@@ -292,7 +292,7 @@ namespace Valrovex.Pelritix {
                     cardEdit.DocumenterGroupId = grp.Id;
                     cardEdit.EditCards(cards);
                     cardEdit.Text = grp.Description;
-                    ((KMainForm)this.MdiParent).AddCardsChild(cardEdit, cards[0].recto.fileName, cards[0].recto.rotation, "DG");
+                    ((KMainForm)this.MdiParent).AddCardsChild(cardEdit, cards[0].recto.fileName, (int)cards[0].recto.rotation, "DG");
                 }
             }
         }
@@ -543,7 +543,7 @@ namespace Valrovex.Pelritix {
             grdYourGrp.Refresh();
         }
 
-        private async void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e) {
+        private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e) {
             if (BackGroupSBL.Count == 0) return;
             // Get the list to get the account data
             SortableBindingList<DocGroups> sbl = BackGroupSBL.Dequeue();
@@ -551,7 +551,7 @@ namespace Valrovex.Pelritix {
                 // Only groups without a seller are looked up. Each account is fetched once per
                 // form. A null result is cached as well, so a failed lookup is not repeated.
                 if (dg.SellerId == Guid.Empty) {
-                    WebDocGroup wdg = await _documentr.GetGroupDetails(dg.Id);
+                    WebDocGroup wdg = _documentr.GetGroupDetails(dg.Id).Result;
                     if (wdg != null) {
                         dg.SellerId = wdg.SellerAccountId;
                         WebAccount account = null;
@@ -559,7 +559,7 @@ namespace Valrovex.Pelritix {
                             account = _knowAccounts[wdg.SellerAccountId];
                         }
                         else {
-                            account = await _documentr.GetAccountDetails(wdg.SellerAccountId);
+                            account = _documentr.GetAccountDetails(wdg.SellerAccountId).Result;
                             _knowAccounts.Add(wdg.SellerAccountId, account);
                         }
                         if (account != null) {

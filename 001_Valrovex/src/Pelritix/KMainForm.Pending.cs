@@ -1,5 +1,5 @@
-// TEMPORARY (issue 13): stands in for KMainForm.cs and DocGroupManager.cs only until the screens
-// they open are in the build; MCMain and the screens are compiled against these members. Each class
+// TEMPORARY (issue 13): stands in for KMainForm.cs only until the screens
+// it opens are in the build; MCMain and the screens are compiled against these members. Each class
 // here is deleted when its real file comes in (delete its Remove line and the class below).
 // Nothing here runs the real window.
 using System;
@@ -46,12 +46,5 @@ namespace Valrovex.Pelritix
 		internal void ShowScanIcon() { throw Pending(); }
 		internal void ShowSalesIcons() { throw Pending(); }
 		internal void EditOrderDetails(Order o) { throw Pending(); }
-	}
-
-	public class DocGroupManager : Form
-	{
-		public DocGroupManager(MCMain mcMain) { throw new NotImplementedException("DocGroupManager.cs is not in the build yet"); }
-		internal void UpdateGroupWebStatus(CommTask ct) { throw new NotImplementedException(); }
-		internal void UpdateGroupDocCnt(Guid GrpId, int DocCnt) { throw new NotImplementedException(); }
 	}
 }

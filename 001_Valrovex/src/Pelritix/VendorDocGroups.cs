@@ -381,7 +381,7 @@ namespace Valrovex.Pelritix
             dtpFrom.Height = dtpTo.Height = 20;
         }
 
-        async private void backgroundWorker1_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        private void backgroundWorker1_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             if (BackGroupSBL.Count == 0)
             {
@@ -389,7 +389,7 @@ namespace Valrovex.Pelritix
             }
             foreach (DocGroups dg in BackGroupSBL)
             {
-                WebDocGroup wdg = await _mcMain.wrt.GetGroupDetails(dg.Id);
+                WebDocGroup wdg = _mcMain.wrt.GetGroupDetails(dg.Id).Result;
                 if (wdg != null)
                 {
                     backgroundWorker1.ReportProgress(0, wdg);
