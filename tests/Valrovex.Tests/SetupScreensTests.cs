@@ -1,0 +1,291 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using PelritixLib.HttpClientService;
+using Valrovex.CommLib;
+using Valrovex.DB;
+using Valrovex.Pelritix;
+using Valrovex.PelritixLib;
+using Valrovex.PelritixUILib;
+using Xunit;
+
+namespace Valrovex.Tests
+{
+    // The data folder and the web server's address are process-wide settings: these tests run apart.
+    [CollectionDefinition("SetupScreens", DisableParallelization = true)]
+    public class SetupScreensCollection { }
+
+    /// <summary>
+    /// The screens that talk to the program's web server, on MCMain over a new temporary data
+    /// folder, against the web stand-in: store setup, messages, offers, documentation groups.
+    /// </summary>
+    [Collection("SetupScreens")]
+    public class SetupScreensTests : IDisposable
+    {
+        private const string Email = "seller@example.com", Pw = "secret";
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-setup-" + Guid.NewGuid().ToString("N"));
+        private readonly LocalServerFixture _srv = new LocalServerFixture();
+        private readonly string _webUrl = WebConnection.BaseAddress;
+        private readonly MCMain _mcMain;
+        private readonly List<Form> _forms = new List<Form>();
+
+        public SetupScreensTests()
+        {
+            Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, _dir);
+            Environment.SetEnvironmentVariable(ApiCallService.SettingDashboardUrl, _srv.BaseUrl + "dashboard/");
+            WebConnection.BaseAddress = _srv.BaseUrl + "web/";
+            _srv.Server.Web.AddAccount(Email, Pw);
+            _mcMain = new MCMain(new ValrovexMain("Pelritix", "Tests"));
+        }
+
+        public void Dispose()
+        {
+            foreach (Form f in _forms) f.Dispose();
+            _mcMain.Dispose();
+            _mcMain.dbMan.CloseDatabase();
+            WebConnection.BaseAddress = _webUrl;
+            Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, null);
+            Environment.SetEnvironmentVariable(ApiCallService.SettingDashboardUrl, null);
+            _srv.Dispose();
+            try { Directory.Delete(_dir, true); } catch { }
+        }
+
+        private void SignIn()
+        {
+            _mcMain.seller.AccountEmail = Email;
+            _mcMain.seller.AccountPassword = Pw;
+            _mcMain.wrt = new WebRealTime(Email, Pw);
+        }
+
+        private T Show<T>(T f) where T : Form
+        {
+            _forms.Add(f);
+            f.Show();
+            return f;
+        }
+
+        private static T F<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+        private static object Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+
+        /// <summary>Runs the window messages (the forms' awaits and timers) until done holds.</summary>
+        private static void Pump(Func<bool> done)
+        {
+            var sw = Stopwatch.StartNew();
+            while (!done() && sw.Elapsed < TimeSpan.FromSeconds(30))
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(done());
+        }
+
+        private static T Wait<T>(Task<T> t)
+        {
+            Pump(() => t.IsCompleted);
+            return t.Result;
+        }
+
+        /// <summary>Answers every message box shown while it runs.</summary>
+        private static System.Windows.Forms.Timer AnswerDialogs(DialogResult r)
+        {
+            var t = new System.Windows.Forms.Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    if (f.GetType().Name == "MessageBoxForm") f.DialogResult = r;
+            };
+            t.Start();
+            return t;
+        }
+
+        // ---- StartSetup
+
+        /// <summary>Clicks a store step's header button, then fills its panel and validates it.</summary>
+        private T Step<T>(Pelritix.StartSetup ss, string header) where T : Control
+        {
+            Call(ss, "kFabStore_Click", F<kFaButton>(ss, header).button, EventArgs.Empty);
+            return F<T>(ss, "_bottomControl");
+        }
+
+        private static void Validate(Pelritix.StartSetup ss)
+        {
+            kFaButton action = F<kFaButton>(ss, "kFaButAction");
+            Call(ss, "kFaButton1_Click", null, EventArgs.Empty);
+            Pump(() => action.Enabled);
+        }
+
+        [Fact]
+        public void StoreSteps_AreSavedOnTheServerAndInSeller_EachStepGivingItsCreditsOnce()
+        {
+            SignIn();
+            Pelritix.StartSetup ss = Show(new Pelritix.StartSetup(_mcMain));
+            Assert.Equal("StoreSetup", F<string>(ss, "_action"));
+
+            StoreName sn = Step<StoreName>(ss, "kFabStoreName");
+            ((TextBox)sn.Controls["txtStoreName"]).Text = "Hockey Corner";
+            sn.StoreAbout = "Vintage hockey cards";
+            Validate(ss);
+
+            ShippingCost sc = Step<ShippingCost>(ss, "kFabShipping");
+            ((DataGridView)sc.Controls["grdCharges"])[1, 0].Value = "2.50";
+            Validate(ss);
+            Validate(ss);
+
+            JObject store = _srv.Server.Web.GetAccount(Email).Store;
+            Assert.Equal("Hockey Corner", (string)store["name"]);
+            Assert.Equal("Vintage hockey cards", (string)store["description"]);
+            Assert.Equal(2.5m, (decimal)store["shipping"]["National"]["Standard"]);
+            var saved = new Seller(_mcMain.km);
+            Assert.Equal("Hockey Corner", saved.StoreName);
+            Assert.Equal((string)store["url"], saved.StoreUrl);
+            Assert.Equal(StepStoreValid.STORENAME | StepStoreValid.SHIPPING, saved.StoreValid);
+            Assert.Equal(2.5, saved.ShipCharges[0].Standard);
+            Assert.Equal(70, saved.LocalCredits);
+        }
+
+        [Fact]
+        public void LoginStep_SignsInAndGoesOnToTheStoreSteps_AlsoWhenTheJourneyScoreIsAlready40()
+        {
+            _mcMain.km.Ini.Write(ResNames.I_SETUP, "KrcScore", "40");
+            Pelritix.StartSetup ss = Show(new Pelritix.StartSetup(_mcMain));
+            Validate(ss);
+            Validate(ss);
+            Assert.Equal("Email", F<string>(ss, "_action"));
+            Login login = F<Login>(ss, "_bottomControl");
+            login.Account = Email;
+            ((TextBox)login.Controls["txtPassword"]).Text = "wrong";
+            Validate(ss);
+            Assert.Equal("Email", F<string>(ss, "_action"));
+            Assert.True(string.IsNullOrEmpty(_mcMain.seller.AccountEmail));
+
+            ((TextBox)login.Controls["txtPassword"]).Text = Pw;
+            Validate(ss);
+            Assert.Equal("StoreSetup", F<string>(ss, "_action"));
+            Assert.Equal(Email, new Seller(_mcMain.km).AccountEmail);
+            Assert.Equal(40, _mcMain.km.Ini.ReadInt(ResNames.I_SETUP, "KrcScore", 0));
+        }
+
+        // ---- messages
+
+        [Fact]
+        public void ProcessInComm_SavesTheGroupReadyMessage_WhichMsgCenterShowsReadsAndArchives()
+        {
+            SignIn();
+            var dg = new DocGroups { Description = "Hockey 1990 box", CardIds = new List<string>(), Status = DocGroupStatus.Done, Type = "FBS" };
+            _mcMain.dbMan.kdbDocGroups.CreateNewDocGroup(dg, false);
+            _mcMain.commDbMan.SaveInComm(dg.Id, "WG");
+
+            _mcMain.ProcessInComm(null);
+            Pump(() => _mcMain.commDbMan.GetInCommTasks().Length == 0);
+            Assert.True(_mcMain.commDbMan.IsThereUnreadMessages());
+
+            MsgCenter mc = Show(new MsgCenter(_mcMain));
+            Assert.Contains("Hockey 1990 box", mc.ShowMessage(0));
+            Assert.False(_mcMain.commDbMan.IsThereUnreadMessages());
+            F<DataGridView>(mc, "grdMessages").Rows[0].Selected = true;
+            mc.ArchiveSelected();
+            Assert.Empty(_mcMain.commDbMan.GetServerMessages());
+        }
+
+        // ---- offers
+
+        private Card InsertCard(string description)
+        {
+            var c = new Card { category = "Hockey", year = 1990, product = "Upper Deck", description = description };
+            c.storeBox = new StorageBox { SBLocation = "HK-A-1-1-A" };
+            c.SaleStatus = CardStatuses.RDY;
+            _mcMain.dbMan.kdbCards.InsertCard(c, "2024", null);
+            return c;
+        }
+
+        [Fact]
+        public void ManOffers_AcceptsAnOfferAndDeclinesAnother_OnTheServer()
+        {
+            SignIn();
+            Guid buyer = _srv.Server.Web.AddAccount("buyer@example.com", "x").Id;
+            Card a = InsertCard("Wayne Gretzky"), b = InsertCard("Mario Lemieux");
+            _srv.Server.Web.AddOffer(Email, Guid.NewGuid(), a.guid, buyer, 120m);
+            _srv.Server.Web.AddOffer(Email, Guid.Empty, b.guid, buyer, 45m);
+
+            ManOffers mo = Show(new ManOffers(_mcMain));
+            Pump(() => mo.CardOffersShown.Count() == 2);
+            CardOffers coA = mo.CardOffersShown.Single(co => co.GetCardGuid() == a.guid);
+            CardOffers coB = mo.CardOffersShown.Single(co => co.GetCardGuid() == b.guid);
+            Assert.True(Wait(mo.Answer(coA, coA.getFirstOffer(), true)));
+            Assert.True(Wait(mo.Answer(coB, coB.getFirstOffer(), false)));
+
+            Assert.Equal("ACCEPTED", _srv.Server.Web.OfferStatus(a.guid, buyer));
+            Assert.Equal("DECLINED", _srv.Server.Web.OfferStatus(b.guid, buyer));
+            Assert.Empty(mo.CardOffersShown);
+        }
+
+        // ---- documentation groups
+
+        [Fact]
+        public void DocGroup_LockedByTheDocumenter_DocumentedThenApprovedByTheAdmin()
+        {
+            SignIn();
+            _srv.Server.Web.AddAccount("vendor@example.com", "v");
+            Guid id = _srv.Server.Web.AddDocGroup("vendor@example.com", "Hockey 1990 box", new[] { Guid.NewGuid() });
+
+            DocGroupManager dgm = Show(new DocGroupManager(_mcMain));
+            Pump(() => F<SortableBindingList<DocGroups>>(dgm, "_docGrp2Doc")?.Count == 1 && F<bool>(dgm, "_doingRefresh") == false
+                && F<SortableBindingList<DocGroups>>(dgm, "_docGrp2Doc")[0].SellerName == "vendor@example.com");
+            DataGridView undoc = F<DataGridView>(dgm, "grdUndocGrp");
+            undoc.CurrentCell = undoc[1, 0];
+            Call(dgm, "ActionLockGroup");
+            Pump(() => F<SortableBindingList<DocGroups>>(dgm, "_docMyGroups").Count == 1);
+            Assert.Equal("LOCK", _srv.Server.Web.GroupStatus(id));
+            Assert.Equal(DocGroupStatus.Lock, _mcMain.dbMan.kdbDocGroups.GetDocGroup(id, true).Status);
+
+            // The documented group, as the comm service leaves it once its cards are sent.
+            Assert.True(Wait(_mcMain.wrt.ConnectToWebServer(Email, Pw, _mcMain.seller)));
+            Assert.True(_mcMain.wrt.ChangeDocGroupStatus(id, "DONE"));
+            DocGroups local = _mcMain.dbMan.kdbDocGroups.GetDocGroup(id, true);
+            local.Status = DocGroupStatus.Done;
+            _mcMain.dbMan.kdbDocGroups.UpdateGroupStatus(local, true);
+
+            AdminDocGroup adm = Show(new AdminDocGroup(_mcMain));
+            Call(adm, "ActionRefresh");
+            Pump(() => F<SortableBindingList<DocGroups>>(adm, "_docAllGroups")?.Count == 1);
+            DataGridView all = F<DataGridView>(adm, "grdAllGrp");
+            all.CurrentCell = all[1, 0];
+            all.Rows[0].Selected = true;
+            using (AnswerDialogs(DialogResult.Yes))
+            {
+                Call(adm, "Approve");
+                Pump(() => _srv.Server.Web.GroupStatus(id) == "APPR" && _mcMain.dbMan.kdbDocGroups.GetDocGroup(id, true) == null);
+            }
+        }
+
+        [Fact]
+        public void DemandeKDS_IsRefusedWithoutProAndWithoutCredits()
+        {
+            SignIn();
+            var cards = new List<Card> { new Card { category = "Hockey", SaleStatus = "ASK" } };
+            using (var dlg = new DemandeKDS(_mcMain, 3, 1, cards))
+            {
+                Assert.Equal("kFabNeedBelvonoPro", F<kFaButton>(dlg, "kFabOk").Text);
+            }
+
+            _mcMain.seller.webProducts.AddAndUpdate(new List<WebProduct> { new WebProduct { productId = "KZPROE", expiration = DateTimeOffset.UtcNow.Date.AddDays(30) } });
+            _srv.Server.Web.GetAccount(Email).Credits = 5;
+            using (var dlg = Show(new DemandeKDS(_mcMain, 3, 1, cards)))
+            using (AnswerDialogs(DialogResult.OK))
+            {
+                Assert.Equal(11, dlg.TotalCreditsRequired);
+                Call(dlg, "kFabOk_Click", null, EventArgs.Empty);
+                Assert.NotEqual(DialogResult.OK, dlg.DialogResult);
+            }
+            Assert.Equal(5, _srv.Server.Web.GetAccount(Email).Credits);
+        }
+    }
+}
