@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using log4net;
+using Valrovex.Lib;
 using Valrovex.PelritixLib;
 using Valrovex.PelritixUILib;
 
@@ -117,6 +118,27 @@ namespace Valrovex.Pelritix
 
         private void btnOptions_Click(object sender, EventArgs e)
         {
+            switch (((Control)sender).Parent.Name)
+            {
+                case "btnCategories":
+                    using (EditCategories ec = new EditCategories(_mcMain))
+                    {
+                        ec.ShowDialog();
+                    }
+                    break;
+                case "btnLists":
+                    using (EditLists el = new EditLists(_mcMain))
+                    {
+                        el.ShowDialog();
+                    }
+                    break;
+                case "btnEbaySync":
+                    using (LongWork lw = new LongWork(new eBayDataSync(_mcMain)))
+                    {
+                        lw.ShowDialog();
+                    }
+                    break;
+            }
         }
 
         private void InitializeComponent()
