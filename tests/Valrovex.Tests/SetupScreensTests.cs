@@ -35,6 +35,7 @@ namespace Valrovex.Tests
         private readonly string _webUrl = WebConnection.BaseAddress;
         private readonly MCMain _mcMain;
         private readonly List<Form> _forms = new List<Form>();
+        private readonly SynchronizationContext _context = SynchronizationContext.Current;
 
         public SetupScreensTests()
         {
@@ -43,11 +44,14 @@ namespace Valrovex.Tests
             WebConnection.BaseAddress = _srv.BaseUrl + "web/";
             _srv.Server.Web.AddAccount(Email, Pw);
             _mcMain = new MCMain(new ValrovexMain("Pelritix", "Tests"));
+            // The screens' awaits go on in the window messages that Pump runs, as in the program.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         }
 
         public void Dispose()
         {
             foreach (Form f in _forms) f.Dispose();
+            SynchronizationContext.SetSynchronizationContext(_context);
             _mcMain.Dispose();
             _mcMain.dbMan.CloseDatabase();
             WebConnection.BaseAddress = _webUrl;

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Valrovex.CommLib;
 
 namespace Valrovex.Pelritix
 {
@@ -28,13 +29,18 @@ namespace Valrovex.Pelritix
 
         private void ShowStatus()
         {
-            lbStatus.Text = _mcMain.KE.ClientIsAuthenticate() ? "eBay OK" : _mcMain.KE.lastError;
+            BelvonoEbay ke = _mcMain.KE;
+            lbStatus.Text = ke.ClientIsAuthenticate() ? "eBay OK" : ke.lastError;
         }
 
         private void btnAuthorize_Click(object sender, EventArgs e)
         {
             btnAuthorize.Enabled = false;
-            _mcMain.KE.TryToAuthenticate();
+            BelvonoEbay ke = _mcMain.KE;
+            if (!ke.ClientIsAuthenticate())
+            {
+                ke.TryToAuthenticate();
+            }
             ShowStatus();
             btnAuthorize.Enabled = true;
             if (Autorized != null)
