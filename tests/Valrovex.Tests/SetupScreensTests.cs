@@ -36,6 +36,21 @@ namespace Valrovex.Tests
         private readonly MCMain _mcMain;
         private readonly List<Form> _forms = new List<Form>();
         private readonly SynchronizationContext _context = SynchronizationContext.Current;
+        private readonly Loop _loop = new Loop();
+
+        /// <summary>
+        /// The continuations posted by the screens' awaits, run by Pump on the test's thread (Mono's
+        /// WinForms context posts to the first thread that made one, not to this test's).
+        /// </summary>
+        private class Loop : SynchronizationContext
+        {
+            private readonly System.Collections.Concurrent.ConcurrentQueue<Tuple<SendOrPostCallback, object>> _posted = new System.Collections.Concurrent.ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
+            public override void Post(SendOrPostCallback d, object state) => _posted.Enqueue(Tuple.Create(d, state));
+            public void Run()
+            {
+                while (_posted.TryDequeue(out var p)) p.Item1(p.Item2);
+            }
+        }
 
         public SetupScreensTests()
         {
@@ -44,8 +59,8 @@ namespace Valrovex.Tests
             WebConnection.BaseAddress = _srv.BaseUrl + "web/";
             _srv.Server.Web.AddAccount(Email, Pw);
             _mcMain = new MCMain(new ValrovexMain("Pelritix", "Tests"));
-            // The screens' awaits go on in the window messages that Pump runs, as in the program.
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            // The screens' awaits go on in this thread, in Pump, as in the program's message loop.
+            SynchronizationContext.SetSynchronizationContext(_loop);
         }
 
         public void Dispose()
@@ -71,28 +86,40 @@ namespace Valrovex.Tests
         private T Show<T>(T f) where T : Form
         {
             _forms.Add(f);
+            SynchronizationContext.SetSynchronizationContext(_loop);
             f.Show();
+            SynchronizationContext.SetSynchronizationContext(_loop);
             return f;
         }
 
         private static T F<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-        private static object Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+        private object Call(object o, string method, params object[] args)
+        {
+            // Mono's forms put their own context back (whose posts go to the first thread that made
+            // one), so the loop is set again before each screen's action.
+            SynchronizationContext.SetSynchronizationContext(_loop);
+            return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+        }
 
         /// <summary>Runs the window messages (the forms' awaits and timers) until done holds.</summary>
-        private static void Pump(Func<bool> done)
+        private void Pump(Func<bool> done)
         {
             var sw = Stopwatch.StartNew();
             while (!done() && sw.Elapsed < TimeSpan.FromSeconds(30))
             {
+                _loop.Run();
                 Application.DoEvents();
+                SynchronizationContext.SetSynchronizationContext(_loop);
                 Thread.Sleep(10);
             }
             Assert.True(done());
         }
 
-        private static T Wait<T>(Task<T> t)
+        private T Wait<T>(Func<Task<T>> start)
         {
+            SynchronizationContext.SetSynchronizationContext(_loop);
+            Task<T> t = start();
             Pump(() => t.IsCompleted);
             return t.Result;
         }
@@ -119,7 +146,7 @@ namespace Valrovex.Tests
             return F<T>(ss, "_bottomControl");
         }
 
-        private static void Validate(Pelritix.StartSetup ss)
+        private void Validate(Pelritix.StartSetup ss)
         {
             kFaButton action = F<kFaButton>(ss, "kFaButAction");
             Call(ss, "kFaButton1_Click", null, EventArgs.Empty);
@@ -187,6 +214,7 @@ namespace Valrovex.Tests
             _mcMain.dbMan.kdbDocGroups.CreateNewDocGroup(dg, false);
             _mcMain.commDbMan.SaveInComm(dg.Id, "WG");
 
+            SynchronizationContext.SetSynchronizationContext(_loop);
             _mcMain.ProcessInComm(null);
             Pump(() => _mcMain.commDbMan.GetInCommTasks().Length == 0);
             Assert.True(_mcMain.commDbMan.IsThereUnreadMessages());
@@ -223,8 +251,8 @@ namespace Valrovex.Tests
             Pump(() => mo.CardOffersShown.Count() == 2);
             CardOffers coA = mo.CardOffersShown.Single(co => co.GetCardGuid() == a.guid);
             CardOffers coB = mo.CardOffersShown.Single(co => co.GetCardGuid() == b.guid);
-            Assert.True(Wait(mo.Answer(coA, coA.getFirstOffer(), true)));
-            Assert.True(Wait(mo.Answer(coB, coB.getFirstOffer(), false)));
+            Assert.True(Wait(() => mo.Answer(coA, coA.getFirstOffer(), true)));
+            Assert.True(Wait(() => mo.Answer(coB, coB.getFirstOffer(), false)));
 
             Assert.Equal("ACCEPTED", _srv.Server.Web.OfferStatus(a.guid, buyer));
             Assert.Equal("DECLINED", _srv.Server.Web.OfferStatus(b.guid, buyer));
@@ -251,7 +279,7 @@ namespace Valrovex.Tests
             Assert.Equal(DocGroupStatus.Lock, _mcMain.dbMan.kdbDocGroups.GetDocGroup(id, true).Status);
 
             // The documented group, as the comm service leaves it once its cards are sent.
-            Assert.True(Wait(_mcMain.wrt.ConnectToWebServer(Email, Pw, _mcMain.seller)));
+            Assert.True(Wait(() => _mcMain.wrt.ConnectToWebServer(Email, Pw, _mcMain.seller)));
             Assert.True(_mcMain.wrt.ChangeDocGroupStatus(id, "DONE"));
             DocGroups local = _mcMain.dbMan.kdbDocGroups.GetDocGroup(id, true);
             local.Status = DocGroupStatus.Done;
