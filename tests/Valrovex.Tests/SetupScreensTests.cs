@@ -18,15 +18,13 @@ using Xunit;
 
 namespace Valrovex.Tests
 {
-    // The data folder and the web server's address are process-wide settings: these tests run apart.
-    [CollectionDefinition("SetupScreens", DisableParallelization = true)]
-    public class SetupScreensCollection { }
-
     /// <summary>
     /// The screens that talk to the program's web server, on MCMain over a new temporary data
     /// folder, against the web stand-in: store setup, messages, offers, documentation groups.
     /// </summary>
-    [Collection("SetupScreens")]
+    // The data folder and the web server's address are process-wide settings: these tests run
+    // apart from the others, with the card screens (under Mono the forms' context posts to one thread).
+    [Collection("CardScreens")]
     public class SetupScreensTests : IDisposable
     {
         private const string Email = "seller@example.com", Pw = "secret";
@@ -35,13 +33,9 @@ namespace Valrovex.Tests
         private readonly string _webUrl = WebConnection.BaseAddress;
         private readonly MCMain _mcMain;
         private readonly List<Form> _forms = new List<Form>();
-        private readonly SynchronizationContext _context = SynchronizationContext.Current;
         private readonly Loop _loop = new Loop();
 
-        /// <summary>
-        /// The continuations posted by the screens' awaits, run by Pump on the test's thread (Mono's
-        /// WinForms context posts to the first thread that made one, not to this test's).
-        /// </summary>
+        /// <summary>The continuations posted by the screens' awaits, run by Pump on the test's thread.</summary>
         private class Loop : SynchronizationContext
         {
             private readonly System.Collections.Concurrent.ConcurrentQueue<Tuple<SendOrPostCallback, object>> _posted = new System.Collections.Concurrent.ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
@@ -59,14 +53,11 @@ namespace Valrovex.Tests
             WebConnection.BaseAddress = _srv.BaseUrl + "web/";
             _srv.Server.Web.AddAccount(Email, Pw);
             _mcMain = new MCMain(new ValrovexMain("Pelritix", "Tests"));
-            // The screens' awaits go on in this thread, in Pump, as in the program's message loop.
-            SynchronizationContext.SetSynchronizationContext(_loop);
         }
 
         public void Dispose()
         {
             foreach (Form f in _forms) f.Dispose();
-            SynchronizationContext.SetSynchronizationContext(_context);
             _mcMain.Dispose();
             _mcMain.dbMan.CloseDatabase();
             WebConnection.BaseAddress = _webUrl;
@@ -83,24 +74,29 @@ namespace Valrovex.Tests
             _mcMain.wrt = new WebRealTime(Email, Pw);
         }
 
+        /// <summary>
+        /// Runs a screen's action with the loop as the thread's context, so that its awaits go on
+        /// in Pump (Mono's forms put back their own context, whose posts go to the first thread
+        /// that made one); the thread's context is then put back as it was.
+        /// </summary>
+        private T InLoop<T>(Func<T> action)
+        {
+            SynchronizationContext prev = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(_loop);
+            try { return action(); }
+            finally { SynchronizationContext.SetSynchronizationContext(prev); }
+        }
+
         private T Show<T>(T f) where T : Form
         {
             _forms.Add(f);
-            SynchronizationContext.SetSynchronizationContext(_loop);
-            f.Show();
-            SynchronizationContext.SetSynchronizationContext(_loop);
+            InLoop(() => { f.Show(); return f; });
             return f;
         }
 
         private static T F<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-        private object Call(object o, string method, params object[] args)
-        {
-            // Mono's forms put their own context back (whose posts go to the first thread that made
-            // one), so the loop is set again before each screen's action.
-            SynchronizationContext.SetSynchronizationContext(_loop);
-            return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-        }
+        private object Call(object o, string method, params object[] args) => InLoop(() => o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args));
 
         /// <summary>Runs the window messages (the forms' awaits and timers) until done holds.</summary>
         private void Pump(Func<bool> done)
@@ -108,9 +104,7 @@ namespace Valrovex.Tests
             var sw = Stopwatch.StartNew();
             while (!done() && sw.Elapsed < TimeSpan.FromSeconds(30))
             {
-                _loop.Run();
-                Application.DoEvents();
-                SynchronizationContext.SetSynchronizationContext(_loop);
+                InLoop(() => { _loop.Run(); Application.DoEvents(); return 0; });
                 Thread.Sleep(10);
             }
             Assert.True(done());
@@ -118,8 +112,7 @@ namespace Valrovex.Tests
 
         private T Wait<T>(Func<Task<T>> start)
         {
-            SynchronizationContext.SetSynchronizationContext(_loop);
-            Task<T> t = start();
+            Task<T> t = InLoop(start);
             Pump(() => t.IsCompleted);
             return t.Result;
         }
@@ -214,8 +207,7 @@ namespace Valrovex.Tests
             _mcMain.dbMan.kdbDocGroups.CreateNewDocGroup(dg, false);
             _mcMain.commDbMan.SaveInComm(dg.Id, "WG");
 
-            SynchronizationContext.SetSynchronizationContext(_loop);
-            _mcMain.ProcessInComm(null);
+            InLoop(() => { _mcMain.ProcessInComm(null); return 0; });
             Pump(() => _mcMain.commDbMan.GetInCommTasks().Length == 0);
             Assert.True(_mcMain.commDbMan.IsThereUnreadMessages());
 
