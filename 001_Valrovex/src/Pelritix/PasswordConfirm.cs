@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 using Valrovex.PelritixLib;
 
@@ -15,6 +16,8 @@ namespace Valrovex.Pelritix
         private static readonly log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         private readonly string _expected;
+        // The context of the thread that opens the dialog, before the form installs its own.
+        private readonly SynchronizationContext _callerContext = SynchronizationContext.Current;
 
         private Label lbIcon;
         private Label lbQuestion;
@@ -45,6 +48,18 @@ namespace Valrovex.Pelritix
                 txtCode.Clear();
                 txtCode.Focus();
             }
+        }
+
+        /// <summary>
+        /// Opened from a worker thread (WebRealTime's sign-in), the dialog leaves that thread's
+        /// context as it found it, so that what the thread awaits next does not wait for the
+        /// dialog's ended message loop.
+        /// </summary>
+        public new DialogResult ShowDialog()
+        {
+            DialogResult result = base.ShowDialog();
+            SynchronizationContext.SetSynchronizationContext(_callerContext);
+            return result;
         }
 
         private void InitializeComponent()
