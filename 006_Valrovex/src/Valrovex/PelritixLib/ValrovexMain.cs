@@ -84,6 +84,19 @@ namespace Valrovex.PelritixLib
             CreateDirectorySecurity();
             foreach (string folder in new[] { AppDataFolder, LogFolder, ImagesFolder, ImageCacheFolder, dbFolder, Path.Combine(AppDataFolder, "dict") })
                 Directory.CreateDirectory(folder, DirectorySecurity);
+            // The files shipped in the program's Reports (queries and reports), Store (the store
+            // setup pages), banners and dict (categories, lists, field tips) folders go to the data
+            // folder's same-named folder when missing, where the screens read them.
+            foreach (string shipped in new[] { "Reports", "Store", "banners", "dict" })
+            {
+                string reports = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, shipped);
+                if (Directory.Exists(reports))
+                    foreach (string f in Directory.GetFiles(reports))
+                    {
+                        string dest = Path.Combine(Directory.CreateDirectory(Path.Combine(AppDataFolder, shipped), DirectorySecurity).FullName, Path.GetFileName(f));
+                        if (!File.Exists(dest)) File.Copy(f, dest);
+                    }
+            }
 
             StartLog();
 
