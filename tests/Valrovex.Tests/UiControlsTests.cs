@@ -189,5 +189,14 @@ namespace Valrovex.Tests
                 Assert.Equal(2002, grid.Rows[0].Cells["year"].Value);
             }
         }
+
+        [Fact]
+        public void IconFont_GivesTheButtonsGlyphsAFont()
+        {
+            var button = new kFaButton { FaText = "\uF058", Text = "Save" };
+            Assert.Equal("FontAwesome", button.labelFa.Font.FontFamily.Name);
+            Assert.True(button.labelFa.Font.Height > 0);
+            Assert.True(new ValrovexUiUtil().ValrovexButton("Edit", "\uF040", 26, 14).Font.Height > 0);
+        }
     }
 }
