@@ -4,6 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Emgu.CV;
 using Emgu.CV.Structure;
 using Valrovex.Pelritix.Scanner;
@@ -17,7 +18,7 @@ namespace Valrovex.Tests
 {
     // The data folder is a process-wide setting: these run apart, as the database tests do.
     [Collection("Databases")]
-    public class ScannerTests : IDisposable
+    public class ScannerTests : IDisposable, IClassFixture<IconFontFixture>
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-scan-" + Guid.NewGuid().ToString("N"));
         private readonly ScanParams _pp = ScanParams.Instance;
@@ -144,6 +145,31 @@ namespace Valrovex.Tests
             Assert.Equal(3, mc.ScanSess.commonInfos.storeBox.position);
         }
     
+        [Fact]
+        public void FlatbedScreen_ScansFrontThenBackFromTheDevice_AndOffersToSave()
+        {
+            MCScan mc = NewSession();
+            WritePage("1-front.png", (450, 750, 0), (1300, 750, 0), (2150, 750, 0));
+            WritePage("2-back.png", (450, 750, 0), (1300, 750, 0), (2150, 750, 0));
+            using (ScanFlatbed screen = new ScanFlatbed(mc))
+            {
+                screen.Show();
+                Button scanRecto = (Button)screen.Controls.Find("btnScanRecto", true)[0];
+                Button scanVerso = (Button)screen.Controls.Find("btnScanVerso", true)[0];
+                Button save = (Button)screen.Controls.Find("btnSave", true)[0];
+                Assert.False(save.Enabled);
+
+                scanRecto.PerformClick();
+                Assert.True(scanVerso.Visible);
+                scanVerso.PerformClick();
+
+                // Three tiles, each with its front and back: the scan can be saved.
+                Assert.Equal(3, screen.Controls.Find("flowCards", true)[0].Controls.Count);
+                Assert.True(save.Enabled);
+                screen.Hide();
+            }
+        }
+
         [Fact]
         public void QRSheet_OnFrontPage_IsRead_AndStartsANewGroupWithItsQuality()
         {
