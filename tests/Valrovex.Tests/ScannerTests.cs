@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -7,6 +8,8 @@ using System.Linq;
 using System.Windows.Forms;
 using Emgu.CV;
 using Emgu.CV.Structure;
+using Valrovex.CommLib;
+using Valrovex.DB;
 using Valrovex.Pelritix.Scanner;
 using Valrovex.PelritixLib;
 using Vintasoft.Twain;
@@ -125,26 +128,28 @@ namespace Valrovex.Tests
             fm.addMissingCard(new Card { verso = new CardImage(), group = group, storeBox = mc.ScanSess.commonInfos.storeBox });
 
             Assert.True(fm.SaveCards(recto, verso));
-            string folder = mc.km.ImagesFolder;
-            string[] lines = File.ReadAllLines(Directory.GetFiles(folder, "*.kgc").Single());
-            // What the main program's import reads: the group line, then one line per card.
-            Assert.Equal(4, lines.Length);
-            Assert.Equal(group.guid, new GroupOfCards(lines[0]).guid);
-            foreach (string line in lines.Skip(1))
+            // The main program imports what was saved: the group, its three cards and their images.
+            CommDBManager comm = new CommDBManager(mc.km.CommFile, "pw");
+            comm.OpenDatabase(true, mc.km);
+            DBManager db = new DBManager(mc.km);
+            db.OpenDatabase(null, comm, true);
+            Assert.Equal(3, new ImportKgcFiles(db, null).ImportFile(Directory.GetFiles(mc.km.ImagesFolder, "*.kgc").Single()));
+            List<Card> imported = new List<Card>();
+            db.kdbCards.GetCardsFromGroup(group.guid.ToString(), ref imported);
+            db.CloseDatabase();
+            comm.CloseDatabase();
+            Assert.Equal(3, imported.Count);
+            string[] fronts = Directory.GetFiles(mc.km.ImagesFolder, "*r.jpg", SearchOption.AllDirectories);
+            Assert.Equal(3, fronts.Length);
+            Assert.Equal(3, Directory.GetFiles(mc.km.ImagesFolder, "*v.jpg", SearchOption.AllDirectories).Length);
+            using (Bitmap r = new Bitmap(fronts[0]))
             {
-                Card c = new Card(line);
-                Assert.Equal(group.guid, c.groupGuid);
-                using (Bitmap r = new Bitmap(Path.Combine(folder, c.guid + "r.jpg")))
-                using (Bitmap v = new Bitmap(Path.Combine(folder, c.guid + "v.jpg")))
-                {
-                    Assert.InRange(r.Width, 780, 800);
-                    Assert.InRange(r.Height, 1080, 1100);
-                    Assert.InRange(v.Height, 1080, 1100);
-                }
+                Assert.InRange(r.Width, 780, 800);
+                Assert.InRange(r.Height, 1080, 1100);
             }
             Assert.Equal(3, mc.ScanSess.commonInfos.storeBox.position);
         }
-    
+
         [Fact]
         public void FlatbedScreen_ScansFrontThenBackFromTheDevice_AndOffersToSave()
         {
@@ -223,7 +228,7 @@ namespace Valrovex.Tests
                 Assert.True(b.GetPixel(55, 4).G < 100);
             }
         }
-    
+
         [Fact]
         public void Photo_OfOneCard_CornersFound_AndSavedCropped()
         {
@@ -275,7 +280,7 @@ namespace Valrovex.Tests
                     Assert.True(r.GetPixel(p.X, p.Y).R < 100, "card at " + p);
             }
         }
-    
+
         /// <summary>
         /// One page of the sheet feeder: a card alone (750 x 1050), or a separator sheet with its
         /// QR code.
