@@ -527,7 +527,7 @@ namespace Valrovex.Ebay
 
         if (cardList.Count > 0)
         {
-          var cardEditFrm = new CardEdit(_mcMain);
+          var cardEditFrm = new CardEdit(_mcMain, false);
           cardEditFrm.EditCards(cardList);
           cardEditFrm.Text = lm.GetAppText("EBListed") + " " + string.Format(lm.GetCommonText("TO"), _dtFrom.ToShortDateString(), _dtTo.ToShortDateString());
           ((KMainForm)MdiParent).AddCardsChild(cardEditFrm, cardList[0].recto.fileName, (int)cardList[0].recto.rotation, "EB");
