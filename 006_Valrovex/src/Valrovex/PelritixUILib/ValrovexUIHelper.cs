@@ -194,6 +194,7 @@ namespace Valrovex.PelritixUILib
                 if (c != null)
                 {
                     c.DataPropertyName = colunms[i, 0];
+                    c.Name = colunms[i, 0];
                     c.HeaderText = colunms[i, 1];
                     grid.Columns.Add(c);
                     int width = Util.Parse(colunms[i, 3]);
