@@ -50,7 +50,7 @@ namespace Valrovex.Ebay
 			kapDescTmpl.Name = "kapDescTmpl";
 			kapDescTmpl.Size = new System.Drawing.Size(720, 486);
 			kapDescTmpl.TabIndex = 0;
-			kapDescTmpl.Text = "@EBDescTmpl";
+			kapDescTmpl.Text = "Description";
 			// 
 			// lbStoreName
 			// 
@@ -60,7 +60,7 @@ namespace Valrovex.Ebay
 			lbStoreName.Name = "lbStoreName";
 			lbStoreName.Size = new System.Drawing.Size(100, 16);
 			lbStoreName.TabIndex = 1;
-			lbStoreName.Text = "@EBStoreName";
+			lbStoreName.Text = "Store name";
 			// 
 			// txtStoreName
 			// 
@@ -78,7 +78,7 @@ namespace Valrovex.Ebay
 			lbAdPayments.Name = "lbAdPayments";
 			lbAdPayments.Size = new System.Drawing.Size(100, 16);
 			lbAdPayments.TabIndex = 3;
-			lbAdPayments.Text = "@EBAdPay";
+			lbAdPayments.Text = "Payments";
 			// 
 			// txtAdPayments
 			// 
@@ -98,7 +98,7 @@ namespace Valrovex.Ebay
 			lbAdShipping.Name = "lbAdShipping";
 			lbAdShipping.Size = new System.Drawing.Size(100, 16);
 			lbAdShipping.TabIndex = 5;
-			lbAdShipping.Text = "@EBAdShp";
+			lbAdShipping.Text = "Shipping";
 			// 
 			// txtAdShipping
 			// 
@@ -118,7 +118,7 @@ namespace Valrovex.Ebay
 			lbAdReturns.Name = "lbAdReturns";
 			lbAdReturns.Size = new System.Drawing.Size(100, 16);
 			lbAdReturns.TabIndex = 7;
-			lbAdReturns.Text = "@EBAdRet";
+			lbAdReturns.Text = "Returns";
 			// 
 			// txtAdReturns
 			// 
@@ -138,7 +138,7 @@ namespace Valrovex.Ebay
 			lbAdAbout.Name = "lbAdAbout";
 			lbAdAbout.Size = new System.Drawing.Size(100, 16);
 			lbAdAbout.TabIndex = 9;
-			lbAdAbout.Text = "@EBAdAbout";
+			lbAdAbout.Text = "About us";
 			// 
 			// txtAdAbout
 			// 

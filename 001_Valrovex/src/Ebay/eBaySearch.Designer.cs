@@ -60,7 +60,7 @@ namespace Valrovex.PelritixService
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(132, 34);
             this.btnOk.TabIndex = 3;
-            this.btnOk.Text = "#Search";
+            this.btnOk.Text = "Search";
             this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
             // 
             // eBaySearch

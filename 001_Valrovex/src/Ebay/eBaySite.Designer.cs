@@ -30,7 +30,7 @@ namespace Valrovex.Pelritix
             this.label1.Name = "label1";
             this.label1.Size = new System.Drawing.Size(70, 16);
             this.label1.TabIndex = 0;
-            this.label1.Text = "@EBSite";
+            this.label1.Text = "Site where the cards are listed";
             // 
             // cbSite
             // 
