@@ -587,6 +587,9 @@ namespace Valrovex.Pelritix
                             }
                         }
                     }
+                    // A status marked here and not yet saved stays on the reloaded order.
+                    _order.wo.isPaid |= _invoiceCloseAction.HasFlag(InvoiceCloseAction.paid);
+                    _order.wo.isCancelled |= _invoiceCloseAction.HasFlag(InvoiceCloseAction.cancelled);
                     ShowOrderData();
                     // Puts back the reference as typed, since ShowOrderData overwrote it with the
                     // stored value; TextChanged then marks it modified again if it differs.

@@ -24,6 +24,7 @@ namespace Valrovex.Pelritix
 
 		public ContextMenuStrip CardMenu { get { throw Pending(); } }
 		public event EventHandler OffersReceived;
+		public event EventHandler<InvoicesChangedArgs> InvocesChanged;
 
 		private static Exception Pending() { return new NotImplementedException("KMainForm.cs is not in the build yet"); }
 

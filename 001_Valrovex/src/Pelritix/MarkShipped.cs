@@ -127,8 +127,8 @@ namespace Valrovex.Pelritix
                             }
                             _mcMain.dbMan.EndTransaction(tr);
                         }
-                        _mcMain.commDbMan.EndTransaction(trCom);
                     }
+                    _mcMain.commDbMan.EndTransaction(trCom);
                 }
                 if (cntUpd > 0)
                 {

@@ -673,19 +673,19 @@ namespace Valrovex.Pelritix
                 // Labels are right-aligned at 1.5 × middle. For example, left 30 and width 750
                 // give middle 405 and a label edge at 607.5.
                 szYPC = PrintString(_lm.GetAppText("Subtotal"), _fontBig, (3.0f * middle) / 2.0f, top2, "r");
-                // The amounts are printed only when _iCard equals lineItems.Length. On earlier
+                // The amounts are printed only once every card found is printed. On earlier
                 // pages of a split order, only the labels appear.
-                if (_iCard == _order.wo.lineItems.Length) {
+                if (_iCard == _cards.Count) {
                     PrintString("$ " + _order.wo.subTotal.ToString("F2"), _fontBig, right, top2, "r");
                 }
                 top2 += szYPC.Height;
                 szYPC = PrintString(_lm.GetAppText("SH"), _fontBig, (3.0f * middle) / 2.0f, top2, "r");
-                if (_iCard == _order.wo.lineItems.Length) {
+                if (_iCard == _cards.Count) {
                     PrintString("$ " + _order.wo.shippingCost.ToString("F2"), _fontBig, right, top2, "r");
                 }
                 top2 += szYPC.Height;
                 szYPC = PrintString(_lm.GetAppText("TOTAL"), _fontBig, (3.0f * middle) / 2.0f, top2, "r");
-                if (_iCard == _order.wo.lineItems.Length) {
+                if (_iCard == _cards.Count) {
                     PrintString("$ " + _order.wo.totalAmount.ToString("F2"), _fontBig, right, top2, "r");
                 }
             }

@@ -106,7 +106,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// XML structure that contains this application identification is
         /// shown below.
         /// </summary>
-        [XmlElement("RequesterCredentials")]
+        [XmlElement("RequesterCredentials", Order = 8)]
         public RequesterCredentials RequesterCredentials
         {
             // Has no Order while the other elements do; XmlSerializer throws when Order is set on
