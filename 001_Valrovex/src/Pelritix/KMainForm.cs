@@ -11,6 +11,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
+using Valrovex.BaseDLL;
 using Valrovex.CommLib;
 using Valrovex.DB;
 using Valrovex.Ebay;
