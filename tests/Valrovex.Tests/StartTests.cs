@@ -17,14 +17,18 @@ namespace Valrovex.Tests
     /// The program's start on a new temporary data folder: MCMain opens (and creates) its
     /// databases, imports the scanner's output and keeps the word index; Valrovex.exe runs once.
     /// </summary>
+    [Collection("Databases")]
     public class StartTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-start-" + Guid.NewGuid().ToString("N"));
         private MCMain _mcMain;
 
-        public StartTests()
+        private MCMain StartMCMain()
         {
             Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, _dir);
+            var km = new ValrovexMain("Pelritix", "MCMain");
+            Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, null);
+            return _mcMain = new MCMain(km);
         }
 
         public void Dispose()
@@ -40,7 +44,7 @@ namespace Valrovex.Tests
         [Fact]
         public void MCMain_CreatesItsDatabasesOnAFreshDataFolder_ThenImportsAndIndexesTheScannerOutput()
         {
-            _mcMain = new MCMain(new ValrovexMain("Pelritix", "MCMain"));
+            StartMCMain();
             foreach (string f in new[] { "Cards", "Search", "Comm", "AI", "eBay" })
                 Assert.True(File.Exists(Path.Combine(_dir, "Pelritix", "DB", f + ".sdf")), f);
             Assert.Equal(0, _mcMain.dbMan.kdbCards.CardCount());
