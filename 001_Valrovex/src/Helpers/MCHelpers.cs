@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Threading.Tasks;
 using Valrovex.Pelritix;
 using Valrovex.PelritixLib;
 using log4net;
@@ -223,7 +224,9 @@ namespace Valrovex.Helpers
             // Envoi une notification s'il a au moins une fois accès à un produit pro
             if (mcMain.seller != null && mcMain.seller.webProducts != null && !mcMain.seller.webProducts.HaveProProduct())
             {
-                var products = mcMain.wrt.GetProductsFromWeb(mcMain.seller).Result;
+                // Run off the UI thread: waiting on the UI thread for awaits that resume on it
+                // never ends where the splash left its synchronization context installed.
+                var products = Task.Run(() => mcMain.wrt.GetProductsFromWeb(mcMain.seller)).Result;
 
                 if (products != null && products.Any(p => proProductsIds.Contains(p.productId.ToUpper())))
                 {

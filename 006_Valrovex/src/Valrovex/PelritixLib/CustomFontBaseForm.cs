@@ -28,30 +28,18 @@ namespace Valrovex.PelritixLib {
             return new Font(_privateFonts.Families[0].Name, emSize, style, unit, gdiCharSet);
         }
         /// <summary>
-        /// Only one custom font is held per form; creating another disposes the previous one, so
-        /// earlier returned fonts become invalid.
+        /// The form keeps the last font made here and releases it with the form; earlier ones stay
+        /// valid for the controls that use them (a toolbar measures its items' text again later).
         /// </summary>
         protected Font CreateCustomFont(float emSize, FontStyle style, GraphicsUnit unit, byte gdiCharSet) {
-            if (_customFont != null) {
-                _customFont.Dispose();
-            }
-
             _customFont = new System.Drawing.Font(_privateFonts.Families[0].Name, emSize, style, unit, gdiCharSet);
             return _customFont;
         }
         protected Font CreateCustomFont(float emSize, FontStyle style) {
-            if (_customFont != null) {
-                _customFont.Dispose();
-            }
-
             _customFont = new System.Drawing.Font(_privateFonts.Families[0].Name, emSize, style);
             return _customFont;
         }
         protected Font CreateCustomFont(float emSize) {
-            if (_customFont != null) {
-                _customFont.Dispose();
-            }
-
             _customFont = new System.Drawing.Font(_privateFonts.Families[0].Name, emSize);
             return _customFont;
         }
