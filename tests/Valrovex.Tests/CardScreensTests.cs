@@ -17,7 +17,8 @@ namespace Valrovex.Tests
 
     /// <summary>
     /// The card screens' jobs on MCMain over a new temporary data folder: moving cards to another
-    /// box, exporting a location, saved queries.
+    /// box, exporting a location, saved queries, the free-text search, a batch status change and
+    /// a card edit saved.
     /// </summary>
     [Collection("CardScreens")]
     public class CardScreensTests : IDisposable
@@ -46,13 +47,15 @@ namespace Valrovex.Tests
         /// <summary>
         /// Cards stored at a location, with their images, in the order of the positions given.
         /// </summary>
-        private List<Card> Insert(string location, string description, params int[] positions)
+        private List<Card> Insert(string location, string description, params int[] positions) => Insert(location, description, CardStatuses.RDY, positions);
+
+        private List<Card> Insert(string location, string description, string status, params int[] positions)
         {
             foreach (int p in positions)
             {
                 var c = new Card { category = "Hockey", quality = "A", year = 1990, product = "Upper Deck", description = description + p };
                 c.storeBox = new StorageBox { SBLocation = location, position = p };
-                c.SaleStatus = CardStatuses.RDY;
+                c.SaleStatus = status;
                 Directory.CreateDirectory(Path.Combine(_mcMain.km.ImagesFolder, "2024"));
                 foreach (string side in new[] { "r", "v" })
                     using (var bmp = new Bitmap(20, 30)) bmp.Save(Path.Combine(_mcMain.km.ImagesFolder, "2024", c.guid + side + ".jpg"));
@@ -62,6 +65,24 @@ namespace Valrovex.Tests
             var cards = new List<Card>();
             _mcMain.dbMan.kdbCards.GetCardsFromLocation(location, ref cards);
             return cards;
+        }
+
+        /// <summary>
+        /// Closes each modal dialog (message boxes, reports) as it opens, keeping its text.
+        /// </summary>
+        private static Timer CloseDialogs(List<string> seen)
+        {
+            var t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    seen.Add(f.GetType().Name);
+                    f.Close();
+                }
+            };
+            t.Start();
+            return t;
         }
 
         [Fact]
@@ -148,6 +169,83 @@ namespace Valrovex.Tests
             var cmd = QueryElem.CreateSqlCommand(elems, _mcMain, "Id");
             cmd.Connection = _mcMain.dbMan.SqlCnx;
             Assert.Equal(new[] { gretzky[0].dbId }, _mcMain.dbMan.kdbCards.SelectCards(cmd));
+        }
+
+        [Fact]
+        public void CardSearcher_FindsTheCardsByTheirWords_OnceTheIndexWorkerHasRun()
+        {
+            Insert("HK-A-1-1-A", "Gretzky", 0, 1);
+            Insert("HK-A-1-1-B", "Orr", 0);
+            var worker = new Valrovex.FTS.WorkerCardUpdate(_mcMain.CardFreeTextSearcher);
+            worker.Start();
+            for (int i = 0; i < 50 && !_mcMain.CardFreeTextSearcher.UpdateQueue.IsEmpty; i++) System.Threading.Thread.Sleep(100);
+            worker.Stop();
+
+            new KMainForm(_mcMain);
+            using (var searcher = new CardSearcher(_mcMain))
+            {
+                Assert.Equal(new[] { "Orr0" }, searcher.Search("orr0").Select(c => c.description));
+                Assert.Equal(3, searcher.Search("upper deck").Count);
+                Assert.Equal(3, F<CardDetailsView>(searcher, "_cardDetailsView").ActiveKrvds.Count);
+                Assert.Empty(searcher.Search("lemieux"));
+            }
+        }
+
+        [Fact]
+        public void BatchChange_PutsTheReadyCardsWithAPriceForSale_AndRefusesTheOthers()
+        {
+            List<Card> cards = Insert("HK-A-1-1-A", "Gretzky", 0, 1);
+            cards.Add(Insert("HK-A-1-1-A", "Orr", CardStatuses.DOC, 2).Last());
+            cards.ForEach(c => c.PriceBuyNow = 10);
+            cards[1].PriceBuyNow = 0;
+            var kmf = new KMainForm(_mcMain);
+            // The main window takes MCMain's cards database when it loads.
+            typeof(KMainForm).GetField("_dbMan", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(kmf, _mcMain.dbMan);
+
+            var seen = new List<string>();
+            using (CloseDialogs(seen))
+                kmf.DoBatchChange("BUY", cards, false, null);
+
+            Assert.Single(seen);
+            Assert.Equal(new[] { "BUY", "RDY", "DOC" }, cards.Select(c => _mcMain.dbMan.kdbCards.GetCardFromId(c.dbId).SaleStatus));
+            Assert.Equal(new[] { cards[0].guid }, _mcMain.commDbMan.GetAllGuids());
+            Assert.Equal(1, _mcMain.dbMan.kdbLocations.GetCardLocation(cards[0].storeBox).nBUY);
+        }
+
+        [Fact]
+        public void CardEdit_SavesTheFieldsEdited_WithTheStatusRules_AndQueuesTheOutComm()
+        {
+            Card card = Insert("HK-A-1-1-A", "", CardStatuses.DOC, 0)[0];
+            card.description = null;
+            _mcMain.dbMan.kdbCards.UpdateCardInfos(card, false, null, null);
+            card = _mcMain.dbMan.kdbCards.GetCardFromId(card.dbId);
+            var kmf = new KMainForm(_mcMain);
+            kmf.ActivateSubWindow("tsbSearch");
+
+            var seen = new List<string>();
+            using (CloseDialogs(seen))
+            {
+                var edit = new CardEdit(_mcMain, false) { MdiParent = kmf };
+                edit.EditCards(new List<Card> { card });
+                edit.Show();
+                DataGridView grid = F<DataGridView>(edit, "gridCards");
+                Action<string> press = name => edit.GetType().GetMethod("GridBtn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, new object[] { new Button { Name = name }, EventArgs.Empty });
+                grid[9, 0].Value = "Wayne Gretzky";
+                Assert.Equal(CardStatuses.RDY, card.SaleStatus);
+                grid[11, 0].Value = "12.5";
+                press("WantSale");
+                Assert.Equal(CardStatuses.BUY, card.SaleStatus);
+                press("Undo");
+                Assert.Equal(CardStatuses.RDY, card.SaleStatus);
+                press("Redo");
+                Assert.Equal(CardStatuses.BUY, card.SaleStatus);
+                Click(edit, "BtnSave_Click");
+                Assert.True(edit.IsDisposed);
+            }
+
+            Card back = _mcMain.dbMan.kdbCards.GetCardFromId(card.dbId);
+            Assert.Equal(new object[] { "Wayne Gretzky", CardStatuses.BUY, 12.5 }, new object[] { back.description, back.SaleStatus, back.PriceBuyNow });
+            Assert.Equal(new[] { card.guid }, _mcMain.commDbMan.GetAllGuids());
         }
     }
 }
