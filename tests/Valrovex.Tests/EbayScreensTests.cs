@@ -53,17 +53,20 @@ namespace Valrovex.Tests
         private static void Answering(Action call, Action<Form> answer)
         {
             var seen = new HashSet<Form>();
+            DateTime giveUp = DateTime.Now.AddSeconds(30);
             using (var timer = new Timer { Interval = 100 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                        if (f.Visible && f.Modal && seen.Add(f))
-                        {
-                            if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.Yes;
-                            // posted, so that a dialog it opens does not stop the ticks
-                            else f.BeginInvoke(new Action(() => answer(f)));
-                        }
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                    {
+                        // a dialog still open long after its answer fails the test instead of hanging it
+                        if (DateTime.Now > giveUp) f.DialogResult = DialogResult.Abort;
+                        else if (!seen.Add(f)) continue;
+                        else if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.Yes;
+                        // posted, so that a dialog it opens does not stop the ticks
+                        else f.BeginInvoke(new Action(() => answer(f)));
+                    }
                 };
                 timer.Start();
                 call();
