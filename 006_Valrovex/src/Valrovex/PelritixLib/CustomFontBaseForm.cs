@@ -28,8 +28,8 @@ namespace Valrovex.PelritixLib {
             return new Font(_privateFonts.Families[0].Name, emSize, style, unit, gdiCharSet);
         }
         /// <summary>
-        /// Each call makes a new font, which the control given it goes on using (a font disposed
-        /// under a control makes its layout fail); the form keeps the last one.
+        /// The form keeps the last font made here and releases it with the form; earlier ones stay
+        /// valid for the controls that use them (a toolbar measures its items' text again later).
         /// </summary>
         protected Font CreateCustomFont(float emSize, FontStyle style, GraphicsUnit unit, byte gdiCharSet) {
             _customFont = new System.Drawing.Font(_privateFonts.Families[0].Name, emSize, style, unit, gdiCharSet);
