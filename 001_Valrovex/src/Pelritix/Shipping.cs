@@ -527,6 +527,8 @@ namespace Valrovex.Pelritix
 
             System.Drawing.RectangleF marginBounds = e.MarginBounds;
             System.Drawing.RectangleF printableArea = e.PageSettings.PrintableArea;
+            // Mono reports no printable area (empty): the whole page stands for it there.
+            if (printableArea.IsEmpty) printableArea = e.PageBounds;
             int width = (int)Math.Floor(_printDocument.OriginAtMargins ? marginBounds.Width : (e.PageSettings.Landscape) ? printableArea.Height : printableArea.Width);
             int height = (int)Math.Floor(_printDocument.OriginAtMargins ? marginBounds.Height : (e.PageSettings.Landscape) ? printableArea.Width : printableArea.Height);
             float left = e.PageSettings.Landscape ? printableArea.Y : printableArea.X;
