@@ -198,6 +198,26 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void Invoice_OfAnEbayBuyer_ShowsTheBuyersEbayFeedbackScore()
+        {
+            Order order = NewOrder("EBAY", Guid.NewGuid(), DateTime.UtcNow, true, NewCard("Gretzky", 1));
+            string url = KeBayConsts.TradingApiUrl;
+            using (var trading = new TradingAnswer("<GetFeedbackResponse xmlns=\"urn:ebay:apis:eBLBaseComponents\"><Ack>Success</Ack><FeedbackScore>42</FeedbackScore></GetFeedbackResponse>"))
+            using (var inv = new InvoiceDetails(_mcMain, order))
+            {
+                KeBayConsts.TradingApiUrl = trading.Url;
+                try
+                {
+                    Call(inv, "ShowOrderData");
+                    Label rating = F<Label>(F<kRatedUser>(inv, "kRatedUser1"), "_rating");
+                    Pump(() => rating.Text == "eBay (42)");
+                    Assert.Equal("GetFeedback", trading.CallName);
+                }
+                finally { KeBayConsts.TradingApiUrl = url; }
+            }
+        }
+
+        [Fact]
         public void SalesReport_ListsEachCardSoldInTheDateRange()
         {
             Card a = NewCard("Gretzky", 1), b = NewCard("Lemieux", 2), old = NewCard("Orr", 3);

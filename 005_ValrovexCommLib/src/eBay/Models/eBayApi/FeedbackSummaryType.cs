@@ -147,11 +147,10 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
             set;
         }
         /// <summary>
-        /// IsNullable has no effect on a non-nullable int: XmlSerializer always writes this
-        /// element, and an absent element leaves the value at 0, so a missing count cannot be told
-        /// apart from a real zero.
+        /// A non-nullable int: XmlSerializer always writes this element, and an absent element
+        /// leaves the value at 0, so a missing count cannot be told apart from a real zero.
         /// </summary>
-        [XmlElement("NeutralCommentCountFromSuspendedUsers", IsNullable = true)]
+        [XmlElement("NeutralCommentCountFromSuspendedUsers")]
         public int NeutralCommentCountFromSuspendedUsers
         {
             get;
@@ -159,10 +158,10 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         }
 
         /// <summary>
-        /// As with the other int counts here, IsNullable cannot express a missing value; an absent
-        /// element reads back as 0.
+        /// As with the other int counts here, a missing value can't be told; an absent element
+        /// reads back as 0.
         /// </summary>
-        [XmlElement("UniqueNegativeFeedbackCount", IsNullable = true)]
+        [XmlElement("UniqueNegativeFeedbackCount")]
         public int UniqueNegativeFeedbackCount
         {
             get;
@@ -172,7 +171,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// <summary>
         /// An absent element deserializes as 0, the same as a reported zero.
         /// </summary>
-        [XmlElement("UniquePositiveFeedbackCount", IsNullable = true)]
+        [XmlElement("UniquePositiveFeedbackCount")]
         public int UniquePositiveFeedbackCount
         {
             get;
@@ -182,7 +181,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// <summary>
         /// An absent element deserializes as 0, the same as a reported zero.
         /// </summary>
-        [XmlElement("UniqueNeutralFeedbackCount", IsNullable = true)]
+        [XmlElement("UniqueNeutralFeedbackCount")]
         public int UniqueNeutralFeedbackCount
         {
             get;
@@ -261,7 +260,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// service.
         /// </para>
         /// </summary>
-        [XmlElement("PeriodInDays", IsNullable = true)]
+        [XmlElement("PeriodInDays")]
         public int PeriodInDays
         {
             // PeriodInDays and Count travel as a pair; an element missing from the XML leaves the
@@ -275,7 +274,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// the period in days.
         /// </para>
         /// </summary>
-        [XmlElement("Count", IsNullable = true)]
+        [XmlElement("Count")]
         public int Count
         {
             get;
@@ -335,7 +334,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// Total number of positive feedbacks received from buyers.
         /// </para>
         /// </summary>
-        [XmlElement("PositiveFeedbackLeftCount", IsNullable = true)]
+        [XmlElement("PositiveFeedbackLeftCount")]
         public int PositiveFeedbackLeftCount
         {
             get;
@@ -346,7 +345,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// Total number of negative feedbacks received from buyers.
         /// </para>
         /// </summary>
-        [XmlElement("NegativeFeedbackLeftCount", IsNullable = true)]
+        [XmlElement("NegativeFeedbackLeftCount")]
         public int NegativeFeedbackLeftCount
         {
             get;
@@ -357,7 +356,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// Total number of neutral feedbacks received from buyers.
         /// </para>
         /// </summary>
-        [XmlElement("NeutralFeedbackLeftCount", IsNullable = true)]
+        [XmlElement("NeutralFeedbackLeftCount")]
         public int NeutralFeedbackLeftCount
         {
             get;
@@ -368,7 +367,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// Percentage of feedbacks that are positive.
         /// </para>
         /// </summary>
-        [XmlElement("FeedbackLeftPercent", IsNullable = true)]
+        [XmlElement("FeedbackLeftPercent")]
         public float FeedbackLeftPercent
         {
             // Stored as float, so a percentage such as 99.9 may not round-trip to the exact
@@ -381,7 +380,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// Number of unique repeat buyers.
         /// </para>
         /// </summary>
-        [XmlElement("RepeatBuyerCount", IsNullable = true)]
+        [XmlElement("RepeatBuyerCount")]
         public int RepeatBuyerCount
         {
             get;
@@ -393,7 +392,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// divided by total number of unique buyers.
         /// </para>
         /// </summary>
-        [XmlElement("RepeatBuyerPercent", IsNullable = true)]
+        [XmlElement("RepeatBuyerPercent")]
         public float RepeatBuyerPercent
         {
             get;
@@ -404,7 +403,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// Total number of unique buyers.
         /// </para>
         /// </summary>
-        [XmlElement("UniqueBuyerCount", IsNullable = true)]
+        [XmlElement("UniqueBuyerCount")]
         public int UniqueBuyerCount
         {
             get;
@@ -413,7 +412,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// <summary>
         /// Same nullability caveat as the counts: absent in the XML means 0 here.
         /// </summary>
-        [XmlElement("TransactionPercent", IsNullable = true)]
+        [XmlElement("TransactionPercent")]
         public float TransactionPercent
         {
             get;
@@ -430,7 +429,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// </span>
         /// </para>
         /// </summary>
-        [XmlElement("CrossBorderTransactionCount", IsNullable = true)]
+        [XmlElement("CrossBorderTransactionCount")]
         public int CrossBorderTransactionCount
         {
             get;
@@ -439,7 +438,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// <summary>
         /// Absent in the XML reads back as 0, which cannot be told apart from a true 0 percent.
         /// </summary>
-        [XmlElement("CrossBorderTransactionPercent", IsNullable = true)]
+        [XmlElement("CrossBorderTransactionPercent")]
         public float CrossBorderTransactionPercent
         {
             get;
@@ -459,7 +458,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// Total number of positive feedbacks received from sellers.
         /// </para>
         /// </summary>
-        [XmlElement("PositiveFeedbackLeftCount", IsNullable = true)]
+        [XmlElement("PositiveFeedbackLeftCount")]
         public int PositiveFeedbackLeftCount
         {
             get;
@@ -470,7 +469,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// Total number of negative feedbacks received from sellers.
         /// </para>
         /// </summary>
-        [XmlElement("NegativeFeedbackLeftCount", IsNullable = true)]
+        [XmlElement("NegativeFeedbackLeftCount")]
         public int NegativeFeedbackLeftCount
         {
             get;
@@ -481,7 +480,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// Total number of neutral feedbacks received from sellers.
         /// </para>
         /// </summary>
-        [XmlElement("NeutralFeedbackLeftCount", IsNullable = true)]
+        [XmlElement("NeutralFeedbackLeftCount")]
         public int NeutralFeedbackLeftCount
         {
             get;
@@ -492,7 +491,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// Percentage of feedbacks that are positive.
         /// </para>
         /// </summary>
-        [XmlElement("FeedbackLeftPercent", IsNullable = true)]
+        [XmlElement("FeedbackLeftPercent")]
         public float FeedbackLeftPercent
         {
             get;
@@ -512,11 +511,10 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// Name of the feedback rating category.
         /// </para>
         /// </summary>
-        [XmlElement("RatingDetail", IsNullable = true)]
+        [XmlElement("RatingDetail")]
         public FeedbackRatingDetailCodeType RatingDetail
         {
-            // IsNullable on an enum element has no effect; an absent RatingDetail yields the
-            // enum's first member.
+            // An absent RatingDetail yields the enum's first member.
             get;
             set;
         }
@@ -535,7 +533,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// the seller&apos;s record.
         /// </para>
         /// </summary>
-        [XmlElement("Rating", IsNullable = true)]
+        [XmlElement("Rating")]
         public double Rating
         {
             // Double keeps fractional averages; a missing Rating reads as 0, which is outside a
@@ -549,7 +547,7 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         /// rating category.
         /// </para>
         /// </summary>
-        [XmlElement("RatingCount", IsNullable = true)]
+        [XmlElement("RatingCount")]
         public int RatingCount
         {
             get;
