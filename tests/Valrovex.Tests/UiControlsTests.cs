@@ -114,7 +114,7 @@ namespace Valrovex.Tests
             {
                 var flp = new FlowLayoutPanel { Dock = DockStyle.Fill };
                 form.Controls.Add(flp);
-                form.Show();
+                form.CreateControl();
                 var view = new CardDetailsView(flp, null);
                 view.SetCards(Cards(5));
                 var tiles = view.ActiveKrvds;
@@ -182,7 +182,6 @@ namespace Valrovex.Tests
                 List<Card> cards = Cards(3);
                 // As CardEdit binds its cards.
                 grid.DataSource = new SortableBindingList<Card>(cards);
-                form.Show();
 
                 grid.Sort(grid.Columns["year"], ListSortDirection.Descending);
                 Assert.Equal(new[] { 2002, 2001, 2000 }, cards.Select(c => c.year));
