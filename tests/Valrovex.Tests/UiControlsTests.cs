@@ -32,8 +32,16 @@ namespace Valrovex.Tests
         }
     }
 
-    public class UiControlsTests : IClassFixture<IconFontFixture>
+    public class UiControlsTests : IClassFixture<IconFontFixture>, IDisposable
     {
+        // The controls a test leaves are finalized now: under Mono a control finalized while a
+        // later test's dialog is open keeps that dialog from closing.
+        public void Dispose()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
         [Fact]
         public void GridAutoComplete_MatchesTheWordAtTheCaret()
         {
