@@ -90,7 +90,8 @@ namespace Valrovex.Tests
         {
             List<Card> cards = Insert("HK-A-1-1-A", "Gretzky", 0, 1, 2);
             Insert("HK-B-2-1-C", "Lemieux", 5);
-            var view = new CardDetailsView(new FlowLayoutPanel(), new ContextMenuStrip());
+            var flp = new FlowLayoutPanel();
+            var view = new CardDetailsView(flp, new ContextMenuStrip());
             view.SetCards(cards);
             view.ActiveKrvds[0].Selected = true;
             view.ActiveKrvds[2].Selected = true;
@@ -103,6 +104,8 @@ namespace Valrovex.Tests
                 Click(mb, "btnOk_Click");
                 Assert.Equal(DialogResult.OK, mb.DialogResult);
             }
+            view.Dispose();
+            flp.Dispose();
 
             var there = new List<Card>();
             _mcMain.dbMan.kdbCards.GetCardsFromLocation("HK-B-2-1-C", ref there);
@@ -242,6 +245,7 @@ namespace Valrovex.Tests
                 Click(edit, "BtnSave_Click");
                 Assert.True(edit.IsDisposed);
             }
+            foreach (Form f in kmf.MdiChildren) f.Dispose();
 
             Card back = _mcMain.dbMan.kdbCards.GetCardFromId(card.dbId);
             Assert.Equal(new object[] { "Wayne Gretzky", CardStatuses.BUY, 12.5 }, new object[] { back.description, back.SaleStatus, back.PriceBuyNow });
