@@ -18,15 +18,13 @@ using Xunit;
 
 namespace Valrovex.Tests
 {
-    // The data folder and the web server's address are process-wide settings: these tests run apart.
-    [CollectionDefinition("SetupScreens", DisableParallelization = true)]
-    public class SetupScreensCollection { }
-
     /// <summary>
     /// The screens that talk to the program's web server, on MCMain over a new temporary data
     /// folder, against the web stand-in: store setup, messages, offers, documentation groups.
     /// </summary>
-    [Collection("SetupScreens")]
+    // The data folder and the web server's address are process-wide settings: these tests run
+    // apart from the others, with the card screens (under Mono the forms' context posts to one thread).
+    [Collection("CardScreens")]
     public class SetupScreensTests : IDisposable
     {
         private const string Email = "seller@example.com", Pw = "secret";
@@ -35,7 +33,18 @@ namespace Valrovex.Tests
         private readonly string _webUrl = WebConnection.BaseAddress;
         private readonly MCMain _mcMain;
         private readonly List<Form> _forms = new List<Form>();
-        private readonly SynchronizationContext _context = SynchronizationContext.Current;
+        private readonly Loop _loop = new Loop();
+
+        /// <summary>The continuations posted by the screens' awaits, run by Pump on the test's thread.</summary>
+        private class Loop : SynchronizationContext
+        {
+            private readonly System.Collections.Concurrent.ConcurrentQueue<Tuple<SendOrPostCallback, object>> _posted = new System.Collections.Concurrent.ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
+            public override void Post(SendOrPostCallback d, object state) => _posted.Enqueue(Tuple.Create(d, state));
+            public void Run()
+            {
+                while (_posted.TryDequeue(out var p)) p.Item1(p.Item2);
+            }
+        }
 
         public SetupScreensTests()
         {
@@ -44,14 +53,11 @@ namespace Valrovex.Tests
             WebConnection.BaseAddress = _srv.BaseUrl + "web/";
             _srv.Server.Web.AddAccount(Email, Pw);
             _mcMain = new MCMain(new ValrovexMain("Pelritix", "Tests"));
-            // The screens' awaits go on in the window messages that Pump runs, as in the program.
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         }
 
         public void Dispose()
         {
             foreach (Form f in _forms) f.Dispose();
-            SynchronizationContext.SetSynchronizationContext(_context);
             _mcMain.Dispose();
             _mcMain.dbMan.CloseDatabase();
             WebConnection.BaseAddress = _webUrl;
@@ -68,31 +74,45 @@ namespace Valrovex.Tests
             _mcMain.wrt = new WebRealTime(Email, Pw);
         }
 
+        /// <summary>
+        /// Runs a screen's action with the loop as the thread's context, so that its awaits go on
+        /// in Pump (Mono's forms put back their own context, whose posts go to the first thread
+        /// that made one); the thread's context is then put back as it was.
+        /// </summary>
+        private T InLoop<T>(Func<T> action)
+        {
+            SynchronizationContext prev = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(_loop);
+            try { return action(); }
+            finally { SynchronizationContext.SetSynchronizationContext(prev); }
+        }
+
         private T Show<T>(T f) where T : Form
         {
             _forms.Add(f);
-            f.Show();
+            InLoop(() => { f.Show(); return f; });
             return f;
         }
 
         private static T F<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-        private static object Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+        private object Call(object o, string method, params object[] args) => InLoop(() => o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args));
 
         /// <summary>Runs the window messages (the forms' awaits and timers) until done holds.</summary>
-        private static void Pump(Func<bool> done)
+        private void Pump(Func<bool> done)
         {
             var sw = Stopwatch.StartNew();
             while (!done() && sw.Elapsed < TimeSpan.FromSeconds(30))
             {
-                Application.DoEvents();
+                InLoop(() => { _loop.Run(); Application.DoEvents(); return 0; });
                 Thread.Sleep(10);
             }
             Assert.True(done());
         }
 
-        private static T Wait<T>(Task<T> t)
+        private T Wait<T>(Func<Task<T>> start)
         {
+            Task<T> t = InLoop(start);
             Pump(() => t.IsCompleted);
             return t.Result;
         }
@@ -119,7 +139,7 @@ namespace Valrovex.Tests
             return F<T>(ss, "_bottomControl");
         }
 
-        private static void Validate(Pelritix.StartSetup ss)
+        private void Validate(Pelritix.StartSetup ss)
         {
             kFaButton action = F<kFaButton>(ss, "kFaButAction");
             Call(ss, "kFaButton1_Click", null, EventArgs.Empty);
@@ -187,7 +207,7 @@ namespace Valrovex.Tests
             _mcMain.dbMan.kdbDocGroups.CreateNewDocGroup(dg, false);
             _mcMain.commDbMan.SaveInComm(dg.Id, "WG");
 
-            _mcMain.ProcessInComm(null);
+            InLoop(() => { _mcMain.ProcessInComm(null); return 0; });
             Pump(() => _mcMain.commDbMan.GetInCommTasks().Length == 0);
             Assert.True(_mcMain.commDbMan.IsThereUnreadMessages());
 
@@ -223,8 +243,8 @@ namespace Valrovex.Tests
             Pump(() => mo.CardOffersShown.Count() == 2);
             CardOffers coA = mo.CardOffersShown.Single(co => co.GetCardGuid() == a.guid);
             CardOffers coB = mo.CardOffersShown.Single(co => co.GetCardGuid() == b.guid);
-            Assert.True(Wait(mo.Answer(coA, coA.getFirstOffer(), true)));
-            Assert.True(Wait(mo.Answer(coB, coB.getFirstOffer(), false)));
+            Assert.True(Wait(() => mo.Answer(coA, coA.getFirstOffer(), true)));
+            Assert.True(Wait(() => mo.Answer(coB, coB.getFirstOffer(), false)));
 
             Assert.Equal("ACCEPTED", _srv.Server.Web.OfferStatus(a.guid, buyer));
             Assert.Equal("DECLINED", _srv.Server.Web.OfferStatus(b.guid, buyer));
@@ -251,7 +271,7 @@ namespace Valrovex.Tests
             Assert.Equal(DocGroupStatus.Lock, _mcMain.dbMan.kdbDocGroups.GetDocGroup(id, true).Status);
 
             // The documented group, as the comm service leaves it once its cards are sent.
-            Assert.True(Wait(_mcMain.wrt.ConnectToWebServer(Email, Pw, _mcMain.seller)));
+            Assert.True(Wait(() => _mcMain.wrt.ConnectToWebServer(Email, Pw, _mcMain.seller)));
             Assert.True(_mcMain.wrt.ChangeDocGroupStatus(id, "DONE"));
             DocGroups local = _mcMain.dbMan.kdbDocGroups.GetDocGroup(id, true);
             local.Status = DocGroupStatus.Done;
