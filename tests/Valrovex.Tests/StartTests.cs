@@ -5,10 +5,12 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using Valrovex.DB;
 using Valrovex.FTS;
 using Valrovex.Pelritix;
 using Valrovex.PelritixLib;
+using Valrovex.PelritixUILib;
 using Xunit;
 
 namespace Valrovex.Tests
@@ -18,7 +20,7 @@ namespace Valrovex.Tests
     /// databases, imports the scanner's output and keeps the word index; Valrovex.exe runs once.
     /// </summary>
     [Collection("Databases")]
-    public class StartTests : IDisposable
+    public class StartTests : IDisposable, IClassFixture<IconFontFixture>
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-start-" + Guid.NewGuid().ToString("N"));
         private MCMain _mcMain;
@@ -89,6 +91,39 @@ namespace Valrovex.Tests
             }
             worker.Stop();
             Assert.Single(found);
+        }
+
+        [Fact]
+        public void MainWindow_FirstStartChoosesTheCategories_ThenEachToolbarViewOpensAsAChild()
+        {
+            StartMCMain();
+            // The first start asks for the categories (modal): they are taken as offered.
+            var go = new System.Windows.Forms.Timer { Interval = 300 };
+            go.Tick += (s, e) =>
+            {
+                foreach (InitialCategs ic in Application.OpenForms.OfType<InitialCategs>().Where(f => f.Visible).ToList())
+                    ((kFaButton)ic.Controls.Find("buttonAdd", true)[0]).button.PerformClick();
+            };
+            go.Start();
+            var kmf = new KMainForm(_mcMain);
+            kmf.Show();
+            go.Stop();
+            Assert.True(_mcMain.dbMan.CategoriesReady());
+            Assert.True(kmf.Visible);
+
+            foreach (string view in new[] { "tsbSearch", "tsbLocation", "tsbScan", "tsbMessages", "tsbSales", "tsbShip",
+                "tsbSettings", "tsbDocGroup", "tsbVendorDoc", "tsbAdminDoc", "tsbEbayList" })
+            {
+                Assert.True(kmf.ActivateSubWindow(view), view);
+                Application.DoEvents();
+                Form child = kmf.MdiChildren.SingleOrDefault(f => (f.Tag as ToolStripButton)?.Name == view);
+                Assert.True(child != null && child.Visible, view);
+            }
+            kmf.Close();
+            Application.DoEvents();
+            Assert.Empty(kmf.MdiChildren);
+            kmf.Dispose();
+            _mcMain = null;
         }
 
         [Fact]
