@@ -1,5 +1,5 @@
 // Stand-in route group for the program's own web server (the one WebConnection talks to): keeps the
-// accounts it is set up with (sign-in, machine binding, credits, purchased products, store settings),
+// accounts it is set up with (sign-in, machine binding, credits, purchased products, store settings, eBay code),
 // the documentation groups, web cards, offers, orders and ratings it holds or is sent, and answers
 // WebConnection's calls from them. Purchased products answer none unless AddProduct adds one.
 using System;
@@ -24,6 +24,8 @@ namespace LocalServer
             public string Username, Password;
             public Guid Evvavia;
             public int Credits;
+            /// <summary>The eBay authorization code the program exchanges for its eBay token (FetchToken_New).</summary>
+            public string EBayToken;
             public List<JObject> Products = new List<JObject>();
             public JObject Store = new JObject();
             public JObject ShippingAddress;
@@ -381,6 +383,7 @@ namespace LocalServer
             {
                 j["shippingAddress"] = a.ShippingAddress;
                 j["store"] = a.Store;
+                j["eBayToken"] = a.EBayToken;
             }
             return j;
         }

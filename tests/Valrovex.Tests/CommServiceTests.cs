@@ -24,11 +24,13 @@ namespace Valrovex.Tests
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-comm-" + Guid.NewGuid().ToString("N"));
         private readonly string[] _urls = { KeBayConsts.TradingApiUrl, KeBayConsts.SellFeedTaskUrl, KeBayConsts.FtpUploadUrl };
         private readonly LocalServer.EbayResources _ebay;
+        private readonly LocalServerFixture _server;
         private readonly MCComm _mc;
         private readonly BelvonoEbay _ke;
 
         public CommServiceTests(LocalServerFixture server)
         {
+            _server = server;
             _ebay = server.Server.Ebay;
             Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, _dir);
             Environment.SetEnvironmentVariable(ApiCallService.SettingDashboardUrl, server.BaseUrl + "dashboard/");
@@ -139,6 +141,30 @@ namespace Valrovex.Tests
             E.Order sold = _ebay.Orders.Single(o => o.OrderID == orderId);
             Assert.NotNull(sold.Shipped);
             Assert.Contains("LX123456789CA", sold.Tracking.ToString());
+        }
+
+        [Fact]
+        public void SignIn_TheSellersWebAccountHandsTheEbayCode_ThatIsExchangedForTheToken()
+        {
+            string code = Guid.NewGuid().ToString("N");
+            _ebay.AddAuthCode(code);
+            _server.Server.Web.AddAccount("puck_seller", "secret").EBayToken = code;
+            _mc.seller.AccountEmail = "puck_seller";
+            _mc.seller.AccountPassword = "secret";
+            _ke.eBayKmc.CurrentToken = null;
+            string web = WebConnection.BaseAddress, oauth = OAuthEnvironment.PRODUCTION.ApiEndpoint;
+            WebConnection.BaseAddress = _server.BaseUrl + "web/";
+            OAuthEnvironment.PRODUCTION.ApiEndpoint = _server.BaseUrl + "ebay/identity/v1/oauth2/token";
+            try
+            {
+                Assert.True(new eBayComm(_mc, _ke).ConnectToWebServer(), _ke.lastError);
+                Assert.Equal(code, _ke.eBayKmc.UserToken);
+            }
+            finally
+            {
+                WebConnection.BaseAddress = web;
+                OAuthEnvironment.PRODUCTION.ApiEndpoint = oauth;
+            }
         }
 
         [Fact]
