@@ -270,9 +270,10 @@ namespace Valrovex.PelritixUILib
         private static void ShowForm()
         {
             // WorkDone may run before this thread starts. The flag check then skips creating the
-            // window at all.
+            // window at all; when it runs before the window is shown, the window closes on showing.
             if (WorkIsDone) return;
             _WorkForm = new Working();
+            _WorkForm.Shown += (s, e) => { if (WorkIsDone) CloseFormInternal(); };
             Application.Run(_WorkForm);
         }
         public static void WorkDone()
