@@ -269,6 +269,30 @@ namespace Valrovex.Tests
             }
         }
 
+        [Fact]
+        public void InvoiceAndPackingSlip_PrintedToTheFile_HoldTheirRightColumn()
+        {
+            Order order = NewOrder("VALROVEX", Guid.NewGuid(), DateTime.UtcNow, true, NewCard("Gretzky", 1), NewCard("Lemieux", 2));
+            Func<CardsPrintType, string> print = type =>
+            {
+                string file = Path.Combine(_dir, type + ".ps");
+                using (var p = new CardsPrint(_mcMain, new List<Order> { order }) { printType = type })
+                {
+                    p.printDocument.PrinterSettings.PrintToFile = true;
+                    p.printDocument.PrinterSettings.PrintFileName = file;
+                    p.printDocument.Print();
+                }
+                // The PostScript's text runs ([(T)12(ext)]TJ), their glyphs joined: what lies off the page is not there.
+                Func<string, string, IEnumerable<string>> all = (text, re) => System.Text.RegularExpressions.Regex.Matches(text, re,
+                    System.Text.RegularExpressions.RegexOptions.Singleline).Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value);
+                return string.Concat(all(File.ReadAllText(file), @"\[([^\]]*)\]TJ").Select(run => "|" + string.Concat(all(run, @"\(((?:\\.|[^\\)])*)\)")))) + "|";
+            };
+            string invoice = print(CardsPrintType.Invoice), slip = print(CardsPrintType.PackingSlip);
+            Assert.All(new[] { "$ 10.00", "$ 20.00", "$ 30.00", "$ 2.50", "$ 32.50" }, a => Assert.Contains(a, invoice));
+            Assert.Contains(order.wo.invoiceNumber, slip);
+            Assert.Contains("Check", slip);
+        }
+
         /// <summary>
         /// Whether the invoice's last label (TOTAL, right-aligned at 3/4 of the page) has its amount
         /// beside it at the right margin.

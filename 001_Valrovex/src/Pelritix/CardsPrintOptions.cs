@@ -36,11 +36,14 @@ namespace Valrovex.Pelritix
         private void btnPreview_Click(object sender, EventArgs e)
         {
             SetPrintType();
+            // Mono's preview leaves its own controller on the document: Print would print to the preview.
+            var controller = _cardsPrint.printDocument.PrintController;
             using (PrintPreviewDialog ppd = new PrintPreviewDialog())
             {
                 ppd.Document = _cardsPrint.printDocument;
                 ppd.ShowDialog(this);
             }
+            _cardsPrint.printDocument.PrintController = controller;
         }
 
         private void btnPrint_Click(object sender, EventArgs e)

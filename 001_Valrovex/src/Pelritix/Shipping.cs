@@ -515,6 +515,12 @@ namespace Valrovex.Pelritix
 
         private void _printDocument_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e) {
             g = e.Graphics;
+            // The page is laid out in 1/100 inch (.NET's printer unit); Mono's printer graphics draw text
+            // one unit to a point, so there the unit is given as 0.72 point.
+            if (Type.GetType("Mono.Runtime") != null && !_printDocument.PrintController.IsPreview) {
+                g.PageUnit = GraphicsUnit.Point;
+                g.Transform = new System.Drawing.Drawing2D.Matrix(0.72f, 0, 0, 0.72f, 0, 0);
+            }
             pageCnt++;
             // With duplex printing, an order that would begin on an even page gets a blank back
             // side instead, so every order starts on a front side. For example, a one-page order 1
