@@ -135,7 +135,7 @@ namespace Valrovex.Tests
         /// <summary>Clicks a store step's header button, then fills its panel and validates it.</summary>
         private T Step<T>(Pelritix.StartSetup ss, string header) where T : Control
         {
-            Call(ss, "kFabStore_Click", F<kFaButton>(ss, header).button, EventArgs.Empty);
+            Call(ss, "kFabStore_Click", F<kFaButton>(ss, header), EventArgs.Empty);
             return F<T>(ss, "_bottomControl");
         }
 
@@ -241,14 +241,16 @@ namespace Valrovex.Tests
 
             ManOffers mo = Show(new ManOffers(_mcMain));
             Pump(() => mo.CardOffersShown.Count() == 2);
-            CardOffers coA = mo.CardOffersShown.Single(co => co.GetCardGuid() == a.guid);
-            CardOffers coB = mo.CardOffersShown.Single(co => co.GetCardGuid() == b.guid);
-            Assert.True(Wait(() => mo.Answer(coA, coA.getFirstOffer(), true)));
-            Assert.True(Wait(() => mo.Answer(coB, coB.getFirstOffer(), false)));
-
-            Assert.Equal("ACCEPTED", _srv.Server.Web.OfferStatus(a.guid, buyer));
-            Assert.Equal("DECLINED", _srv.Server.Web.OfferStatus(b.guid, buyer));
-            Assert.Empty(mo.CardOffersShown);
+            // The offer rows' own Accept and Decline buttons, clicked.
+            Action<Guid, string> click = (card, button) => InLoop(() =>
+            {
+                F<kFaButton>(mo.CardOffersShown.Single(co => co.GetCardGuid() == card).getFirstOffer(), button).button.PerformClick();
+                return 0;
+            });
+            click(a.guid, "btnAccept");
+            Pump(() => _srv.Server.Web.OfferStatus(a.guid, buyer) == "ACCEPTED" && mo.CardOffersShown.Count() == 1);
+            click(b.guid, "btnDecline");
+            Pump(() => _srv.Server.Web.OfferStatus(b.guid, buyer) == "DECLINED" && !mo.CardOffersShown.Any());
         }
 
         // ---- documentation groups

@@ -483,9 +483,8 @@ namespace Valrovex.Pelritix
 				_curFaButton.BackColor = Color.Silver;
 				_curFaButton.ForeColor = Color.White;
 			}
-			// The sender's parent is taken as the chosen header button; its Name picks the panel
-			// below.
-			_curFaButton = (sender as Control).Parent as kFaButton;
+			// The sender is the chosen header button; its Name picks the panel below.
+			_curFaButton = sender as kFaButton;
 			_curFaButton.BackColor = Color.White;
 			_curFaButton.ForeColor = Color.Black;
 			// Row 1 goes back to 200 on each panel change; payments, returns and store details

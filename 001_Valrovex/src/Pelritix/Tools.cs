@@ -118,7 +118,7 @@ namespace Valrovex.Pelritix
 
         private void btnOptions_Click(object sender, EventArgs e)
         {
-            switch (((Control)sender).Parent.Name)
+            switch (((Control)sender).Name)
             {
                 case "btnCategories":
                     using (EditCategories ec = new EditCategories(_mcMain))

@@ -8,7 +8,7 @@ namespace Valrovex.PelritixUILib
 {
     /// <summary>
     /// A flat button with an icon glyph (FaText, in the bundled icon font) on its left and its
-    /// Text beside it. A click on either part raises Click, with that part as sender.
+    /// Text beside it. A click on either part raises the control's own Click, with the control as sender.
     /// </summary>
     public class kFaButton : CustomFontBaseUserControl
     {
@@ -37,6 +37,8 @@ namespace Valrovex.PelritixUILib
             // Docked in reverse order: the glyph takes the left, the button fills the rest.
             Controls.Add(button);
             Controls.Add(labelFa);
+            button.Click += (s, e) => OnClick(e);
+            labelFa.Click += (s, e) => OnClick(e);
             BackColor = Color.DarkOrange;
             ForeColor = Color.White;
             Size = new Size(150, 30);
@@ -53,12 +55,6 @@ namespace Valrovex.PelritixUILib
         {
             get { return button.Text; }
             set { button.Text = value; }
-        }
-
-        public new event EventHandler Click
-        {
-            add { button.Click += value; labelFa.Click += value; }
-            remove { button.Click -= value; labelFa.Click -= value; }
         }
 
         protected override void OnResize(EventArgs e)
