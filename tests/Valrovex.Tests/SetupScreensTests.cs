@@ -163,16 +163,31 @@ namespace Valrovex.Tests
             Validate(ss);
             Validate(ss);
 
+            // A rule typed cell after cell into the grid's new row, as the user adds one.
+            AcceptDecline ad = Step<AcceptDecline>(ss, "kFabAutoAnswers");
+            ad.UseAutoRules = true;
+            DataGridView rules = (DataGridView)ad.Controls["grdRules"];
+            string[] typed = { "10", "50", "60", "80" };
+            for (int i = 0; i < typed.Length; i++)
+            {
+                rules.CurrentCell = rules[i, 0];
+                rules.BeginEdit(false);
+                rules.EditingControl.Text = typed[i];
+            }
+            Validate(ss);
+
             JObject store = _srv.Server.Web.GetAccount(Email).Store;
+            Assert.Equal(80m, (decimal)store["autoanswers"]["Rules"].Single()["AutoAcceptPercent"]);
             Assert.Equal("Hockey Corner", (string)store["name"]);
             Assert.Equal("Vintage hockey cards", (string)store["description"]);
             Assert.Equal(2.5m, (decimal)store["shipping"]["National"]["Standard"]);
             var saved = new Seller(_mcMain.km);
             Assert.Equal("Hockey Corner", saved.StoreName);
             Assert.Equal((string)store["url"], saved.StoreUrl);
-            Assert.Equal(StepStoreValid.STORENAME | StepStoreValid.SHIPPING, saved.StoreValid);
+            Assert.Equal(StepStoreValid.STORENAME | StepStoreValid.SHIPPING | StepStoreValid.AUTOANSWER, saved.StoreValid);
             Assert.Equal(2.5, saved.ShipCharges[0].Standard);
-            Assert.Equal(70, saved.LocalCredits);
+            Assert.Equal("60", saved.AARules.Single().txtPcntDecline);
+            Assert.Equal(140, saved.LocalCredits);
         }
 
         [Fact]

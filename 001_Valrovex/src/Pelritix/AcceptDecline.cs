@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -11,19 +12,19 @@ namespace Valrovex.Pelritix
     /// <summary>
     /// StartSetup's auto-answer panel: whether offers are answered by rules, and the rules (price
     /// range, percent of the asked price under which an offer is declined and from which it is
-    /// accepted). The panel edits copies, so the seller's rules change only once validated.
+    /// accepted). The panel edits its own rows, so the seller's rules change only once validated.
+    /// The grid is not bound to the rules: Mono's DataGridView throws on the new row of a grid bound
+    /// to a list (it adds the item, then moves on to a further new row), so a rule is added here as
+    /// the grid's own row and read back when validated.
     /// </summary>
     public class AcceptDecline : UserControl
     {
-        private BindingList<AutoAnswerRule> _rules;
         private CheckBox chkUseRules;
         private DataGridView grdRules;
 
         public AcceptDecline(List<AutoAnswerRule> rules)
         {
             InitializeComponent();
-            _rules = new BindingList<AutoAnswerRule>(rules.Select(r => r.Copy()).ToList());
-            grdRules.AutoGenerateColumns = false;
             LanguageManager lm = LanguageManager.Instance;
             string[,] cols = {
                 { "txtPriceFrom", lm.GetAppText("AAFrom"), "t", "100", "r" },
@@ -33,7 +34,9 @@ namespace Valrovex.Pelritix
                 { "Remark", "", "t", "400", "" } };
             ValrovexUIHelper.InitializeGridColunms(grdRules, cols);
             grdRules.Columns[4].ReadOnly = true;
-            grdRules.DataSource = _rules;
+            foreach (AutoAnswerRule r in rules)
+                grdRules.Rows.Add(r.txtPriceFrom, r.txtPriceTo, r.txtPcntDecline, r.txtPcntAccept, r.Remark);
+            grdRules.CellEndEdit += (s, e) => grdRules[4, e.RowIndex].Value = RuleOf(grdRules.Rows[e.RowIndex]).Remark;
         }
 
         public bool UseAutoRules
@@ -45,7 +48,13 @@ namespace Valrovex.Pelritix
         public AutoAnswerRule[] GetAARules()
         {
             grdRules.EndEdit();
-            return _rules.Where(r => r.Validate()).Select(r => r.Copy()).ToArray();
+            return grdRules.Rows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow).Select(RuleOf).Where(r => r.Validate()).ToArray();
+        }
+
+        private static AutoAnswerRule RuleOf(DataGridViewRow row)
+        {
+            string[] v = row.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)).ToArray();
+            return new AutoAnswerRule { txtPriceFrom = v[0], txtPriceTo = v[1], txtPcntDecline = v[2], txtPcntAccept = v[3] };
         }
 
         private void InitializeComponent()
