@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Valrovex.Pelritix;
 using Valrovex.PelritixLib;
+using Valrovex.PelritixUILib;
 using Xunit;
 
 namespace Valrovex.Tests
@@ -213,6 +214,28 @@ namespace Valrovex.Tests
             Assert.Equal(new[] { "BUY", "RDY", "DOC" }, cards.Select(c => _mcMain.dbMan.kdbCards.GetCardFromId(c.dbId).SaleStatus));
             Assert.Equal(new[] { cards[0].guid }, _mcMain.commDbMan.GetAllGuids());
             Assert.Equal(1, _mcMain.dbMan.kdbLocations.GetCardLocation(cards[0].storeBox).nBUY);
+        }
+
+        [Fact]
+        public void EditOneCard_StatusButtonOpensTheStatusDialog_AndSaveWritesTheStatusPicked()
+        {
+            Card card = Insert("HK-A-1-1-A", "Gretzky", 0)[0];
+            new KMainForm(_mcMain);
+            using (var edit = new EditOneCard(_mcMain, card, null))
+            using (var pick = new Timer { Interval = 100 })
+            {
+                edit.Show();
+                pick.Tick += (s, e) =>
+                {
+                    foreach (OneCardStatus dlg in Application.OpenForms.OfType<OneCardStatus>().ToList())
+                        ((Button)dlg.Controls.Find(CardStatuses.NOT, true)[0]).PerformClick();
+                };
+                pick.Start();
+                F<Button>(F<kEditDetails>(edit, "kEditDetails1"), "_statusButton").PerformClick();
+                pick.Stop();
+                F<kFaButton>(edit, "BtnSave").button.PerformClick();
+            }
+            Assert.Equal(CardStatuses.NOT, _mcMain.dbMan.kdbCards.GetCardFromId(card.dbId).SaleStatus);
         }
 
         [Fact]

@@ -66,6 +66,7 @@ namespace Valrovex.Pelritix
 			kEditDetails1.CompleteInitialisation(_mcMain.km, _mcMain.DictionnaryMan, _mcMain.AutoCompleteMan, _mcMain.ProductsMan);
 			kEditDetails1.SetACM(_mcMain.AutoCompleteMan);
 			kEditDetails1.LocationClicked += (s, e) => _mcMain.kmf.ViewInLoc(_card);
+			kEditDetails1.StatusButtonClicked += kEditDetails1_StatusButtonClicked;
 			kEditDetails1.card = card;
 			kEditDetails1.EditEnabled = card.ActualSaleStatus != CardStatuses.ASK && card.SaleStatus != CardStatuses.SLD && card.SaleStatus != CardStatuses.SHP;
 			ShowImages();
@@ -93,6 +94,18 @@ namespace Valrovex.Pelritix
 				case Keys.F8: _rvView.RotateImage(false, 90); return true;
 			}
 			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
+		private void kEditDetails1_StatusButtonClicked(object sender, EventArgs e)
+		{
+			// As CardEdit: the fields typed so far go into the card, the status dialog changes it,
+			// and the panel shows the card again; Save writes it.
+			kEditDetails1.ReadFieldsUpdateCard();
+			using (var dlg = new OneCardStatus(_mcMain, _card, false))
+			{
+				if (dlg.ShowDialog() == DialogResult.OK)
+					kEditDetails1.card = _card;
+			}
 		}
 
 		private void BtnSave_Click(object sender, EventArgs e)
