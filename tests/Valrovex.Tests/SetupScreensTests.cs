@@ -135,7 +135,7 @@ namespace Valrovex.Tests
         /// <summary>Clicks a store step's header button, then fills its panel and validates it.</summary>
         private T Step<T>(Pelritix.StartSetup ss, string header) where T : Control
         {
-            Call(ss, "kFabStore_Click", F<kFaButton>(ss, header).button, EventArgs.Empty);
+            Call(ss, "kFabStore_Click", F<kFaButton>(ss, header), EventArgs.Empty);
             return F<T>(ss, "_bottomControl");
         }
 
@@ -163,16 +163,31 @@ namespace Valrovex.Tests
             Validate(ss);
             Validate(ss);
 
+            // A rule typed cell after cell into the grid's new row, as the user adds one.
+            AcceptDecline ad = Step<AcceptDecline>(ss, "kFabAutoAnswers");
+            ad.UseAutoRules = true;
+            DataGridView rules = (DataGridView)ad.Controls["grdRules"];
+            string[] typed = { "10", "50", "60", "80" };
+            for (int i = 0; i < typed.Length; i++)
+            {
+                rules.CurrentCell = rules[i, 0];
+                rules.BeginEdit(false);
+                rules.EditingControl.Text = typed[i];
+            }
+            Validate(ss);
+
             JObject store = _srv.Server.Web.GetAccount(Email).Store;
+            Assert.Equal(80m, (decimal)store["autoanswers"]["Rules"].Single()["AutoAcceptPercent"]);
             Assert.Equal("Hockey Corner", (string)store["name"]);
             Assert.Equal("Vintage hockey cards", (string)store["description"]);
             Assert.Equal(2.5m, (decimal)store["shipping"]["National"]["Standard"]);
             var saved = new Seller(_mcMain.km);
             Assert.Equal("Hockey Corner", saved.StoreName);
             Assert.Equal((string)store["url"], saved.StoreUrl);
-            Assert.Equal(StepStoreValid.STORENAME | StepStoreValid.SHIPPING, saved.StoreValid);
+            Assert.Equal(StepStoreValid.STORENAME | StepStoreValid.SHIPPING | StepStoreValid.AUTOANSWER, saved.StoreValid);
             Assert.Equal(2.5, saved.ShipCharges[0].Standard);
-            Assert.Equal(70, saved.LocalCredits);
+            Assert.Equal("60", saved.AARules.Single().txtPcntDecline);
+            Assert.Equal(140, saved.LocalCredits);
         }
 
         [Fact]
@@ -241,14 +256,16 @@ namespace Valrovex.Tests
 
             ManOffers mo = Show(new ManOffers(_mcMain));
             Pump(() => mo.CardOffersShown.Count() == 2);
-            CardOffers coA = mo.CardOffersShown.Single(co => co.GetCardGuid() == a.guid);
-            CardOffers coB = mo.CardOffersShown.Single(co => co.GetCardGuid() == b.guid);
-            Assert.True(Wait(() => mo.Answer(coA, coA.getFirstOffer(), true)));
-            Assert.True(Wait(() => mo.Answer(coB, coB.getFirstOffer(), false)));
-
-            Assert.Equal("ACCEPTED", _srv.Server.Web.OfferStatus(a.guid, buyer));
-            Assert.Equal("DECLINED", _srv.Server.Web.OfferStatus(b.guid, buyer));
-            Assert.Empty(mo.CardOffersShown);
+            // The offer rows' own Accept and Decline buttons, clicked.
+            Action<Guid, string> click = (card, button) => InLoop(() =>
+            {
+                F<kFaButton>(mo.CardOffersShown.Single(co => co.GetCardGuid() == card).getFirstOffer(), button).button.PerformClick();
+                return 0;
+            });
+            click(a.guid, "btnAccept");
+            Pump(() => _srv.Server.Web.OfferStatus(a.guid, buyer) == "ACCEPTED" && mo.CardOffersShown.Count() == 1);
+            click(b.guid, "btnDecline");
+            Pump(() => _srv.Server.Web.OfferStatus(b.guid, buyer) == "DECLINED" && !mo.CardOffersShown.Any());
         }
 
         // ---- documentation groups
