@@ -21,7 +21,7 @@ namespace Valrovex.Tests
     /// a card edit saved.
     /// </summary>
     [Collection("CardScreens")]
-    public class CardScreensTests : IDisposable
+    public class CardScreensTests : IDisposable, IClassFixture<IconFontFixture>
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-cards-" + Guid.NewGuid().ToString("N"));
         private readonly MCMain _mcMain;

@@ -27,7 +27,7 @@ namespace Valrovex.Tests
     /// invoices, the sales report, the archive per buyer, the printed invoice.
     /// </summary>
     [Collection("OrderScreens")]
-    public class OrderScreensTests : IDisposable
+    public class OrderScreensTests : IDisposable, IClassFixture<IconFontFixture>
     {
         private const string Email = "seller@example.com";
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-orders-" + Guid.NewGuid().ToString("N"));

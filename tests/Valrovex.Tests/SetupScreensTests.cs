@@ -25,7 +25,7 @@ namespace Valrovex.Tests
     // The data folder and the web server's address are process-wide settings: these tests run
     // apart from the others, with the card screens (under Mono the forms' context posts to one thread).
     [Collection("CardScreens")]
-    public class SetupScreensTests : IDisposable
+    public class SetupScreensTests : IDisposable, IClassFixture<IconFontFixture>
     {
         private const string Email = "seller@example.com", Pw = "secret";
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-setup-" + Guid.NewGuid().ToString("N"));
