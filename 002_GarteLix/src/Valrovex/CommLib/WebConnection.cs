@@ -22,7 +22,7 @@ namespace Valrovex.CommLib
 
         /// <summary>
         /// Environment variables that set the servers' addresses (one place each): the web server,
-        /// and the files server of the version and message files.
+        /// and the files server of the version and message files and the help pages.
         /// </summary>
         public const string SettingWebServerUrl = "VALROVEX_WEB_URL";
         public const string SettingFilesServerUrl = "VALROVEX_FILES_URL";

@@ -26,9 +26,9 @@ namespace Valrovex.PelritixUILib
         /// </summary>
         private static HttpClient _httpClient = new HttpClient();
 
-        private const string baseVideoUrl = "https://cdn.example/media/evvavia-videos/";
-        private const string baseMessageUrl = "https://cdn.example/media/evvavia-messages/";
-        private const string baseHelpUrl = "https://cdn.example/media/evvavia-help/";
+        private static string baseVideoUrl => Valrovex.CommLib.WebConnection.FilesAddress + "media/evvavia-videos/";
+        private static string baseMessageUrl => Valrovex.CommLib.WebConnection.FilesAddress + "media/evvavia-messages/";
+        private static string baseHelpUrl => Valrovex.CommLib.WebConnection.FilesAddress + "media/evvavia-help/";
 
         private WebView2 webView2;
 
