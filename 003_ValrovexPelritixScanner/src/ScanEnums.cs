@@ -14,13 +14,14 @@ namespace Valrovex.Pelritix.Scanner
     }
 
     /// <summary>
-    /// How a photo is read: an existing scan of one card, a photo of one card, a photo of a set of
-    /// cards, or the whole photo corrected for perspective.
+    /// How a photo is read: a photo of one card (the default, as the photo screen shows it), an
+    /// existing scan of one card, a photo of a set of cards, or the whole photo corrected for
+    /// perspective.
     /// </summary>
     public enum PhotoImportType
     {
-        ExistingScans,
         IndividualPictures,
+        ExistingScans,
         PicturesOfSets,
         WholePhoto
     }

@@ -173,7 +173,7 @@ namespace Valrovex.CommLib
         #endregion
 
         /// <summary>
-        /// Reads the seller again when the program saved Seller.json since it was read (the comm
+        /// Reads the seller again when the program saved Store.kmc since it was read (the comm
         /// service runs beside the program).
         /// </summary>
         public void RefreshSellerIfNeeded()
@@ -190,7 +190,7 @@ namespace Valrovex.CommLib
 
         private DateTime SellerFileTime()
         {
-            string sellerFile = Path.Combine(_km.AppDataFolder, "Store", "Seller.json");
+            string sellerFile = Path.Combine(_km.AppDataFolder, "Store.kmc");
             return File.Exists(sellerFile) ? File.GetLastWriteTime(sellerFile) : DateTime.MinValue;
         }
 

@@ -40,7 +40,7 @@ namespace Vintasoft.Twain
             using (Bitmap file = new Bitmap(fileName))
             {
                 Bitmap = new Bitmap(file);
-                Bitmap.SetResolution(file.HorizontalResolution, file.VerticalResolution);
+                CopyResolution(file, Bitmap);
             }
             ImageInfo = new ImageInfo(this);
         }
@@ -58,8 +58,15 @@ namespace Vintasoft.Twain
         {
             Bitmap b = new Bitmap(Bitmap);
             if (setResolution)
-                b.SetResolution(Bitmap.HorizontalResolution, Bitmap.VerticalResolution);
+                CopyResolution(Bitmap, b);
             return b;
+        }
+
+        /// <summary>Gives to the resolution of from; when from has none (0: a file that gives none), to keeps its own.</summary>
+        private static void CopyResolution(Bitmap from, Bitmap to)
+        {
+            if (from.HorizontalResolution > 0 && from.VerticalResolution > 0)
+                to.SetResolution(from.HorizontalResolution, from.VerticalResolution);
         }
 
         /// <summary>Turns the page clockwise by angle degrees; uncovered corners take the border colour.</summary>
@@ -78,7 +85,7 @@ namespace Vintasoft.Twain
             int nw = (int)Math.Ceiling(Math.Abs(w * Math.Cos(a)) + Math.Abs(h * Math.Sin(a)));
             int nh = (int)Math.Ceiling(Math.Abs(w * Math.Sin(a)) + Math.Abs(h * Math.Cos(a)));
             Bitmap rotated = new Bitmap(nw, nh, PixelFormat.Format24bppRgb);
-            rotated.SetResolution(Bitmap.HorizontalResolution, Bitmap.VerticalResolution);
+            CopyResolution(Bitmap, rotated);
             using (Graphics g = Graphics.FromImage(rotated))
             {
                 g.Clear(borderColor == BorderColor.White ? Color.White : Color.Black);

@@ -12,6 +12,7 @@ using Newtonsoft.Json;
 using Valrovex.CommLib;
 using Valrovex.DB;
 using Valrovex.FTS;
+using Valrovex.Pelritix;
 using Valrovex.PelritixLib;
 using Xunit;
 
@@ -26,7 +27,7 @@ namespace Valrovex.Tests
     /// own classes, and the image hashing.
     /// </summary>
     [Collection("BrateFen")]
-    public class BrateFenTests : IDisposable
+    public class BrateFenTests : IDisposable, IClassFixture<IconFontFixture>
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "vx-bratefen-" + Guid.NewGuid().ToString("N"));
 
@@ -138,6 +139,28 @@ namespace Valrovex.Tests
             Assert.Equal("Mark Messier", back.description);
             Assert.Equal("BUY", back.SaleStatus);
             Assert.Equal(12.5, back.PriceBuyNow);
+        }
+
+        [Fact]
+        public void ToolsBackup_OfAFreshDataFolder_IsRestoredWhole_StoreSettingsIncluded()
+        {
+            // A data folder whose eBay screens were never opened: it has no ebay/.
+            var mc = new MCMain(DataFolder("from"));
+            mc.seller.StoreName = "Box 12";
+            mc.seller.SaveStoreInfos();
+            string bkp = Path.Combine(_dir, "bkp");
+            using (var tools = new Tools(mc, ResNames.I_BACKUP))
+                tools.DoBackup(bkp);
+            mc.Dispose();
+            mc.dbMan.CloseDatabase();
+
+            Environment.SetEnvironmentVariable(ValrovexMain.SettingDataFolder, Path.Combine(_dir, "to"));
+            BrateFenForm form = JobsForm();
+            typeof(BrateFenForm).GetField("_bkpFolder", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, bkp);
+            Call(form, "DoRestoreBackup");
+            var to = new ValrovexMain("Pelritix", "BrateFen");
+            Assert.True(File.Exists(to.DataFile));
+            Assert.Equal("Box 12", new Seller(to).StoreName);
         }
 
         [Fact]

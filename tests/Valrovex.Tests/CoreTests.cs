@@ -120,7 +120,7 @@ namespace Valrovex.Tests
             Assert.Equal(4.567, back.ShipCharges[(int)ShippingType.UsaCanada].Standard);
             Assert.Equal("80", Assert.Single(back.AARules).txtPcntAccept);
             Assert.Equal(100, back.webProducts.AllowedEbayCards());
-            Assert.DoesNotContain("s3cret!", File.ReadAllText(Path.Combine(km.AppDataFolder, "Store", "Seller.json")));
+            Assert.DoesNotContain("s3cret!", File.ReadAllText(Path.Combine(km.AppDataFolder, "Store.kmc")));
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Emgu.CV;
 using Emgu.CV.Structure;
@@ -233,21 +234,8 @@ namespace Valrovex.Tests
         public void Photo_OfOneCard_CornersFound_AndSavedCropped()
         {
             MCScan mc = NewSession();
-            // A card (about 500 x 700, turned 6 degrees, its far edge narrower: a photo taken at
-            // an angle) on a plain light table.
             string file = Path.Combine(_dir, "photo.jpg");
-            PointF[] card = { new PointF(-220, -350), new PointF(220, -350), new PointF(260, 350), new PointF(-260, 350) };
-            using (Bitmap photo = new Bitmap(1200, 1000))
-            using (Graphics g = Graphics.FromImage(photo))
-            using (Matrix m = new Matrix())
-            {
-                g.Clear(Color.FromArgb(200, 200, 195));
-                m.Translate(600, 500);
-                m.Rotate(6);
-                m.TransformPoints(card);
-                g.FillPolygon(new SolidBrush(Color.FromArgb(40, 60, 120)), card);
-                photo.Save(file, ImageFormat.Jpeg);
-            }
+            PointF[] card = WritePhoto(file);
             PhotoImportManager pim = new PhotoImportManager(mc);
             PhotoCard pc = pim.AddCard(0, mc.ScanSess.commonInfos, new GroupOfCards { type = "PIC" });
 
@@ -269,6 +257,32 @@ namespace Valrovex.Tests
                 Assert.InRange(found[i].Y, expected[i].Y - 12, expected[i].Y + 12);
             }
             Assert.True(pim.SaveCards());
+            AssertSavedStraightened(mc, pc);
+        }
+
+        /// <summary>
+        /// A photo of a card (about 500 x 700, turned 6 degrees, its far edge narrower: taken at
+        /// an angle) on a plain light table; its corners are returned.
+        /// </summary>
+        private static PointF[] WritePhoto(string file)
+        {
+            PointF[] card = { new PointF(-220, -350), new PointF(220, -350), new PointF(260, 350), new PointF(-260, 350) };
+            using (Bitmap photo = new Bitmap(1200, 1000))
+            using (Graphics g = Graphics.FromImage(photo))
+            using (Matrix m = new Matrix())
+            {
+                g.Clear(Color.FromArgb(200, 200, 195));
+                m.Translate(600, 500);
+                m.Rotate(6);
+                m.TransformPoints(card);
+                g.FillPolygon(new SolidBrush(Color.FromArgb(40, 60, 120)), card);
+                photo.Save(file, ImageFormat.Jpeg);
+            }
+            return card;
+        }
+
+        private static void AssertSavedStraightened(MCScan mc, PhotoCard pc)
+        {
             string folder = mc.km.ImagesFolder;
             Card saved = new Card(File.ReadAllLines(Directory.GetFiles(folder, "*.kgc").Single())[1]);
             using (Bitmap r = new Bitmap(Path.Combine(folder, saved.guid + "r.jpg")))
@@ -278,6 +292,28 @@ namespace Valrovex.Tests
                 Assert.Equal(pc.IdealBiggestSize(), r.Height);
                 foreach (Point p in new[] { new Point(r.Width / 10, r.Height / 12), new Point(r.Width * 9 / 10, r.Height / 12) })
                     Assert.True(r.GetPixel(p.X, p.Y).R < 100, "card at " + p);
+            }
+        }
+
+        [Fact]
+        public void PhotoImportScreen_OnAFreshDataFolder_SavesTheCardPhotoStraightened()
+        {
+            MCScan mc = NewSession();
+            WritePhoto(Path.Combine(_dir, "in", "1.jpg"));
+            WritePhoto(Path.Combine(_dir, "in", "2.jpg"));
+            // The folder the user went to; the mode is the one the screen shows first (CardPhoto).
+            mc.km.Ini.Write("Photo", "Dir", Path.Combine(_dir, "in"));
+            using (PhotoImport screen = new PhotoImport(mc))
+            {
+                screen.Show();
+                ((ListView)screen.Controls.Find("listView1", true)[0]).Items.Cast<ListViewItem>().Single(i => i.Text == "1").Selected = true;
+                // The front, then the back (the next photo, selected after the front).
+                ((Button)screen.Controls.Find("btnScanRecto", true)[0]).PerformClick();
+                ((Button)screen.Controls.Find("btnScanVerso", true)[0]).PerformClick();
+                PhotoImportManager pim = (PhotoImportManager)typeof(PhotoImport).GetField("pim", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+                Assert.True(pim.SaveCards());
+                AssertSavedStraightened(mc, pim.photoCards.Values.Single());
+                screen.Hide();
             }
         }
 
@@ -296,8 +332,24 @@ namespace Valrovex.Tests
                     using (Bitmap qr = new BarcodeWriter { Format = BarcodeFormat.QR_CODE, Options = new EncodingOptions { Width = 300, Height = 300, Margin = 2 } }.Write(qrCode))
                         g.DrawImage(qr, 225, 375);
                 }
-                page.Save(Path.Combine(_dir, "in", name), ImageFormat.Png);
+                page.Save(Path.Combine(_dir, "in", name), name.EndsWith(".jpg") ? ImageFormat.Jpeg : ImageFormat.Png);
             }
+        }
+
+        [Fact]
+        public void AutoFeed_PlainJpegPageWithNoResolution_IsScannedAndSaved()
+        {
+            MCScan mc = NewSession();
+            // A JPEG as GDI+ or ImageMagick writes it: the file gives no resolution.
+            WriteSheet("1.jpg");
+            CardFeederManager fm = new CardFeederManager(mc);
+            fm.AddCard(0, mc.ScanSess.commonInfos, new GroupOfCards { type = "AFS" });
+            bool saved = false;
+            mc.ScanSess._currentDeviceVintasoft.ImageAcquired += (s, e) => saved = fm.SetRecto(0, e.Image, 0);
+            mc.ScanSess.ScannerSetBasicSettings(-1);
+            mc.ScanSess.ScannerSetDuplexAutoFeed(true);
+            mc.ScanSess._currentDeviceVintasoft.Acquire();
+            Assert.True(saved);
         }
 
         [Fact]

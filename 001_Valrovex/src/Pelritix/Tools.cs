@@ -13,7 +13,8 @@ namespace Valrovex.Pelritix
     /// <summary>
     /// The tools dialog (StartSetup's tools link; the main window's backup reminder opens it on the
     /// backup section). The backup copies the data folder's parts that BrateFen's restore puts
-    /// back (DB, Images, dict, ebay, Reports, the ini) into a chosen folder and records the day
+    /// back (DB, Images, dict, ebay, Reports, the ini, the store settings Store.kmc and their
+    /// previous copy) into a chosen folder and records the day
     /// in the ini's BACKUP section; the options open the category, list and eBay sync tools.
     /// </summary>
     public class Tools : Form
@@ -56,6 +57,8 @@ namespace Valrovex.Pelritix
             foreach (string fd in BackupFolders)
             {
                 string source = Path.Combine(data, fd);
+                // The restore reads every folder: one the data folder lacks goes in empty.
+                Directory.CreateDirectory(Path.Combine(folder, fd));
                 if (!Directory.Exists(source)) continue;
                 foreach (string file in Directory.GetFiles(source, "*.*", SearchOption.AllDirectories))
                 {

@@ -15,8 +15,9 @@ namespace Valrovex.PelritixLib
     /// The seller as the program knows them locally: the account used on the web server, the
     /// store's profile and rules (returns, payments, shipping charges, automatic answers to
     /// offers), the gifts and credits, the purchased products, and the counters last sent to the
-    /// dashboard. Read from Store\Seller.json in the data folder when built; SaveStoreInfos writes
-    /// it back (the password encrypted).
+    /// dashboard. Read from Store.kmc in the data folder (the name BrateFen's restore gives it) when
+    /// built; SaveStoreInfos writes it back (the password encrypted), the previous file kept as
+    /// Store.kmc.old.
     /// </summary>
     public partial class Seller
     {
@@ -71,7 +72,7 @@ namespace Valrovex.PelritixLib
 
         public Seller(ValrovexMain km)
         {
-            _file = Path.Combine(km.AppDataFolder, "Store", "Seller.json");
+            _file = Path.Combine(km.AppDataFolder, "Store.kmc");
             ShipCharges = Enum.GetValues(typeof(ShippingType)).Cast<ShippingType>()
                 .Select(st => new ShippingCharges { ShipType = st }).ToArray();
             if (File.Exists(_file))
@@ -91,7 +92,11 @@ namespace Valrovex.PelritixLib
         {
             try
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(_file));
+                // Keeps one backup, as ebay.kmc does: the previous file becomes .old.
+                if (File.Exists(_file + ".old"))
+                    File.Delete(_file + ".old");
+                if (File.Exists(_file))
+                    File.Move(_file, _file + ".old");
                 File.WriteAllText(_file, JsonConvert.SerializeObject(new StoreInfos(this), Formatting.Indented), Encoding.UTF8);
             }
             catch (Exception ex)
@@ -126,7 +131,7 @@ namespace Valrovex.PelritixLib
         }
 
         /// <summary>
-        /// What Seller.json holds.
+        /// What Store.kmc holds.
         /// </summary>
         private class StoreInfos
         {
