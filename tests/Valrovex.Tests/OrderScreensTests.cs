@@ -170,6 +170,36 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void Shipper_InAWideWindow_HasItsActionButtonsWithinIt()
+        {
+            Card a = NewCard("Gretzky", 1);
+            Order o = NewOrder("VALROVEX", Guid.NewGuid(), DateTime.UtcNow, true, a);
+            using (var shipper = new Shipper(_mcMain, new List<ShipElem> { new ShipElem(a, o) { ShippingPlate = 1 } }, 1) { ClientSize = new Size(1592, 940) })
+            {
+                shipper.PerformLayout();
+                Control done = F<Control>(shipper, "btnDone");
+                int right = done.Right;
+                for (Control c = done.Parent; c != shipper; c = c.Parent) right += c.Left;
+                Assert.InRange(right, done.Width, shipper.ClientSize.Width);
+            }
+        }
+
+        [Fact]
+        public void Shipping_SelectedOrdersShippedMeanwhile_LeaveTheListOnRefresh()
+        {
+            Order[] orders = { NewOrder("VALROVEX", Guid.NewGuid(), DateTime.UtcNow, true, NewCard("Gretzky", 1)), NewOrder("VALROVEX", Guid.NewGuid(), DateTime.UtcNow, true, NewCard("Lemieux", 2)) };
+            using (var shipping = new Shipping(_mcMain))
+            {
+                Call(shipping, "ToShipOrdersRefresh");
+                var grid = F<DataGridView>(shipping, "gridToShip");
+                grid.SelectAll();
+                foreach (Order o in orders) { o.wo.isShipped = true; o.wo.shippingDate = DateTime.UtcNow; _mcMain.dbMan.kdbOrders.UpdateOrder(o); }
+                Call(shipping, "ToShipOrdersRefresh");
+                Assert.Equal(0, grid.RowCount);
+            }
+        }
+
+        [Fact]
         public void Invoice_MarkedPaid_OrCancelled_WithItsNote_IsSavedHereAndOnTheServer()
         {
             Card a = NewCard("Gretzky", 1), b = NewCard("Lemieux", 2);

@@ -274,7 +274,9 @@ namespace Valrovex.Pelritix
             Order[] orders = _mcMain.dbMan.kdbOrders.GetOrders(filter);
 
             // Each refresh replaces the binding list, so any Order taken from the old list is no
-            // longer shown in the grid.
+            // longer shown in the grid. Under Mono the grid raises SelectionChanged for its old
+            // rows while it lets them go, so it lets them go before their list is replaced.
+            gridToShip.DataSource = null;
             _bindedOrders = new SortableBindingList<Order>(orders);
             gridToShip.DataSource = _bindedOrders;
         }
