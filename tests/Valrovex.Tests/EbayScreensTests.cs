@@ -171,6 +171,23 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void ListingOptions_OnADataFolderWithoutTheSiteLists_ReadTheShippingServicesFromEbay()
+        {
+            Card card = NewCard("Wayne Gretzky", "EBF");
+            string answer = "<GeteBayDetailsResponse xmlns=\"urn:ebay:apis:eBLBaseComponents\"><Ack>Success</Ack><ShippingServiceDetails><Description>USPS First Class</Description>"
+                + "<ShippingService>USPSFirstClass</ShippingService><ServiceType>Flat</ServiceType><ValidForSellingFlow>true</ValidForSellingFlow></ShippingServiceDetails></GeteBayDetailsResponse>";
+            using (var ebay = new TradingAnswer(answer))
+            {
+                KeBayConsts.TradingApiUrl = ebay.Url;
+                using (var options = new eBayOptions(_mcMain, _mcMain.EBayDB.GetEbayData(new[] { card })))
+                {
+                    var services = (DataGridViewComboBoxColumn)F<EBShpDom>(options, "ebShpDom").ShpDom.Columns[0];
+                    Assert.Contains("USPS First Class", (IEnumerable<string>)services.DataSource);
+                }
+            }
+        }
+
+        [Fact]
         public void EditCategories_CategoryCheckedIsActivated_AndItsEbayMappingSavedAndReadBack()
         {
             string dict = Path.Combine(_mcMain.km.AppDataFolder, "dict");

@@ -205,5 +205,50 @@ namespace Valrovex.Tests
             Assert.True(button.labelFa.Font.Height > 0);
             Assert.True(new ValrovexUiUtil().ValrovexButton("Edit", "\uF040", 26, 14).Font.Height > 0);
         }
+
+        [Fact]
+        public void ActionPanel_AnActionShown_KeepsTheActionsAtTheRightEdge()
+        {
+            using (var form = new Form { ClientSize = new Size(600, 200) })
+            {
+                var kap = new KActionPanel { Dock = DockStyle.Fill };
+                var saveRot = new kFaButton { Text = "SaveRot", Size = new Size(130, 26), Visible = false };
+                kap.innerActionsPanel.Controls.Add(new Button { Size = new Size(26, 26) });
+                kap.innerActionsPanel.Controls.Add(saveRot);
+                form.Controls.Add(kap);
+                form.Show();
+                saveRot.Visible = true;
+                Assert.Equal(600, kap.innerActionsPanel.Right);
+            }
+        }
+
+        [Fact]
+        public void FaButton_HiddenWhileItsFormGrows_ComesBackAtItsCorner()
+        {
+            using (var form = new Form { ClientSize = new Size(400, 300) })
+            {
+                var action = new kFaButton { Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Bounds = new Rectangle(300, 260, 90, 30) };
+                form.Controls.Add(action);
+                form.Show();
+                action.Visible = false;
+                form.ClientSize = new Size(800, 600);
+                // Mono takes the anchors again from where the controls lie, the hidden one too.
+                form.SuspendLayout();
+                form.ResumeLayout(false);
+                action.Visible = true;
+                Assert.Equal(new Point(700, 560), action.Location);
+            }
+        }
+
+        [Fact]
+        public void WorkWindow_AskedForAgainWhileOpening_ClosesWithTheWork()
+        {
+            ValrovexUIHelper.ShowWork();
+            ValrovexUIHelper.ShowWork();
+            System.Threading.Thread.Sleep(1000);
+            ValrovexUIHelper.WorkDone();
+            System.Threading.Thread.Sleep(1000);
+            Assert.Empty(Application.OpenForms.OfType<Working>());
+        }
     }
 }

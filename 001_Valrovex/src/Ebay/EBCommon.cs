@@ -126,6 +126,10 @@ namespace Valrovex.Ebay
         /// </summary>
         public void PopulateShipppingGrids()
         {
+            // The site's lists not read from eBay yet (a new data folder has none) are read first.
+            _KE.GetBasicLists(false);
+            ebShpDom.setCombineColsDataSource();
+            ebShpInt.setCombineColsDataSource();
             SetShipperColsDataSource();
 
             List<KE_Ship> dom = _KE.eBayKmc.KE_Ships.Where(s => !s.International).OrderBy(s => s.Priority).ToList();

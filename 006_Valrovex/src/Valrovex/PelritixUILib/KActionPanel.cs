@@ -62,9 +62,10 @@ namespace Valrovex.PelritixUILib
             {
                 innerLabel.SetBounds(0, 0, ClientSize.Width, _labelHeight);
                 innerActionsPanel.MinimumSize = new Size(0, _labelHeight);
-                innerActionsPanel.Location = new Point(ClientSize.Width - innerActionsPanel.Width, 0);
             }
+            // The actions panel takes its new size in the base layout, so it is placed after it.
             base.OnLayout(e);
+            if (innerLabel != null) innerActionsPanel.Location = new Point(ClientSize.Width - innerActionsPanel.Width, 0);
         }
     }
 }

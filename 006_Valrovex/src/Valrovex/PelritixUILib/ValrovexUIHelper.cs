@@ -251,21 +251,22 @@ namespace Valrovex.PelritixUILib
         private static char[] smartsep = new char[] { ' ', '.', '-' };
 
         private static Working _WorkForm;
+        private static Thread _WorkThread;
         public static bool WorkIsDone;
         private delegate void WorkDelegate();
         /// <summary>
         /// The busy window runs its own message loop on a separate STA thread, so it keeps
-        /// repainting while the calling thread is busy. Calling again while it is showing only
-        /// resets the flag.
+        /// repainting while the calling thread is busy. Calling again while it is showing, or
+        /// while its thread is opening it, only resets the flag.
         /// </summary>
         public static void ShowWork()
         {
             WorkIsDone = false;
-            if (_WorkForm != null) return;
+            if (_WorkForm != null || (_WorkThread != null && _WorkThread.IsAlive)) return;
             // Background so an open busy window never keeps the process alive on exit.
-            Thread trd = new Thread(ShowForm) { IsBackground = true };
-            trd.SetApartmentState(ApartmentState.STA);
-            trd.Start();
+            _WorkThread = new Thread(ShowForm) { IsBackground = true };
+            _WorkThread.SetApartmentState(ApartmentState.STA);
+            _WorkThread.Start();
         }
         private static void ShowForm()
         {

@@ -14,6 +14,8 @@ namespace Valrovex.PelritixUILib
     {
         public Button button;
         public Label labelFa;
+        private Size? _edgeGap;
+        private bool _shown = true;
 
         public kFaButton()
         {
@@ -65,6 +67,32 @@ namespace Valrovex.PelritixUILib
         {
             labelFa.Width = ClientSize.Height;
             base.OnResize(e);
+        }
+
+        /// <summary>
+        /// Under Mono a hidden control stays where it is while its parent grows, and the parent's
+        /// next ResumeLayout takes its anchor distances from there: shown again, it would lie
+        /// behind what grew over it. As under .NET, it comes back at the distance to the parent's
+        /// right and bottom edges it had when hidden.
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            if (Parent != null && Dock == DockStyle.None && value != _shown)
+            {
+                if (!value)
+                {
+                    _edgeGap = new Size(Parent.ClientSize.Width - Right, Parent.ClientSize.Height - Bottom);
+                }
+                else if (_edgeGap.HasValue)
+                {
+                    bool right = (Anchor & (AnchorStyles.Left | AnchorStyles.Right)) == AnchorStyles.Right;
+                    bool bottom = (Anchor & (AnchorStyles.Top | AnchorStyles.Bottom)) == AnchorStyles.Bottom;
+                    Location = new Point(right ? Parent.ClientSize.Width - _edgeGap.Value.Width - Width : Left,
+                        bottom ? Parent.ClientSize.Height - _edgeGap.Value.Height - Height : Top);
+                }
+            }
+            _shown = value;
+            base.SetVisibleCore(value);
         }
     }
 }
