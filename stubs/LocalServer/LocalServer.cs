@@ -7,6 +7,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 
 namespace LocalServer
 {
@@ -95,9 +96,10 @@ namespace LocalServer
         }
 
         /// <summary>
-        /// LocalServer.exe [port] [--account user:password[:credits[:ebaycode]]]... [--files folder]: serves on
-        /// 127.0.0.1 until stopped; the web server's accounts (with the eBay authorization code the
-        /// account hands the program) and the files server's folder as given.
+        /// LocalServer.exe [port] [--account user:password[:credits[:ebaycode[:line1,city,state,postalcode,country]]]]...
+        /// [--files folder]: serves on 127.0.0.1 until stopped; the web server's accounts (with the eBay
+        /// authorization code the account hands the program, and its shipping address) and the files
+        /// server's folder as given.
         /// eBay: [--ebay-code code]... (authorization codes the token exchange takes) [--ebay-setup file.xml]
         /// (the seller's store, discount profiles, site details); fixer: [--rates rates.json].
         /// </summary>
@@ -109,7 +111,14 @@ namespace LocalServer
                 for (int i = 0; i + 1 < args.Length; i++)
                 {
                     string[] acc = args[i + 1].Split(':');
-                    if (args[i] == "--account") s.Web.AddAccount(acc[0], acc[1], acc.Length > 2 ? int.Parse(acc[2]) : 0).EBayToken = acc.Length > 3 ? acc[3] : null;
+                    if (args[i] == "--account")
+                    {
+                        var a = s.Web.AddAccount(acc[0], acc[1], acc.Length > 2 ? int.Parse(acc[2]) : 0);
+                        a.EBayToken = acc.Length > 3 ? acc[3] : null;
+                        string[] ad = acc.Length > 4 ? acc[4].Split(',') : null;
+                        if (ad != null)
+                            a.ShippingAddress = new JObject { ["addressLine1"] = ad[0], ["city"] = ad[1], ["state"] = ad[2], ["postalCode"] = ad[3], ["countryCode"] = ad[4] };
+                    }
                     if (args[i] == "--files") s.Files.Folder = args[i + 1];
                     if (args[i] == "--ebay-code") s.Ebay.AddAuthCode(args[i + 1]);
                     if (args[i] == "--ebay-setup") s.Ebay.LoadSetUp(args[i + 1]);

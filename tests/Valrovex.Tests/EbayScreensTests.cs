@@ -188,6 +188,23 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void CardEdit_ListedCardSetBackToBuy_QueuesTheEndOfItsListing()
+        {
+            Card listed = NewCard("Wayne Gretzky", "EBF");
+            SaveListing(listed, "FIXED", "110000000001");
+            new KMainForm(_mcMain);
+            using (var edit = new CardEdit(_mcMain, false))
+            {
+                edit.EditCards(new List<Card> { listed });
+                edit.Show();
+                edit.GetType().GetMethod("GridBtn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, new object[] { new Button { Name = "WantSale" }, EventArgs.Empty });
+                Answering(() => edit.GetType().GetMethod("BtnSave_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, new object[] { null, EventArgs.Empty }), f => Press(f, "btnContinue"));
+            }
+            Assert.Equal("BUY", _mcMain.dbMan.kdbCards.GetCardFromId(listed.dbId).SaleStatus);
+            Assert.Equal("REMOVE", Tasks()[listed.guid]);
+        }
+
+        [Fact]
         public void EditCategories_CategoryCheckedIsActivated_AndItsEbayMappingSavedAndReadBack()
         {
             string dict = Path.Combine(_mcMain.km.AppDataFolder, "dict");

@@ -1921,6 +1921,7 @@ namespace Valrovex.Pelritix
             int cardsNotInTrash = 0;
             int endingOrWasEnding = 0;
             var curTitles = new List<Card>();
+            var ending = new List<Card>();
 
             foreach (Card c in _cards)
                 if (c.modified)
@@ -1932,10 +1933,14 @@ namespace Valrovex.Pelritix
                     }
 
                     // Counts modified cards leaving a fixed-price or auction listing status. The
-                    // user confirms ending those listings before anything is saved.
+                    // user confirms ending those listings before anything is saved; their REMOVE
+                    // tasks are queued once nothing more can cancel the save.
                     if ((c.ActualSaleStatus == CardStatuses.EBF && c.SaleStatus != CardStatuses.EBF)
                         || (c.ActualSaleStatus == CardStatuses.EBA && c.SaleStatus != CardStatuses.EBA))
+                    {
                         endingOrWasEnding ++;
+                        ending.Add(c);
+                    }
                 }
 
             if (endingOrWasEnding > 0
@@ -1950,6 +1955,8 @@ namespace Valrovex.Pelritix
 
                 kEditDetails1.UpdateSpecificField(10);//10->statut champ
             }
+            foreach (Card c in ending)
+                _mcMain.EBayDB.UpsertEbayTask(c.guid, eBayTasksDef.REMOVE, null);
             return true;
         }
 
