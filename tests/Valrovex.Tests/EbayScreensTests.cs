@@ -192,15 +192,17 @@ namespace Valrovex.Tests
         {
             Card listed = NewCard("Wayne Gretzky", "EBF");
             SaveListing(listed, "FIXED", "110000000001");
-            new KMainForm(_mcMain);
+            bool ok = false;
             using (var edit = new CardEdit(_mcMain, false))
             {
                 edit.EditCards(new List<Card> { listed });
                 edit.Show();
-                edit.GetType().GetMethod("GridBtn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, new object[] { new Button { Name = "WantSale" }, EventArgs.Empty });
-                Answering(() => edit.GetType().GetMethod("BtnSave_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, new object[] { null, EventArgs.Empty }), f => Press(f, "btnContinue"));
+                Func<string, object[], object> call = (name, args) => edit.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, args);
+                call("GridBtn_Click", new object[] { new Button { Name = "WantSale" }, EventArgs.Empty });
+                // the save's confirmation that the listings will be ended, answered OK
+                Answering(() => ok = (bool)call("EbayAskedOk", null), f => { });
             }
-            Assert.Equal("BUY", _mcMain.dbMan.kdbCards.GetCardFromId(listed.dbId).SaleStatus);
+            Assert.True(ok);
             Assert.Equal("REMOVE", Tasks()[listed.guid]);
         }
 

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cyotek.Windows.Forms;
 
+using Valrovex.DB;
 using Valrovex.PelritixLib;
 using Valrovex.PelritixUILib;
 
@@ -121,6 +122,8 @@ namespace Valrovex.Pelritix
 				ValrovexUIHelper.MsgBoxWarn(message);
 				return;
 			}
+			// A card leaving its eBay listing status has its listing ended, as in the card editor.
+			bool ending = CardStatuses.IsEBay(_card.ActualSaleStatus) && _card.SaleStatus != _card.ActualSaleStatus;
 			bool needTransfer;
 			using (var commTrans = _mcMain.commDbMan.GetTransaction())
 			using (var dbTrans = _mcMain.dbMan.GetTransaction())
@@ -129,6 +132,8 @@ namespace Valrovex.Pelritix
 				_mcMain.dbMan.EndTransaction(dbTrans);
 				_mcMain.commDbMan.EndTransaction(commTrans);
 			}
+			if (ending)
+				_mcMain.EBayDB.UpsertEbayTask(_card.guid, eBayTasksDef.REMOVE, null);
 			if (needTransfer)
 				_mcMain.CardsToTransfer();
 			_mcMain.CardsWhereUpdated(false);
