@@ -36,8 +36,8 @@ namespace Cyotek.Windows.Forms
 
         public ImageBox()
         {
-            SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint |
-                     ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
+            // Not double-buffered: under Mono the scanner's photo boxes then showed nothing.
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
             AutoPan = true;
             InterpolationMode = InterpolationMode.NearestNeighbor;
         }
