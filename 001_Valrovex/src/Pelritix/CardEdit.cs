@@ -1919,7 +1919,6 @@ namespace Valrovex.Pelritix
         private bool EbayAskedOk()
         {
             int cardsNotInTrash = 0;
-            int endingOrWasEnding = 0;
             var curTitles = new List<Card>();
             var ending = new List<Card>();
 
@@ -1937,14 +1936,11 @@ namespace Valrovex.Pelritix
                     // tasks are queued once nothing more can cancel the save.
                     if ((c.ActualSaleStatus == CardStatuses.EBF && c.SaleStatus != CardStatuses.EBF)
                         || (c.ActualSaleStatus == CardStatuses.EBA && c.SaleStatus != CardStatuses.EBA))
-                    {
-                        endingOrWasEnding ++;
                         ending.Add(c);
-                    }
                 }
 
-            if (endingOrWasEnding > 0
-                && ValrovexUIHelper.Question(string.Format(lm.GetAppText("EBDelList"),endingOrWasEnding), MessageBoxButtons.OKCancel) == DialogResult.Cancel)
+            if (ending.Count > 0
+                && ValrovexUIHelper.Question(string.Format(lm.GetAppText("EBDelList"),ending.Count), MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 return false;
 
             if (cardsNotInTrash > 0)
