@@ -99,8 +99,8 @@ namespace Valrovex.Pelritix
 
         public void SelectAll()
         {
-            // Walks the whole pool, including tiles not shown.
-            foreach (KRectoVersoDetails d in _krvds)
+            // Walks only the tiles now shown.
+            foreach (KRectoVersoDetails d in ActiveKrvds)
                 d.Selected = true;
         }
 
