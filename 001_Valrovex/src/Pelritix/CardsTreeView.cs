@@ -200,6 +200,7 @@ namespace Valrovex.Pelritix {
 		private void DoExportCardsFromLocation() {
 			CardLocation[] clocs = null;
 			var selectedNode = this.treeView1.SelectedNode;
+			if (selectedNode == null) return;
 			var depth = selectedNode.FullPath.Split('\\').Count();
 			var cardsToExport = new List<Card>();
 			var selectedControl = this._cardDetailsView.fph.GetSelected();
@@ -548,6 +549,11 @@ namespace Valrovex.Pelritix {
 			CardLocation cloc = new CardLocation();
 			if (depth == 1) {
 				flpFilter.Visible = false;
+				flowLayoutPanel1.Visible = true;
+				if (_fallback != null) {
+					_fallback.Visible = false;
+					_fallback.Items.Clear();
+				}
 				kapView.Text = LanguageManager.Instance.GetAppText("ALL");
 				CardLocation[] clocs = _dbLoc.GetLocationCounts(new int[] { 1 }, null, null);
 				ViewNodeData(clocs, 1);
