@@ -66,9 +66,9 @@ namespace Valrovex.Pelritix
         public DemandeKDS(MCMain mcMain, int nbDescription, int nbProducts, List<Card> cards)
         {
             _mcMain = mcMain;
-            // The category sent to the server comes from the first card of the whole list, not
-            // from the filtered cards checked in IsSamecategoryForAllCards.
-            _groupCategory = (cards != null && cards.Any()) ? cards.First().category : 
+            // The category sent to the server comes from the first of the filtered cards checked
+            // in IsSamecategoryForAllCards.
+            _groupCategory = (cards != null && cards.Any(p => p.ActualSaleStatus != "ASK" && p.SaleStatus == "ASK")) ? cards.First(p => p.ActualSaleStatus != "ASK" && p.SaleStatus == "ASK").category : 
                 String.Format("Unknown");
             _nbCardsToDocument = nbProducts;
             _cards = cards;
