@@ -235,6 +235,21 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void EditCategories_WithoutTheFieldTipsFile_ShowsTheCategorySelected()
+        {
+            // The data folder is this test's own, so the tips file is gone for it alone.
+            File.Delete(Path.Combine(_mcMain.km.AppDataFolder, "dict", "FieldsMapTips.json"));
+            using (var edit = new EditCategories(_mcMain))
+            {
+                // Its Load, which shows the first category.
+                edit.GetType().GetMethod("EditCategories_Load", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, new object[] { null, EventArgs.Empty });
+                var list = F<CheckedListBox>(edit, "checkedListBox1");
+                list.SelectedIndex = 1;
+                Assert.Equal(((Category)list.Items[1]).Name, F<Label>(edit, "labelCategName").Text);
+            }
+        }
+
+        [Fact]
         public void EditLists_EntryAddedToTheUserList_IsSavedBesideTheList()
         {
             using (var edit = new EditLists(_mcMain))

@@ -43,7 +43,7 @@ namespace Valrovex.Pelritix
 
 		private int _idxCurCateg;
 
-        private Dictionary<string, string> _FieldTip;
+        private Dictionary<string, string> _FieldTip = new Dictionary<string, string>();
 
 		public bool ChangeWhereSaved = false;
 		private System.ComponentModel.IContainer components = null;
