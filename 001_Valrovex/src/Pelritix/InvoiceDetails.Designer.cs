@@ -183,7 +183,7 @@ namespace Valrovex.Pelritix
             // 
             this.kStarEase.BackColor = System.Drawing.Color.DarkOrange;
             this.kStarEase.ForeColor = System.Drawing.Color.White;
-            this.kStarEase.Location = new System.Drawing.Point(347, 147);
+            this.kStarEase.Location = new System.Drawing.Point(684, 145);
             this.kStarEase.Margin = new System.Windows.Forms.Padding(0);
             this.kStarEase.Name = "kStarEase";
             this.kStarEase.Size = new System.Drawing.Size(140, 25);
@@ -195,7 +195,7 @@ namespace Valrovex.Pelritix
             // 
             this.kStarFast.BackColor = System.Drawing.Color.DarkOrange;
             this.kStarFast.ForeColor = System.Drawing.Color.White;
-            this.kStarFast.Location = new System.Drawing.Point(684, 145);
+            this.kStarFast.Location = new System.Drawing.Point(347, 147);
             this.kStarFast.Margin = new System.Windows.Forms.Padding(0);
             this.kStarFast.Name = "kStarFast";
             this.kStarFast.Size = new System.Drawing.Size(140, 25);

@@ -5,8 +5,8 @@ namespace Valrovex.PelritixUILib
 {
     /// <summary>
     /// A panel with a caption bar: the caption label (innerLabel) across the top, LabelHeight
-    /// high, and on its right the action buttons (innerActionsPanel). The panel's own controls lie
-    /// below the caption.
+    /// high, and on its right the action buttons (innerActionsPanel), the first added at the right
+    /// edge. The panel's own controls lie below the caption.
     /// </summary>
     public class KActionPanel : UserControl
     {
@@ -21,6 +21,7 @@ namespace Valrovex.PelritixUILib
                 AutoSize = true,
                 AutoSizeMode = AutoSizeMode.GrowAndShrink,
                 WrapContents = false,
+                FlowDirection = FlowDirection.RightToLeft,
                 Margin = new Padding(0),
                 Padding = new Padding(0),
                 BackColor = Color.Transparent
