@@ -227,6 +227,45 @@ namespace Valrovex.Tests
             Assert.True((bool)_srv.Server.Web.GetOrder(cancelled.wo.orderId)["isCancelled"]);
         }
 
+        /// <summary>The invoice of the order as a child of the main window, loaded (the main window itself is not shown).</summary>
+        private InvoiceDetails OpenInvoice(KMainForm kmf, Order order)
+        {
+            var inv = new InvoiceDetails(_mcMain, order) { MdiParent = kmf };
+            Call(inv, "InvoiceDetails_Load", null, EventArgs.Empty);
+            return inv;
+        }
+
+        [Fact]
+        public void Invoice_SavedNoteEdited_WhileAnotherWindowSavesTheOrder_IsSavedWithTheEdit()
+        {
+            Order order = NewOrder("VALROVEX", Guid.NewGuid(), DateTime.UtcNow, true, NewCard("Gretzky", 1));
+            order.History = new List<OrderHistory> { new OrderHistory { dt = DateTime.Now, Notes = "call the buyer", modified = true } };
+            _mcMain.dbMan.kdbOrders.UpdateOrderNotes(order);
+            var kmf = new KMainForm(_mcMain);
+            InvoiceDetails inv = OpenInvoice(kmf, _mcMain.dbMan.kdbOrders.GetOrder(order.wo.orderId));
+
+            // The user's edit of the note in the grid, then another window saves the order.
+            F<Order>(inv, "_order").History[0].Notes = "buyer called back";
+            Call(inv, "gridNotes_CellEndEdit", null, new DataGridViewCellEventArgs(2, 0));
+            kmf.InvoiceWhereChanged(kmf, new[] { order.wo.orderId });
+            Click(inv, "BtnSave_Click");
+            Pump(() => inv.IsDisposed);
+
+            Assert.Equal("buyer called back", _mcMain.dbMan.kdbOrders.GetOrder(order.wo.orderId).History.Single().Notes);
+        }
+
+        [Fact]
+        public void Invoice_OfAValrovexOrder_HasEachRatingsStarsRightAfterItsLabel()
+        {
+            Order order = NewOrder("VALROVEX", Guid.NewGuid(), DateTime.UtcNow, true, NewCard("Gretzky", 1));
+            using (InvoiceDetails inv = OpenInvoice(new KMainForm(_mcMain), order))
+            {
+                Control lbFast = F<Control>(inv, "lbFast"), kStarFast = F<Control>(inv, "kStarFast"), lbEase = F<Control>(inv, "lbEase"), kStarEase = F<Control>(inv, "kStarEase");
+                Assert.InRange(kStarFast.Left, lbFast.Right, lbEase.Left - 1);
+                Assert.InRange(kStarEase.Left, lbEase.Right, int.MaxValue);
+            }
+        }
+
         [Fact]
         public void Invoice_OfAnEbayBuyer_ShowsTheBuyersEbayFeedbackScore()
         {

@@ -580,6 +580,7 @@ namespace Valrovex.Pelritix
                                         if (o.DBId == opt.DBId)
                                         {
                                             opt.Notes = o.Notes;
+                                            opt.modified = true;
                                             break;
                                         }
                                     }
