@@ -227,6 +227,7 @@ namespace Valrovex.Pelritix
             }
 
             UpdateParamsLink();
+            _modified = true;
         }
 
         private void AddParenthesis()
