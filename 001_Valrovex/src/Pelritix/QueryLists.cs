@@ -186,7 +186,7 @@ namespace Valrovex.Pelritix
         /// </summary>
         public void SaveQuery(Query qry, List<QueryElem> qes)
         {
-            XDocument x = GetQueryXDoc(qry.IsCustom);
+            XDocument x = GetQueryXDoc(true);
             XElement xroot = new XElement("query");
             xroot.SetAttributeValue("title", qry.title);
 
