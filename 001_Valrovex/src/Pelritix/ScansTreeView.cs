@@ -312,7 +312,7 @@ namespace Valrovex.Pelritix
                         {
                             // StatusFilter is matched as a prefix of SaleStatus. A null or empty
                             // filter opens every card in the group.
-                            if (c.SaleStatus.Substring(0, StatusFilter.Length) == StatusFilter)
+                            if (c.SaleStatus != null && c.SaleStatus.StartsWith(StatusFilter, StringComparison.Ordinal))
                             {
                                 // Filtered cards are renumbered from 0, so indices stay contiguous
                                 // in the list handed to the editor.
@@ -584,6 +584,8 @@ namespace Valrovex.Pelritix
         {
             List<Card> cards = new List<Card>();
             KGroupCards k = (KGroupCards)_flowPanelHelper.GetSelected();
+            if (k == null)
+                return;
             _dbMan.kdbCards.GetCardsFromGroup(k.Name, ref cards);
 
             // Depth is the number of '\' separated segments in the selected node's path. Year,
