@@ -157,7 +157,9 @@ namespace Valrovex.Pelritix
             var r = await ImageManager.GetImageAsync(curCard.recto.fileName, 1.0, (int)curCard.recto.rotation);
             if (r.filename == (string)imageBoxRecto.Tag)
             {
+                Image oldRecto = imageBoxRecto.Image;
                 imageBoxRecto.Image = r.bmp;
+                if (oldRecto != null && oldRecto != r.bmp) oldRecto.Dispose();
                 
                 // The back image is requested only after the front image was accepted, so a stale
                 // front image stops both loads.
@@ -165,7 +167,9 @@ namespace Valrovex.Pelritix
                 var v = await ImageManager.GetImageAsync(curCard.verso.fileName, 1.0, (int)curCard.verso.rotation);
                 if (v.filename == (string)imageBoxVerso.Tag)
                 {
+                    Image oldVerso = imageBoxVerso.Image;
                     imageBoxVerso.Image = v.bmp;
+                    if (oldVerso != null && oldVerso != v.bmp) oldVerso.Dispose();
                 }
                 else
                 {
