@@ -191,6 +191,8 @@ namespace Valrovex.DB
         public int InsertCard(Card c, string imageSubFolder, SqlCeTransaction trans = null)
         {
             int id = 0;
+            lock (_dbMan.CardsDBLock)
+            {
             if (_cmdInsertCard == null)
                 CreateInsertCommand();
             try
@@ -251,6 +253,7 @@ namespace Valrovex.DB
             catch (Exception ex)
             {
                 log.Error("InsertCard", ex);
+            }
             }
             return id;
         }
