@@ -157,6 +157,16 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void DocGroup_WithNoCards_ReadWithNoCards()
+        {
+            DocGroups dg = new DocGroups { Description = "Lot 8", Type = "DOC", Status = DocGroupStatus.Init };
+            _db.kdbDocGroups.CreateNewDocGroup(dg, false);
+
+            Assert.Empty(_db.kdbDocGroups.ReadDocGroup(dg.Id, false).CardIds);
+            Assert.Empty(_db.kdbDocGroups.GetDocGroup(dg.Id, false).CardIds);
+        }
+
+        [Fact]
         public void EbayListing_Saved_AndItsTaskQueuedThenDone()
         {
             Guid cardId = Guid.NewGuid(), groupId = Guid.NewGuid();

@@ -336,7 +336,7 @@ namespace Valrovex.DB
 								// LstCards holds comma-separated card ids; "a,b" gives two
 								// entries.
 								string	cardids = (rdr[FLD_LSTCARDS].ToString()     == "") ? ""	: rdr.GetString(FLD_LSTCARDS);
-								string[]	clst = cardids.Split(new char[] {','});
+								string[]	clst = cardids.Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries);
 								dg.CardIds = new List<string>(); 
 								dg.CardIds.AddRange(clst);
 								if (IsDocumenter)
@@ -396,7 +396,7 @@ namespace Valrovex.DB
 								// Each entry must parse as a Guid, so "g1,g2" gives a two-element
 								// array. Only SqlCeException is caught, so a FormatException from
 								// new Guid reaches the caller.
-								string[]	clst = cardids.Split(new char[] {','});
+								string[]	clst = cardids.Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries);
 								wdg.CardIds = new Guid[clst.Length];
 								for (int i=0; i<clst.Length; i++)
 								{
