@@ -646,6 +646,7 @@ namespace Valrovex.DB
                                         Owner.Value = order.wo.orderId;
                                         SaveHistory.Parameters.Add(Owner);
                                         SaveHistory.ExecuteNonQuery();
+                                        SaveHistory.Parameters.Clear();
 
                                         // The identity must be read right after the insert, before
                                         // any other insert on the connection. Holding CardsDBLock
@@ -661,6 +662,7 @@ namespace Valrovex.DB
                                         Id.Value = h.DBId;
                                         SaveHistory.Parameters.Add(Id);
                                         SaveHistory.ExecuteNonQuery();
+                                        SaveHistory.Parameters.Clear();
                                     }
                                 }
                                 else if(h.DBId != -1 && string.IsNullOrEmpty(h.Notes))
@@ -670,6 +672,7 @@ namespace Valrovex.DB
                                         Id.Value = h.DBId;
                                         DelHistory.Parameters.Add(Id);
                                         DelHistory.ExecuteNonQuery();
+                                        DelHistory.Parameters.Clear();
                                     }
                                     order.History.RemoveAt(i);
                                 }
