@@ -203,7 +203,7 @@ namespace Valrovex.Pelritix.Scanner
         }
 
         /// <summary>
-        /// Removes the card named by this index and picks a new selection. It first looks for the
+        /// Removes the card named by this index and, if it was selected, picks a new selection. It first looks for the
         /// nearest lower index above 0, then any index from 0 up to the panel count. As a last
         /// resort it takes the first control on the panel.
         /// </summary>
@@ -215,6 +215,8 @@ namespace Valrovex.Pelritix.Scanner
                 myControl.ImageRecto = null;
                 myControl.ImageVerso = null;
                 _panel.Controls.Remove(myControl);
+                if (myControl != _currentControl && _currentControl != null)
+                    return;
                 
                 if (_panel.Controls.Count > 0)
                 {
@@ -499,9 +501,8 @@ namespace Valrovex.Pelritix.Scanner
 
         /// <summary>
         /// Scales the image so its longer side becomes _maxDimPx. For example, a 2000x1000 image
-        /// gives a scale of 0.128 and a 256x128 bitmap. The new bitmap is always stored on
-        /// _currentControl, so if ChangeHighLight is false it goes to whatever card is already
-        /// selected, not necessarily this index.
+        /// gives a scale of 0.128 and a 256x128 bitmap. The new bitmap is always stored on the
+        /// card for this index.
         /// </summary>
         public void setImage(bool isRecto, int index, Image image, bool ChangeHighLight)
         {
@@ -511,16 +512,17 @@ namespace Valrovex.Pelritix.Scanner
             {
 
                 _panel.SuspendLayout();
+                KRectoVersoImage target = (KRectoVersoImage)_panel.Controls[s];
                 if (ChangeHighLight)
-                    ChangeSelected((KRectoVersoImage)_panel.Controls[s], (isRecto) ? KRectoVersoImage.KSelectedStyle.Recto : KRectoVersoImage.KSelectedStyle.Verso);
+                    ChangeSelected(target, (isRecto) ? KRectoVersoImage.KSelectedStyle.Recto : KRectoVersoImage.KSelectedStyle.Verso);
                 scale = ((double)_maxDimPx) / Math.Max(image.Width, image.Height);
                 if (isRecto)
                 {
-                    _currentControl.ImageRecto = new Bitmap(image, (int)(scale * image.Width), (int)(scale * image.Height));
+                    target.ImageRecto = new Bitmap(image, (int)(scale * image.Width), (int)(scale * image.Height));
                 }
                 else
                 {
-                    _currentControl.ImageVerso = new Bitmap(image, (int)(scale * image.Width), (int)(scale * image.Height));
+                    target.ImageVerso = new Bitmap(image, (int)(scale * image.Width), (int)(scale * image.Height));
                 }
                 if (ChangeHighLight)
                     RepositionHighlight("");
@@ -534,8 +536,8 @@ namespace Valrovex.Pelritix.Scanner
         }
 
         /// <summary>
-        /// Unlike the Image overload, this one always selects the target card, so the thumbnail
-        /// always lands on the card for this index. Nearest-neighbour resizing is used.
+        /// Unlike the Image overload, this one always selects the target card. Nearest-neighbour
+        /// resizing is used.
         /// </summary>
         public void setImage(bool isRecto, int index, Image<Emgu.CV.Structure.Bgr, Byte> image, bool ChangeHighLight )
         {
