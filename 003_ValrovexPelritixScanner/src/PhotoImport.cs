@@ -764,7 +764,9 @@ namespace Valrovex.Pelritix.Scanner
 				double scale = 1500d / Math.Max(img.Width, img.Height);
 				if (scale < 1d)
 				{
-					img = img.Resize(scale, INTER.CV_INTER_CUBIC);
+					Image<Bgr, byte> resized = img.Resize(scale, INTER.CV_INTER_CUBIC);
+					img.Dispose();
+					img = resized;
 				}
 				_photoZoom.SetImage(img);
 				img.Dispose();
@@ -851,6 +853,7 @@ namespace Valrovex.Pelritix.Scanner
 				if (imgPreview.Image != null)
 				{
 					imgPreview.Image.Dispose();
+					imgPreview.Image = null;
 				}
 
 				bool previewShown = false;
@@ -863,7 +866,10 @@ namespace Valrovex.Pelritix.Scanner
 						// The preview is always scaled so its longer side is 600 px, which
 						// enlarges small images.
 						double scale = 600d / Math.Max(img.Width, img.Height);
-						imgPreview.Image = img.Resize(scale, INTER.CV_INTER_CUBIC).ToBitmap();
+						Image<Bgr, byte> resized = img.Resize(scale, INTER.CV_INTER_CUBIC);
+						img.Dispose();
+						imgPreview.Image = resized.ToBitmap();
+						resized.Dispose();
 						previewShown = true;
 					}
 				}
@@ -1068,6 +1074,7 @@ namespace Valrovex.Pelritix.Scanner
 			if (img != null)
 			{
 				HandleImageImport(true, img);
+				img.Dispose();
 				SelectNextImageFile();
 				ScanButtonsAdjust();
 				UpdateResultsInfos();
@@ -1084,6 +1091,7 @@ namespace Valrovex.Pelritix.Scanner
 			if (img != null)
 			{
 				HandleImageImport(false, img);
+				img.Dispose();
 				SelectNextImageFile();
 				ScanButtonsAdjust();
 				UpdateResultsInfos();
