@@ -104,7 +104,7 @@ namespace Valrovex.Pelritix.Scanner
         /// <summary>
         /// Crops each complete card from the two full scans, rotates it and saves both sides, then
         /// writes the description lines. Stops at the first failed save and returns false; the file
-        /// is still renamed or deleted.
+        /// is then deleted, and the positions and group records it took are given back.
         /// </summary>
         public bool SaveCards(Image<Bgr, byte> recto, Image<Bgr, byte> verso)
         {
@@ -115,6 +115,8 @@ namespace Valrovex.Pelritix.Scanner
             {
 
                 var path = Path.Combine(imagesFolder, Guid.NewGuid().ToString());
+                int startPosition = _mcScan.ScanSess.commonInfos.storeBox.position;
+                List<GroupOfCards> newGroups = new List<GroupOfCards>();
                 using (StreamWriter cardInfosStream = new StreamWriter(path + ".Tempkgc"))
                 {
                     bool isOk = true;
@@ -184,6 +186,7 @@ namespace Valrovex.Pelritix.Scanner
                             }
                             cardInfosStream.WriteLine(c.group.kgc());
                             c.group.kgcsaved = true;
+                            newGroups.Add(c.group);
                         }
                         // The margin is the configured card margin plus a fixed 15 instead of a
                         // per-image margin.
@@ -192,9 +195,14 @@ namespace Valrovex.Pelritix.Scanner
                     }
                     ok = isOk;
                 }
-                if (_mcScan.ScanSess.exportToFile != null)
+                if (_mcScan.ScanSess.exportToFile != null || !ok)
                 {
                     File.Delete(path + ".Tempkgc");
+                    if (!ok)
+                    {
+                        newGroups.ForEach(g => g.kgcsaved = false);
+                        _mcScan.ScanSess.commonInfos.storeBox.position = startPosition;
+                    }
                 }
                 else
                 {

@@ -589,7 +589,7 @@ namespace Valrovex.Pelritix.Scanner
                         double detQuadArea = TrigoUtil.PolygonArea(detectedQuads[curQuadIdx]);
                         // The smaller of two overlapping quads is removed, unless the larger one
                         // is too big to be a card, in which case the larger one goes.
-                        if (curQuadArea < detQuadArea && detQuadArea < maxSize)
+                        if ((curQuadArea < detQuadArea && detQuadArea < maxSize) || curQuadArea >= maxSize)
                             detectedQuads.Remove(curQuad);
                         else
                             detectedQuads.Remove(detectedQuads[curQuadIdx]);
@@ -632,6 +632,8 @@ namespace Valrovex.Pelritix.Scanner
             if (Directory.Exists(folder))
             {
                 string sessionName = System.IO.Path.Combine(folder, System.Guid.NewGuid().ToString());
+                int startPosition = _mcScan.ScanSess.commonInfos.storeBox.position;
+                List<GroupOfCards> newGroups = new List<GroupOfCards>();
                 using (StreamWriter sessionOut = new StreamWriter(sessionName + ".Tempkgc"))
                 {
                     bool sresult = true;
@@ -715,6 +717,7 @@ namespace Valrovex.Pelritix.Scanner
                                     card.group.Description = card.ToString("Common");
                                 sessionOut.WriteLine(card.group.kgc());
                                 card.group.kgcsaved = true;
+                                newGroups.Add(card.group);
                             }
                         }
                         card.Dimensions = pc.ValrovexCardSize();
@@ -723,12 +726,18 @@ namespace Valrovex.Pelritix.Scanner
                     }
                     ret = sresult;
                 }
-                // The temporary file gets the .kgc name only when it is complete. In export mode
-                // it is deleted instead.
-                if (_mcScan.ScanSess.exportToFile == null)
+                // The temporary file gets the .kgc name only when it is complete. In export mode,
+                // or when a save failed, it is deleted instead, and a failed save gives back the
+                // positions and group records it took, for the next try.
+                if (ret && _mcScan.ScanSess.exportToFile == null)
                     File.Move(sessionName + ".Tempkgc", sessionName + ".kgc");
                 else
                     File.Delete(sessionName + ".Tempkgc");
+                if (!ret)
+                {
+                    newGroups.ForEach(g => g.kgcsaved = false);
+                    _mcScan.ScanSess.commonInfos.storeBox.position = startPosition;
+                }
             }
             return ret;
         }
