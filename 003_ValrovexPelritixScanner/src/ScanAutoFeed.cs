@@ -878,8 +878,7 @@ namespace Valrovex.Pelritix.Scanner
             //-- Prepare for active removing
             EndCropperMode();
             // The acquired image is disposed only when ManageNewImage returns. Any exception is
-            // swallowed, so one bad page does not stop the feeder loop, although isRecto may then
-            // not have flipped.
+            // logged, so one bad page does not stop the feeder loop, and isRecto still flips.
             var image = e.Image;
 
             log.Info(string.Format("{0} Page {1} : {2} x {3} more:{4}",
@@ -888,14 +887,25 @@ namespace Valrovex.Pelritix.Scanner
                             image.ImageInfo.Width, image.ImageInfo.Height,
                             1));
 
+            bool wasRecto = isRecto;
+            int lastIdx = _lastIdx;
             try
             {
                 //-- Manage this image
                 ManageNewImage(image);
                 image.Dispose();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                log.Error("Page processing failed", ex);
+                if (isRecto == wasRecto)
+                {
+                    isRecto = !isRecto;
+                    // The back of a front that failed before it opened a card is dropped, as a
+                    // separator's back is, so it does not land on the card before.
+                    if (wasRecto && _lastIdx == lastIdx)
+                        _lastImageIsQRCode = true;
+                }
             }
         }
 
@@ -1548,7 +1558,6 @@ namespace Valrovex.Pelritix.Scanner
 				log.Info("SAVED: " + s);
 				
                 //-- Prepare for active saving
-                cpMan.clear(false);
                 if (imageBoxZoom.Image != null)
                 {
                     imageBoxZoom.Image.Dispose();
@@ -1557,6 +1566,7 @@ namespace Valrovex.Pelritix.Scanner
 
                 if (_feederManager.SaveCardInfos())
                 {
+                    cpMan.clear(false);
                     //-- Post Notification for first Save
                     if (_mcScan.km.Ini.ReadInt(ResNames.I_ACTION, "FeederSave", 0) == 0)
                     {
@@ -1574,9 +1584,9 @@ namespace Valrovex.Pelritix.Scanner
                     // the cards are kept.
                     _mcScan.ScanSess.commonInfos.storeBox.Increment();
                     UpdateStorageBoxInfos();
+                    txtSaveStatus.Text = LanguageManager.Instance.GetAppText("ConfCompl");
+                    txtSaveStatus.ForeColor = SystemColors.ControlLightLight;
                 }
-                txtSaveStatus.Text = LanguageManager.Instance.GetAppText("ConfCompl");
-                txtSaveStatus.ForeColor = SystemColors.ControlLightLight;
             }
         }
 
