@@ -398,7 +398,12 @@ namespace Valrovex.CommLib
             }
             catch (Exception ex)
             {
-                log.Info(ex.Message);
+                log.Error($"Exception::LMSItem_New {operation}", ex);
+                // Once the body is uploaded, the task id is handed back so polling can resume.
+                if (sucessOnCreateTask && !string.IsNullOrEmpty(taskId))
+                {
+                    trueResult.Add(new eBay.Models.LMSFeedXMLs.BulkDataExchangeItemValidation()  {  BulkDataType= operation.ToString(), Error= eBaySpecialError.None, TaskId = taskId, BulkDataExchangeResponseTypeValue = eBay.Models.LMSFeedXMLs.BulkDataExchangeItemValidation.BulkDataExchangeResponseType.Waithing });
+                }
             }
             log.Info($"{operation} finishid");
             return trueResult;
