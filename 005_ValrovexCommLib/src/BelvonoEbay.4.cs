@@ -179,10 +179,11 @@ namespace Valrovex.CommLib
 											if (eBayCard != null)
 											{
 												// Prices are divided by the saved rate for the
-												// currency to get the local amount. Here a rate of 0
-												// gives infinity, unlike the order total below,
-												// which falls back to 1.
+												// currency to get the local amount. A rate of 0
+												// falls back to 1, as for the order total below.
 												double conv = _ebInt.GetSavedUSDToLocalRate(trans.TransactionPrice.currencyID.ToString());
+												if (conv == 0)
+													conv = 1;
 												eBayCard.AmountPaid = trans.TransactionPrice.Value / conv;
 												eBayCard._eB_TrId = trans.TransactionID;
 												eBayCard._eB_End = lstDate;
@@ -253,6 +254,8 @@ namespace Valrovex.CommLib
 										if (orderType.ShippingServiceSelected.ShippingServiceCost != null)
 										{
 											double convcost = _ebInt.GetSavedUSDToLocalRate(orderType.ShippingServiceSelected.ShippingServiceCost.currencyID.ToString());
+											if (convcost == 0)
+												convcost = 1;
 											decimal shipCost = (decimal)(orderType.ShippingServiceSelected.ShippingServiceCost.Value / convcost);
 										}
 										order.wo.isPaid = true;

@@ -180,9 +180,12 @@ namespace Valrovex.CommLib
 											{
 
 												var usdRate = _ebInt.GetSavedUSDToLocalRate(transaction.TransactionPrice.currencyID.ToString());
+												if (usdRate == 0)
+													usdRate = 1;
 												// Converts the marketplace price to the local
 												// currency using the saved rate for the transaction
-												// currency.
+												// currency; a currency with no saved rate keeps its
+												// amount.
 												ebcSingleCard.AmountPaid = (double)transaction.TransactionPrice.Value / usdRate;
 												ebcSingleCard._eB_TrId = transaction.TransactionID;
 												ebcSingleCard._eB_End = utcLastModifiedOnEbay;
@@ -512,6 +515,8 @@ namespace Valrovex.CommLib
 									{
 										ebComm.mcComm.dbMan.kdbCards.UpdateCardStatus(ebcSingleCard.card.guid, "SLD", ebcSingleCard.card.storeBox, ebcSingleCard.card.SaleStatus, cnTrans);
 										var usdRate = _ebInt.GetSavedUSDToLocalRate(transaction.TransactionPrice.currencyID.ToString());
+										if (usdRate == 0)
+											usdRate = 1;
 										ebcSingleCard.AmountPaid = (double)transaction.TransactionPrice.Value / usdRate;
 
 										if (ebMan == null) ebMan = new EBTitleManager(iniEbay);
@@ -560,6 +565,8 @@ namespace Valrovex.CommLib
 									{
 										ebComm.mcComm.dbMan.kdbCards.UpdateCardStatus(ebcSingleCard.card.guid, "SLD", ebcSingleCard.card.storeBox, ebcSingleCard.card.SaleStatus, cnTrans);
 										var usdRate = _ebInt.GetSavedUSDToLocalRate(transaction.TransactionPrice.currencyID.ToString());
+										if (usdRate == 0)
+											usdRate = 1;
 										ebcSingleCard.AmountPaid = (double)transaction.TransactionPrice.Value / usdRate;
 
 										if (ebMan == null) ebMan = new EBTitleManager(iniEbay);
