@@ -403,7 +403,7 @@ namespace Valrovex.CommLib
                 apiCall.Site = eBayKmc.EBSiteCode;
 
                 // The token is handed to Task.Run. A cancellation that wins the race is caught as
-                // OperationCanceledException and only logged.
+                // OperationCanceledException, logged and recorded as a failure.
                 CancellationTokenSource cts = new CancellationTokenSource();
                 cts.CancelAfter(TimeSpan.FromSeconds(30)); // Set timeout to 30 seconds
 
@@ -414,21 +414,21 @@ namespace Valrovex.CommLib
                     {
                         apiCall.GeteBayDetails(details);
                     }, cts.Token);
+                    result = true;
+                    _ResMan.HandleSuccess(CallName);
                 }
                 catch (OperationCanceledException)
                 {
                     log.Warn("GeteBayDetailsCall::API call timed out.");
+                    _ResMan.HandleEbayException(CallName, new TimeoutException("GeteBayDetailsCall::API call timed out."), apiCall);
                 }
                 catch (Exception ex)
                 {
                     _ResMan.HandleEbayException(CallName, ex, apiCall);
                     log.Error("GeteBayDetailsCall::Error during eBay API call: " + ex.Message, ex);
                 }
-                // The inner catches absorb timeouts and API errors, so this line is reached
-                // whenever the call completes or throws. The outcome below depends on the state of
-                // _ResMan.
-                result = true;
-                _ResMan.HandleSuccess(CallName);
+                // The inner catches absorb timeouts and API errors and record them in _ResMan.
+                // The outcome below depends on the state of _ResMan.
             }
             catch (Exception e)
             {
@@ -546,8 +546,7 @@ namespace Valrovex.CommLib
 
         /// <summary>
         /// Maps the local site code to the numeric value sent in the X-EBAY-API-SITEID header.
-        /// Codes not listed fall back to "0", the same value as US. Canada and Ireland both map to
-        /// "2", and Poland maps to an empty string.
+        /// Codes not listed fall back to "0", the same value as US.
         /// </summary>
         public string ConvertToLMSSiteCodeType(int code)
         {
@@ -579,7 +578,7 @@ namespace Valrovex.CommLib
                     result = "77";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.HongKong:
-                    result = "101";
+                    result = "201";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.Indonesia:
                     result = "123";
@@ -588,31 +587,31 @@ namespace Valrovex.CommLib
                     result = "146";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.Malaysia:
-                    result = "186";
+                    result = "207";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.Netherlands:
-                    result = "193";
+                    result = "146";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.Philippines:
-                    result = "201";
+                    result = "211";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.Mexico:
                     result = "100";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.Poland:
-                    result = "";
+                    result = "212";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.Russia:
                     result = "216";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.Singapore:
-                    result = "203";
+                    result = "216";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.Spain:
-                    result = "205";
+                    result = "186";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.Switzerland:
-                    result = "207";
+                    result = "193";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.Thailand:
                     result = "211";
@@ -621,7 +620,7 @@ namespace Valrovex.CommLib
                     result = "212";
                     break;
                 case (int)ValrovexConstants.SiteCodeType.Ireland:
-                    result = "2";
+                    result = "205";
                     break;
                 default:
                     result = "0";
