@@ -38,7 +38,7 @@ namespace Valrovex.CommLib
         public int MaxAddItemError = 3;
         /// <summary>
         /// With the default limit of 3, adds are blocked after three failed AddFixedItem or
-        /// AddAuctionItem calls in a row; HandleSuccess resets the count only for AddFixedItem.
+        /// AddAuctionItem calls in a row; HandleSuccess resets the count for either call.
         /// </summary>
         public bool CanAddItem => AddItemErrorCount < MaxAddItemError;
 
@@ -363,14 +363,13 @@ namespace Valrovex.CommLib
         }
 
         /// <summary>
-        /// Only AddFixedItem clears the failure count; a successful AddAuctionItem leaves it where
-        /// it was.
+        /// A successful AddFixedItem or AddAuctionItem clears the failure count.
         /// </summary>
         internal void HandleSuccess(string callName)
         {
             Error = eBaySpecialError.None;
             LastError = "";
-            if (callName == "AddFixedItem")
+            if (callName == "AddFixedItem" || callName == "AddAuctionItem")
                 AddItemErrorCount = 0;
         }
 
