@@ -203,8 +203,8 @@ namespace Valrovex.CommLib.eBay.Helpers
         }
 
         /// <summary>
-        /// When only the product is known it is sent alone. A null product here reaches SpecElem,
-        /// which reads value.Length.
+        /// When only the product is known it is sent alone. A null product is sent as an empty
+        /// value.
         /// </summary>
         public static NameValueListType GetSetSpecificElement(ValrovexMain km, Card c, string value, int sct)
         {
@@ -214,7 +214,7 @@ namespace Valrovex.CommLib.eBay.Helpers
             }
             else
             {
-                return SpecElem(km.Categs.GetTextMap(c.category, sct, value), c.product);
+                return SpecElem(km.Categs.GetTextMap(c.category, sct, value), c.product ?? "");
             }
         }
 
@@ -284,7 +284,7 @@ namespace Valrovex.CommLib.eBay.Helpers
         {
             if (c.handSigned)
             {
-                return SpecElem(km.Categs.GetTextMap(c.category, sct, value), c.description);
+                return SpecElem(km.Categs.GetTextMap(c.category, sct, value), c.description ?? "");
             } 
             else
             {

@@ -194,7 +194,7 @@ namespace Valrovex.CommLib.eBay.Helpers
 
         /// <summary>
         /// Product and serie are joined with a space. A product alone is sent as is, and a null
-        /// product throws in SpecElem.
+        /// product is sent as an empty value.
         /// </summary>
         public static NameValueListType GetSetSpecificElement(ValrovexMain km, Card c, string value, int sct)
         {
@@ -204,7 +204,7 @@ namespace Valrovex.CommLib.eBay.Helpers
             }
             else
             {                
-                return SpecElem(km.Categs.GetTextMap(c.category, sct, value), c.product);
+                return SpecElem(km.Categs.GetTextMap(c.category, sct, value), c.product ?? "");
             }
         }
 
@@ -275,7 +275,7 @@ namespace Valrovex.CommLib.eBay.Helpers
         {
             if (c.handSigned)
             {                
-                return SpecElem(km.Categs.GetTextMap(c.category, sct, value), c.description);
+                return SpecElem(km.Categs.GetTextMap(c.category, sct, value), c.description ?? "");
             } 
             else
             {                
