@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace Valrovex.CommLib.eBay.Models.LMSFeedXMLs
@@ -109,11 +111,26 @@ namespace Valrovex.CommLib.eBay.Models.LMSFeedXMLs
         public string eBayId { get; set; }
 
         /// <summary>
-        /// CurrencyCode is parsed as an int, so non-numeric element text makes deserialization
-        /// throw.
+        /// CurrencyCode holds the element's value when it is numeric; the element text itself is
+        /// kept in CurrencyCodeValue.
         /// </summary>
-        [XmlElement("CurrencyCode")]
+        [XmlIgnore]
         public int CurrencyCode { get; set; }
+
+        private string currencyCodeValue;
+
+        [XmlElement("CurrencyCode")]
+        public string CurrencyCodeValue
+        {
+            get { return currencyCodeValue ?? XmlConvert.ToString(CurrencyCode); }
+            set
+            {
+                currencyCodeValue = value;
+                int code;
+                if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out code))
+                    CurrencyCode = code;
+            }
+        }
 
         [XmlElement("Quantity")]
         public int Quantity { get; set; }
