@@ -12,10 +12,10 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         public string ProgramName { get; set; }
 
         /// <summary>
-        /// The XML element name differs from the property name; renaming the property does not
+        /// The XML element name is set explicitly; renaming the property does not
         /// change the wire name.
         /// </summary>
-        [XmlElement("SiteCodeType")]
+        [XmlElement("Site")]
         public Valrovex.CommLib.eBay.Models.LMSFeedXMLs.SiteCodeType Site { get; set; }
 
         /// <summary>
