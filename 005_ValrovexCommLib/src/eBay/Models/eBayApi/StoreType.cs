@@ -25,9 +25,9 @@ namespace Valrovex.CommLib.eBay.Models.eBayApi
         public string Description { get; set; }
 
         /// <summary>
-        /// Serialized under the element name "StoreLogoType", not "Logo".
+        /// Serialized under the element name "Logo".
         /// </summary>
-        [XmlElement("StoreLogoType")]
+        [XmlElement("Logo")]
         public StoreLogoType Logo { get; set; }
 
         //Defines the store custom categories for the seller.
