@@ -50,8 +50,7 @@ namespace Valrovex.CommLib
                 return "ebay.com";
             if (sct == 1)
                 return "ebay.ca";
-            // Sections in the ini are keyed by the numeric site code, so this overload and the
-            // string one below read different sections for the same site.
+            // Sections in the ini are keyed by the numeric site code.
             return iniMap.Read(sct.ToString(), "Dom", "ebay.com");
         }
         public static string siteDom(string sct)
@@ -60,6 +59,9 @@ namespace Valrovex.CommLib
                 return "ebay.com";
             if (sct == SiteCodeType.Canada.ToString())
                 return "ebay.ca";
+            SiteCodeType code;
+            if (Enum.TryParse(sct, out code))
+                return iniMap.Read(((int)code).ToString(), "Dom", "ebay.com");
             return iniMap.Read(sct.ToString(), "Dom", "ebay.com");
         }
 
@@ -185,12 +187,12 @@ namespace Valrovex.CommLib
             string campID = "YOUR_CAMPAIGN_ID";
             string pub = "YOUR_PUBLISHER_ID";
             string link = "https://rover.ebay.com/rover/1/711-53200-19255-0/" +
-                "1?icep_ff3=2&pub={0}&toolid=10001&campid={1}&customid=&icep_item={2}" +
+                "1?icep_ff3=2&pub={1}&toolid=10001&campid={0}&customid=&icep_item={2}" +
                 "&ipn=psmain&icep_vectorid=229466&kwid=902099&mtid=824&kw=lg";
 
             // Item ids may carry SITECHANGED as an offset, so the modulo recovers the real site
             // code; e.g. with SITECHANGED 1000, 1003 reads section "3".
-            iniMap.Read((scti % eBayCard.SITECHANGED).ToString(), "Rover", link);
+            link = iniMap.Read((scti % eBayCard.SITECHANGED).ToString(), "Rover", link);
             return String.Format(link, campID, pub, itemID);
         }
 
