@@ -644,15 +644,15 @@ namespace Valrovex.CommLib
         internal void UpdateKEShip(List<KE_Ship> newKes)
         {
             // A null new list with zero current entries counts as unchanged; a null list with a
-            // nonzero count is stored as is and the getter then replaces it with an empty list.
+            // nonzero count is stored as an empty list.
             int newKeSiz = newKes == null ? 0 : newKes.Count;
             int currKESiz = KE_Ships == null ? 0 : KE_Ships.Count;
             if (newKeSiz != currKESiz)
             {
-                KE_Ships = newKes;
+                KE_Ships = newKes ?? new List<KE_Ship>();
                 _modified = true;
             }
-            else
+            else if (newKes != null)
             {
                 // Check Item by item
                 bool found = false;
