@@ -152,6 +152,27 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void KgcFile_CardWithNoGroup_IsImported()
+        {
+            MCScan mc = NewSession();
+            // A card saved outside any group: its line carries an empty group.
+            Card card = new Card { category = "Hockey", recto = new CardImage(), verso = new CardImage(), storeBox = mc.ScanSess.commonInfos.storeBox };
+            Directory.CreateDirectory(mc.km.ImagesFolder);
+            string file = Path.Combine(mc.km.ImagesFolder, card.guid + ".kgc");
+            File.WriteAllLines(file, new[] { card.kgc() });
+            CommDBManager comm = new CommDBManager(mc.km.CommFile, "pw");
+            comm.OpenDatabase(true, mc.km);
+            DBManager db = new DBManager(mc.km);
+            db.OpenDatabase(null, comm, true);
+            int imported = new ImportKgcFiles(db, null).ImportFile(file);
+            Card back = db.kdbCards.GetCardFromGuid(card.guid.ToString());
+            db.CloseDatabase();
+            comm.CloseDatabase();
+            Assert.Equal(1, imported);
+            Assert.Equal(card.guid, back.guid);
+        }
+
+        [Fact]
         public void FlatbedScreen_ScansFrontThenBackFromTheDevice_AndOffersToSave()
         {
             MCScan mc = NewSession();

@@ -996,9 +996,9 @@ namespace Valrovex.PelritixLib
                             break;
                         case "group":
                             // A group is always written, as an empty string when there is none,
-                            // and new Guid throws on an empty string. A card saved with no group
-                            // therefore fails to load here.
-                            groupGuid = new Guid(value);
+                            // and new Guid throws on an empty string. An empty value therefore
+                            // maps to Guid.Empty.
+                            groupGuid = string.IsNullOrEmpty(value) ? Guid.Empty : new Guid(value);
                             n++;
                             break;
                         case "SB.CategoryCode":
@@ -1198,7 +1198,7 @@ namespace Valrovex.PelritixLib
             }
             // When the set name was used, the product is inserted after the year, but only if it
             // still fits within 80. firstBlank is the title length just after the year part.
-            if (mustReouve && title.Length <= 80 - product.Length)
+            if (mustReouve && !string.IsNullOrEmpty(product) && title.Length <= 80 - product.Length)
             {
                 title = title.Substring(0, firstBlank) +
                         product + " " +

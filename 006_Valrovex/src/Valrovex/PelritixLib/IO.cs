@@ -564,7 +564,7 @@ namespace Valrovex.PelritixLib
             case EBTitlePart.Product:
               // Skipped when product was already placed by Set, or when it would push the title to
               // 80 characters or more.
-              if (productFound || c.product.Length + _sb.Length >= 80) continue;
+              if (productFound || string.IsNullOrEmpty(c.product) || c.product.Length + _sb.Length >= 80) continue;
               // Inserts rather than appends: if Year comes later in the order or is missing, last
               // is 0 and the product goes at the front.
               _sb.Insert(last, c.product + " ");
