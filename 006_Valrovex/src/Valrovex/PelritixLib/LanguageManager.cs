@@ -170,9 +170,8 @@ namespace Valrovex.PelritixLib
                     string[] values = line.Split('\t');
                     if (values.Length == 2)
                     {
-                        // A key repeated in the same file makes Add throw, stopping the load
-                        // partway.
-                        resTexts.Add(values[0], values[1]);
+                        // A key repeated in the same file keeps the text of its last line.
+                        resTexts[values[0]] = values[1];
                     }
                 }
             }
