@@ -12,18 +12,8 @@ using Microsoft.Web.WebView2.Core;
 
 namespace Microsoft.Web.WebView2.Core
 {
-    public class CoreWebView2EnvironmentOptions
-    {
-    }
-
     public class CoreWebView2Environment
     {
-        public string UserDataFolder { get; private set; }
-
-        public static Task<CoreWebView2Environment> CreateAsync(string browserExecutableFolder, string userDataFolder, CoreWebView2EnvironmentOptions options)
-        {
-            return Task.FromResult(new CoreWebView2Environment { UserDataFolder = userDataFolder });
-        }
     }
 
     public class CoreWebView2NavigationStartingEventArgs : EventArgs
@@ -42,6 +32,11 @@ namespace Microsoft.Web.WebView2.Core
 
 namespace Microsoft.Web.WebView2.WinForms
 {
+    public class CoreWebView2CreationProperties
+    {
+        public string UserDataFolder { get; set; }
+    }
+
     public class WebView2 : Control
     {
         private static readonly HttpClient _http = new HttpClient();
@@ -64,7 +59,9 @@ namespace Microsoft.Web.WebView2.WinForms
             set { Navigate(value); }
         }
 
-        public Task EnsureCoreWebView2Async(CoreWebView2Environment environment)
+        public CoreWebView2CreationProperties CreationProperties { get; set; }
+
+        public Task EnsureCoreWebView2Async(CoreWebView2Environment environment = null)
         {
             return Task.FromResult(0);
         }

@@ -183,8 +183,8 @@ namespace Valrovex.PelritixUILib
             this.SuspendLayout();
 
             // Initialize WebView2 with a custom user data folder
-            var env = CoreWebView2Environment.CreateAsync(null, Path.GetTempPath(), null).Result;
-            this.webView2.EnsureCoreWebView2Async(env);
+            this.webView2.CreationProperties = new CoreWebView2CreationProperties { UserDataFolder = Path.GetTempPath() };
+            this.webView2.EnsureCoreWebView2Async();
 
             // 
             // webView2
