@@ -65,7 +65,8 @@ namespace Valrovex.PelritixUILib {
         private void this_Leave(object sender, EventArgs e) {
             // Leaving the text box for the list box itself must keep the list visible, or a mouse
             // pick would hide it before the click registers.
-            if ((Parent as IContainerControl).ActiveControl != this._listBox) {
+            IContainerControl container = GetContainerControl();
+            if (container == null || container.ActiveControl != this._listBox) {
                 ResetListBox();    /* sometimes test leaves if you select from listbox, sometimes not */
             }
         }
@@ -261,8 +262,8 @@ namespace Valrovex.PelritixUILib {
             string text = this.Text;
             int pos = this._oriSelStart;
             int posStart = text.LastIndexOf(' ', (pos < 1) ? 0 : pos - 1);
-            posStart = (posStart == -1) ? 0 : posStart + 1;
-            int posEnd = text.IndexOf(' ', pos);
+            posStart = (posStart == -1 || (_startOnly && !_spaceStop)) ? 0 : posStart + 1;
+            int posEnd = (_startOnly && !_spaceStop) ? -1 : text.IndexOf(' ', pos);
             if (!_startOnly && !_spaceStop) {
                 // Without StartOnly and SpaceStop, the start moves left while the text from there
                 // to the caret still occurs in the chosen word, so a match spanning a space is
@@ -275,7 +276,8 @@ namespace Valrovex.PelritixUILib {
             }
             string firstPart = text.Substring(0, posStart) + newTag;
             // Text after the next space past the caret is kept; with no later space, everything
-            // after the word start is replaced.
+            // after the word start is replaced. With StartOnly and no SpaceStop the whole text is
+            // replaced.
             String tmp = firstPart + ((posEnd == -1) ? "" : text.Substring(posEnd, text.Length - posEnd));
             this.Text = tmp;
             // Caret goes right after the inserted word.
