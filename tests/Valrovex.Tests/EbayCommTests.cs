@@ -84,6 +84,24 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void CreateItemNew_CardWithoutProductOrSignerName_ListsEmptySetAndSignedBy()
+        {
+            Card noProduct = NewCard(0x2B);
+            noProduct.product = null;
+            Card signed = NewCard(0x2C);
+            signed.handSigned = true;
+            signed.description = null;
+
+            eBayCard Listing(Card c) => new eBayCard(c) { _eB_SiteCode = (int)SiteCodeType.Canada, _eB_uuid = Guid.NewGuid() };
+
+            Assert.Equal("", _ke.CreateItem_New(Listing(noProduct), true).ItemSpecifics.Single(s => s.Name == "Set").Value.Single());
+            Assert.Equal("", _ke.CreateItem_New(Listing(signed), true).ItemSpecifics.Single(s => s.Name == "Signed By").Value.Single());
+            // the SDK item of CreateItem takes the same specifics
+            Assert.Equal("", _ke.CreateItem(Listing(noProduct), true).ItemSpecifics.Single(s => s.Name == "Set").Value.Single());
+            Assert.Equal("", _ke.CreateItem(Listing(signed), true).ItemSpecifics.Single(s => s.Name == "Signed By").Value.Single());
+        }
+
+        [Fact]
         public void SkuAndSite_CustomSkuKeepsTheCardId_AndAChangedSiteListsOnItsRealSite()
         {
             _ke.iniEbay.Write(ResNames.I_SETUP, "UseCustomSkuOnEBay", "1");
@@ -101,6 +119,10 @@ namespace Valrovex.Tests
             card.CSKU = "";
             Assert.Equal(card.storeBox.ToStringNiceP() + " KRZ=1F", _ke.CreateItem_New(ebc, true).SKU);
             Assert.Equal("2", _ke.ConvertToLMSSiteCodeType((int)SiteCodeType.Canada));
+            Assert.Equal("205", _ke.ConvertToLMSSiteCodeType((int)SiteCodeType.Ireland));
+            Assert.Equal("212", _ke.ConvertToLMSSiteCodeType((int)SiteCodeType.Poland));
+            Assert.Equal("193", _ke.ConvertToLMSSiteCodeType((int)SiteCodeType.Switzerland));
+            Assert.Equal("146", _ke.ConvertToLMSSiteCodeType((int)SiteCodeType.Netherlands));
         }
 
         [Fact]
@@ -119,19 +141,25 @@ namespace Valrovex.Tests
                 Card card = NewCard(0);
                 card.storeBox.SBLocation = "JB-A-1-2-C";
                 int id = db.kdbCards.InsertCard(card, "2024\\0101", null);
-                ebay.SaveEbayData(new[] { new eBayCard(card, "110000000042") { _eB_uuid = Guid.NewGuid(), status = "FIXED" } }, false, new EBTitleManager(_ke.iniEbay), null);
+                // a second card sold in euros, a currency with no saved rate
+                Card euroCard = NewCard(0);
+                euroCard.storeBox.SBLocation = "JB-A-1-2-C";
+                int euroId = db.kdbCards.InsertCard(euroCard, "2024\\0101", null);
+                ebay.SaveEbayData(new[] { new eBayCard(card, "110000000042") { _eB_uuid = Guid.NewGuid(), status = "FIXED" },
+                    new eBayCard(euroCard, "110000000043") { _eB_uuid = Guid.NewGuid(), status = "FIXED" } }, false, new EBTitleManager(_ke.iniEbay), null);
 
-                string answer = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><GetOrdersResponse xmlns=\"urn:ebay:apis:eBLBaseComponents\"><Ack>Success</Ack>"
-                    + "<PaginationResult><TotalNumberOfPages>1</TotalNumberOfPages><TotalNumberOfEntries>1</TotalNumberOfEntries></PaginationResult>"
-                    + "<OrderArray><Order><OrderID>24-11111-22222</OrderID><AdjustmentAmount currencyID=\"CAD\">0.0</AdjustmentAmount>"
+                string Sold(string orderId, string cur, string itemId, int dbId) => "<Order><OrderID>" + orderId + "</OrderID><AdjustmentAmount currencyID=\"" + cur + "\">0.0</AdjustmentAmount>"
                     + "<CheckoutStatus><LastModifiedTime>2024-05-02T10:00:00.000Z</LastModifiedTime><PaymentMethod>PayPal</PaymentMethod><Status>Complete</Status></CheckoutStatus>"
                     + "<ShippingServiceSelected><ShippingService>CA_PostLettermail</ShippingService></ShippingServiceSelected>"
-                    + "<Subtotal currencyID=\"CAD\">13.33</Subtotal><Total currencyID=\"CAD\">16.00</Total>"
-                    + "<TransactionArray><Transaction><Item><ItemID>110000000042</ItemID><SKU>" + card.storeBox.ToStringNiceP() + " KRZ=" + id.ToString("X") + "</SKU></Item>"
-                    + "<TransactionID>9001</TransactionID><TransactionPrice currencyID=\"CAD\">13.33</TransactionPrice></Transaction></TransactionArray>"
+                    + "<Subtotal currencyID=\"" + cur + "\">13.33</Subtotal><Total currencyID=\"" + cur + "\">16.00</Total>"
+                    + "<TransactionArray><Transaction><Item><ItemID>" + itemId + "</ItemID><SKU>" + card.storeBox.ToStringNiceP() + " KRZ=" + dbId.ToString("X") + "</SKU></Item>"
+                    + "<TransactionID>9001</TransactionID><TransactionPrice currencyID=\"" + cur + "\">13.33</TransactionPrice></Transaction></TransactionArray>"
                     + "<BuyerUserID>puck_fan</BuyerUserID><PaidTime>2024-05-02T09:59:00.000Z</PaidTime>"
                     + "<ShippingAddress><Name>Jean Tremblay</Name><Street1>12 rue Principale</Street1><CityName>Laval</CityName><StateOrProvince>QC</StateOrProvince>"
-                    + "<Country>CA</Country><PostalCode>H7A 1A1</PostalCode></ShippingAddress><CreatedTime>2024-05-02T09:58:00.000Z</CreatedTime></Order></OrderArray>"
+                    + "<Country>CA</Country><PostalCode>H7A 1A1</PostalCode></ShippingAddress><CreatedTime>2024-05-02T09:58:00.000Z</CreatedTime></Order>";
+                string answer = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><GetOrdersResponse xmlns=\"urn:ebay:apis:eBLBaseComponents\"><Ack>Success</Ack>"
+                    + "<PaginationResult><TotalNumberOfPages>1</TotalNumberOfPages><TotalNumberOfEntries>2</TotalNumberOfEntries></PaginationResult>"
+                    + "<OrderArray>" + Sold("24-11111-22222", "CAD", "110000000042", id) + Sold("24-33333-44444", "EUR", "110000000043", euroId) + "</OrderArray>"
                     + "</GetOrdersResponse>";
                 using (var trading = new TradingAnswer(answer))
                 {
@@ -151,6 +179,12 @@ namespace Valrovex.Tests
                 Assert.Equal(2.00m, Math.Round(order.wo.shippingCost, 2));
                 Assert.Equal(card.guid, order.wo.lineItems.Single().cardId);
                 Assert.Equal(CardStatuses.CS_SLD, db.kdbCards.GetCardFromId(id).SaleStatus);
+
+                // no saved EUR rate: the amounts are kept as they are
+                Order euroOrder = db.kdbOrders.GetOrderFromInvoice("EB:24-33333-44444");
+                Assert.NotNull(euroOrder);
+                Assert.Equal(13.33m, Math.Round(euroOrder.wo.lineItems.Single(l => l.cardId == euroCard.guid).amount, 2));
+                Assert.Equal(16.00m, Math.Round(euroOrder.wo.totalAmount, 2));
             }
             finally
             {
