@@ -427,9 +427,10 @@ namespace Valrovex.CommLib
 			eBayCard ebcSingleCard = null;
 			if (!string.IsNullOrEmpty(sku))
 			{
-				// ToString("X") gives uppercase hex, so id 26 matches only "KRZ=1A". Contains is
-				// case-sensitive, so a lowercase SKU falls through to the parse below.
-				ebcSingleCard = ebcs.Where(p => p.card != null && sku.Contains("KRZ=" + p.card.dbId.ToString("X"))).FirstOrDefault();
+				// ToString("X") gives uppercase hex, so id 26 matches only "KRZ=1A". The SKU ends
+				// with the key, so "KRZ=1" does not match it. EndsWith is case-sensitive, so a
+				// lowercase SKU falls through to the parse below.
+				ebcSingleCard = ebcs.Where(p => p.card != null && sku.EndsWith("KRZ=" + p.card.dbId.ToString("X"))).FirstOrDefault();
 				if (ebcSingleCard == null)
 				{
 					var strId = sku.Split(new string[] { "KRZ=" }, StringSplitOptions.None).LastOrDefault();

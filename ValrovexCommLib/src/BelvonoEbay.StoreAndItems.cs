@@ -287,9 +287,13 @@ namespace Valrovex.CommLib
                 IRestResponse restResponse = client.Execute(request);
                 if (restResponse.IsSuccessful)
                 {
-                    // Only the HTTP status was checked. A response with an error Ack still reaches
-                    // this point and is handled as a profile list.
                     var response = Deserialize<Valrovex.CommLib.eBay.Models.eBayApi.GetShippingDiscountProfilesResponseType>(restResponse.Content);
+                    // A response with an error Ack (an expired token, say) saves nothing.
+                    if (response.Ack != AckCodeType.Success && response.Ack != AckCodeType.Warning)
+                    {
+                        _ResMan.LastError = "Cannot get Discount Profile List";
+                        return reval;
+                    }
 
                     var res = response.FlatShippingDiscount;
                     if (res != null)

@@ -432,10 +432,9 @@ namespace Valrovex.CommLib
                 {
                     foreach (var listOfLCCEbayTask in listOfLMSEbayTask.GroupBy(p => p.TaskId))
                     {
-                        // This join pairs each waiting task with every stored LMS operation for
-                        // the same card. It does not filter by the job id of the current outer
-                        // group.
-                        var listOfTasksLMSByTaskId = listOfTask.Join(listOfLMSEbayTask, taskItem => taskItem.resId, lmsItem => lmsItem.CardGuid, (taskItem, lmsItem) => new eBayTask(taskItem.resId, taskItem.eBayTaskDef, taskItem.Details, taskItem.Ticks));
+                        // This join pairs each waiting task with the stored LMS operations of
+                        // the current job id for the same card.
+                        var listOfTasksLMSByTaskId = listOfTask.Join(listOfLCCEbayTask, taskItem => taskItem.resId, lmsItem => lmsItem.CardGuid, (taskItem, lmsItem) => new eBayTask(taskItem.resId, taskItem.eBayTaskDef, taskItem.Details, taskItem.Ticks));
 
                         // Only the first task-code group of the joined tasks is resumed with this
                         // job id.
@@ -445,7 +444,8 @@ namespace Valrovex.CommLib
                         {
                             ProcessEbayTaskByEBayTasksDef(eBayTasksByTaskIdLMS, listOfLCCEbayTask.Key, siteCode);
                         }
-                        else
+                        // Tasks are removed only when no job id holds an operation for them.
+                        else if (!listOfTask.Any(t => listOfLMSEbayTask.Any(o => o.CardGuid == t.resId)))
                         {
                             foreach (var items in listOfTask.ToArray())
                             {

@@ -621,6 +621,7 @@ namespace BrateFen
                 // so far are still reported and written to the file.
                 log.Error("VerifyDescriptions", ex);
             }
+            dbManager.CloseDatabase();
             ReportAction("All Records processed: " + loop.ToString());
 
             ReportAction("Uncomplete documentation: " + incomplete.ToString());
@@ -802,7 +803,6 @@ namespace BrateFen
                     {
                         await Task.Factory.StartNew(() => transferController.DoTransfer());
                         MessageBox.Show("Transfer Cards complete");
-                        LongActionEnd(); //need this end for the import to clear bar
                     }
                     catch (Exception ex) { log.Error("Transfer", ex); MessageBox.Show(ex.Message, "Error"); }
 

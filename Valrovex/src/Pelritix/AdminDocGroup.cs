@@ -355,7 +355,11 @@ namespace Valrovex.Pelritix
                     {
                         cards[i] = _mcMain.dbMan.kdbCards.GetCardFromGuid(docGroups.CardIds[i], true);
                     }
-                    EditCards(docGroups, cards, true);
+                    // With no local card found, no editor is opened.
+                    if (cards.Any(c => c != null))
+                    {
+                        EditCards(docGroups, cards, true);
+                    }
                     return;
                 }
 

@@ -1490,7 +1490,8 @@ namespace Valrovex.Pelritix
                                 {
                                     //shown a modal error msg before save all to lcoal db
                                     c.SaleStatus = c.ActualSaleStatus;
-                                    kEditDetails1.card.SaleStatus = c.ActualSaleStatus;
+                                    if (kEditDetails1.card == c)
+                                        kEditDetails1.card.SaleStatus = c.ActualSaleStatus;
                                 }
                                 
                                 _dbMan.kdbCards.UpdateCardInfos(c, true, transaction, transactionWeb);

@@ -158,11 +158,12 @@ namespace Valrovex.Pelritix {
 
         /// <summary>
         /// The timer fires once. It is disabled first so the loads run only one time, after the
-        /// form has shown. The layouts suspended in the constructor are resumed here.
+        /// form has shown. Your groups are asked for once the connect is done. The layouts
+        /// suspended in the constructor are resumed here.
         /// </summary>
-        private void timer1_Tick(object sender, EventArgs e) {
+        private async void timer1_Tick(object sender, EventArgs e) {
             timer1.Enabled = false;
-            LoadGroups2Document();
+            await LoadGroups2Document();
             LoadMyGroups2Doc();
             grdUndocGrp.ResumeLayout();
             grdYourGrp.ResumeLayout();
@@ -234,7 +235,7 @@ namespace Valrovex.Pelritix {
                 // A group is submitted only when every card id resolves to a local card, that
                 // count equals DocCnt, and the status contains Images. A single missing card
                 // blocks submission.
-                if (grp.DocCnt == cards.Count && grp.Status.IndexOf(DocGroupStatus.Images) > -1) {
+                if (grp.DocCnt == cards.Count && cards.Count == fullGrp.CardIds.Count && grp.Status.IndexOf(DocGroupStatus.Images) > -1) {
                     // The status becomes Saving before the messages are queued, so later image
                     // progress for this group is ignored by UpdateGroupWebStatus.
                     grp.Status = DocGroupStatus.Saving;
@@ -382,7 +383,7 @@ namespace Valrovex.Pelritix {
             }
         }
 
-        private async void LoadGroups2Document() {
+        private async System.Threading.Tasks.Task LoadGroups2Document() {
             if (!_documentr.IsConnected()) {
                 StartComm("Connecting to server...");
                 if ( await _documentr.Connect()) {

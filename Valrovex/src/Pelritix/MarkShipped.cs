@@ -147,8 +147,11 @@ namespace Valrovex.Pelritix
             }
             catch (Exception ex)
             {
-                // Any exception is only logged; the dialog still closes with OK below.
+                // Any exception is logged and shown; the dialog still closes with OK below, so
+                // the list is reloaded with what was saved.
                 log.Error("MarkShipped", ex);
+                ValrovexUIHelper.WorkDone();
+                ValrovexUIHelper.MsgBoxError(ex.Message);
             }
 
             ValrovexUIHelper.WorkDone();

@@ -550,6 +550,7 @@ namespace Valrovex.Pelritix
 			StoreName wooStoreName = _bottomControl as StoreName;
 			string wantedStoreName = wooStoreName.GetStoreName();
 			string storeAbout = wooStoreName.StoreAbout;
+			string previousStoreName = _mcMain.seller.StoreName;
 
 			// When neither name nor description changed, no server call is made and false is
 			// returned.
@@ -610,6 +611,9 @@ namespace Valrovex.Pelritix
 					}
 					else
 					{
+						// The name is given back, so a retry with the same name calls the
+						// server again.
+						_mcMain.seller.StoreName = previousStoreName;
 						lbError.Text = wrt.GetLastError;
 					}
 				}

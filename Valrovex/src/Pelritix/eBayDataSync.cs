@@ -297,7 +297,8 @@ namespace Valrovex.Pelritix
 		{
 			int currentPage = 1;
 			// Pages of 200. Downloading stops on a failed or empty page, when the reported total
-			// is reached, or on cancel.
+			// is reached, or on cancel. A failed or empty page after earlier pages throws, so an
+			// incomplete list is never reconciled.
 			int numberOfItemsPerPage = 200;
 			int totalEntriesCard = 0;
 			bool finishDownload = false;
@@ -318,6 +319,7 @@ namespace Valrovex.Pelritix
 					}
 					else
 					{
+						if (allCardsEBay.Any()) throw new Exception("eBay page " + currentPage + " could not be loaded");
 						finishDownload = true;
 					}
 
@@ -334,6 +336,7 @@ namespace Valrovex.Pelritix
 				}
 				else
 				{
+					if (allCardsEBay.Any()) throw new Exception("eBay page " + currentPage + " could not be loaded");
 					finishDownload = true;
 				}
 

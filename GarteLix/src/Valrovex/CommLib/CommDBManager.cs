@@ -644,8 +644,8 @@ namespace Valrovex.CommLib
                             cmd.Transaction = tr;
                             cmd.ExecuteNonQuery();
                         }
-                        // The same parameter object is reused for the second command, which runs
-                        // only after the first has finished.
+                        // The second command gets a parameter of its own: one already held by
+                        // the first command's collection cannot be added to another.
                         if (imagesUploaded)
                         {
                             // Inserting a Guid already in ImageUploaded raises a SqlCeException if
@@ -653,7 +653,7 @@ namespace Valrovex.CommLib
                             // including the delete above.
                             using (SqlCeCommand cmd = new SqlCeCommand("INSERT INTO [ImageUploaded] ([Guid]) VALUES ( @Guid);", _sqlCnx))
                             {
-                                cmd.Parameters.Add(guid);
+                                cmd.Parameters.Add("@Guid", SqlDbType.UniqueIdentifier).Value = resGuid;
                                 cmd.Transaction = tr;
                                 cmd.ExecuteNonQuery();
                             }
@@ -671,23 +671,26 @@ namespace Valrovex.CommLib
         }
 
         /// <summary>
-        /// This insert has no lock and no transaction, and failures do not set DBError.
+        /// This insert has no transaction, and failures do not set DBError.
         /// </summary>
         public void KToolsImageUploaded(Guid ImgGuid)
         {
-            try
+            lock (CommDBLock)
             {
-                SqlCeParameter guid = new SqlCeParameter("@Guid", SqlDbType.UniqueIdentifier);
-                guid.Value = ImgGuid;
-                using (SqlCeCommand cmd = new SqlCeCommand("INSERT INTO [ImageUploaded] ([Guid]) VALUES ( @Guid);", _sqlCnx))
+                try
                 {
-                    cmd.Parameters.Add(guid);
-                    cmd.ExecuteNonQuery();
+                    SqlCeParameter guid = new SqlCeParameter("@Guid", SqlDbType.UniqueIdentifier);
+                    guid.Value = ImgGuid;
+                    using (SqlCeCommand cmd = new SqlCeCommand("INSERT INTO [ImageUploaded] ([Guid]) VALUES ( @Guid);", _sqlCnx))
+                    {
+                        cmd.Parameters.Add(guid);
+                        cmd.ExecuteNonQuery();
+                    }
                 }
-            }
-            catch (SqlCeException ex)
-            {
-                log.Error("KToolsImageUploaded", ex);
+                catch (SqlCeException ex)
+                {
+                    log.Error("KToolsImageUploaded", ex);
+                }
             }
         }
 
@@ -1169,78 +1172,79 @@ namespace Valrovex.CommLib
         /// </summary>
         public void AddActivity(ActivityModel am)
         {
-            try
+            lock (CommDBLock)
             {
-                // No CommDBLock here, so these statements can interleave with locked methods on
-                // the same connection.
-                using (SqlCeTransaction tr = _sqlCnx.BeginTransaction())
+                try
                 {
-                    if (ActivityLogKeys.LogKeyHaveCount(am.LogKey))
+                    using (SqlCeTransaction tr = _sqlCnx.BeginTransaction())
                     {
-                        int dbId = 0;
-                        int dbCount = 0;
-
-                        using (SqlCeCommand cmd = new SqlCeCommand("select id, LogVal From Activities where LogKey=@LogKey", _sqlCnx))
+                        if (ActivityLogKeys.LogKeyHaveCount(am.LogKey))
                         {
-                            SqlCeParameter logkey = new SqlCeParameter("@LogKey", SqlDbType.NVarChar, 32);
-                            logkey.Value = am.LogKey;
-                            cmd.Parameters.Add(logkey);
-                            using (SqlCeDataReader reader = cmd.ExecuteReader())
+                            int dbId = 0;
+                            int dbCount = 0;
+
+                            using (SqlCeCommand cmd = new SqlCeCommand("select id, LogVal From Activities where LogKey=@LogKey", _sqlCnx))
                             {
-                                if(reader.Read())
+                                SqlCeParameter logkey = new SqlCeParameter("@LogKey", SqlDbType.NVarChar, 32);
+                                logkey.Value = am.LogKey;
+                                cmd.Parameters.Add(logkey);
+                                using (SqlCeDataReader reader = cmd.ExecuteReader())
                                 {
-                                    dbId = reader.GetInt32(0);
-                                    // A stored value that is not a number counts as 0.
-                                    int.TryParse(reader.GetString(1), out dbCount);
+                                    if(reader.Read())
+                                    {
+                                        dbId = reader.GetInt32(0);
+                                        // A stored value that is not a number counts as 0.
+                                        int.TryParse(reader.GetString(1), out dbCount);
+                                    }
+                                }
+                            }
+
+                            if (dbId != 0)
+                            {
+                                int LogValue = 0;
+                                // A new value that is not a number is stored as given and the old
+                                // count is dropped with the deleted row.
+                                if(int.TryParse(am.LogValue,out LogValue))
+                                {
+                                    am.LogValue = (dbCount + LogValue).ToString();
+                                }
+                                using (SqlCeCommand cmd = new SqlCeCommand("delete from Activities where id=@id", _sqlCnx))
+                                {
+                                    SqlCeParameter oid = new SqlCeParameter("@id", SqlDbType.Int);
+                                    oid.Value = dbId;
+                                    cmd.Parameters.Add(oid);
+                                    cmd.Transaction = tr;
+                                    cmd.ExecuteNonQuery();
                                 }
                             }
                         }
-
-                        if (dbId != 0)
-                        {
-                            int LogValue = 0;
-                            // A new value that is not a number is stored as given and the old
-                            // count is dropped with the deleted row.
-                            if(int.TryParse(am.LogValue,out LogValue))
-                            {
-                                am.LogValue = (dbCount + LogValue).ToString();
-                            }
-                            using (SqlCeCommand cmd = new SqlCeCommand("delete from Activities where id=@id", _sqlCnx))
-                            {
-                                SqlCeParameter oid = new SqlCeParameter("@id", SqlDbType.Int);
-                                oid.Value = dbId;
-                                cmd.Parameters.Add(oid);
-                                cmd.Transaction = tr;
-                                cmd.ExecuteNonQuery();
-                            }
-                        }
-                    }
                     
-                    using (SqlCeCommand cmd = new SqlCeCommand("INSERT INTO [Activities] ([DtAct], [LogKey], [LogVal], [Details]) VALUES ( @DtAct, @LogKey, @LogVal, @Details);", _sqlCnx))
-                    {
-                        SqlCeParameter cdt = new SqlCeParameter("@DtAct", SqlDbType.DateTime);
-                        cdt.Value = DateTime.UtcNow;
-                        cmd.Parameters.Add(cdt);
-                        SqlCeParameter logk = new SqlCeParameter("@LogKey", SqlDbType.NVarChar, 32);
-                        logk.Value = am.LogKey;
-                        cmd.Parameters.Add(logk);
-                        SqlCeParameter logv = new SqlCeParameter("@LogVal", SqlDbType.NVarChar, 64);
-                        logv.Value = am.LogValue;
-                        cmd.Parameters.Add(logv);
-                        SqlCeParameter details = new SqlCeParameter("@Details", SqlDbType.NVarChar, 1024);
-                        details.Value = LittleDBHelp.StringOrDBNull(am.Details);
-                        cmd.Parameters.Add(details);
+                        using (SqlCeCommand cmd = new SqlCeCommand("INSERT INTO [Activities] ([DtAct], [LogKey], [LogVal], [Details]) VALUES ( @DtAct, @LogKey, @LogVal, @Details);", _sqlCnx))
+                        {
+                            SqlCeParameter cdt = new SqlCeParameter("@DtAct", SqlDbType.DateTime);
+                            cdt.Value = DateTime.UtcNow;
+                            cmd.Parameters.Add(cdt);
+                            SqlCeParameter logk = new SqlCeParameter("@LogKey", SqlDbType.NVarChar, 32);
+                            logk.Value = am.LogKey;
+                            cmd.Parameters.Add(logk);
+                            SqlCeParameter logv = new SqlCeParameter("@LogVal", SqlDbType.NVarChar, 64);
+                            logv.Value = am.LogValue;
+                            cmd.Parameters.Add(logv);
+                            SqlCeParameter details = new SqlCeParameter("@Details", SqlDbType.NVarChar, 1024);
+                            details.Value = LittleDBHelp.StringOrDBNull(am.Details);
+                            cmd.Parameters.Add(details);
 
-                        cmd.Transaction = tr;
-                        cmd.ExecuteNonQuery();
+                            cmd.Transaction = tr;
+                            cmd.ExecuteNonQuery();
+                        }
+
+                        tr.Commit(CommitMode.Immediate);
                     }
-
-                    tr.Commit(CommitMode.Immediate);
                 }
-            }
-            catch (SqlCeException ex)
-            {
-               log.Error("AddActivity", ex);
+                catch (SqlCeException ex)
+                {
+                   log.Error("AddActivity", ex);
+                }
             }
         }
 
@@ -1296,91 +1300,94 @@ namespace Valrovex.CommLib
         /// </summary>
         public void ActivityDone(ActivityModel am)
         {
-            try
+            lock (CommDBLock)
             {
-                using (SqlCeTransaction tr = _sqlCnx.BeginTransaction())
+                try
                 {
-                    // Counted keys are matched by LogKey because AddActivity may have replaced the
-                    // row after it was read, giving it a new Id.
-                    if (ActivityLogKeys.LogKeyHaveCount(am.LogKey))
+                    using (SqlCeTransaction tr = _sqlCnx.BeginTransaction())
                     {
-                        int dbId = 0;
-                        int dbCount = 0;
-                        int sentVal = 0;
-                        int.TryParse(am.LogValue, out sentVal);
-
-
-                        using (SqlCeCommand cmd = new SqlCeCommand("select id, LogVal From Activities where LogKey=@LogKey", _sqlCnx))
+                        // Counted keys are matched by LogKey because AddActivity may have replaced the
+                        // row after it was read, giving it a new Id.
+                        if (ActivityLogKeys.LogKeyHaveCount(am.LogKey))
                         {
-                            SqlCeParameter logkey = new SqlCeParameter("@LogKey", SqlDbType.NVarChar, 32);
-                            logkey.Value = am.LogKey;
-                            cmd.Parameters.Add(logkey);
-                            using (SqlCeDataReader reader = cmd.ExecuteReader())
+                            int dbId = 0;
+                            int dbCount = 0;
+                            int sentVal = 0;
+                            int.TryParse(am.LogValue, out sentVal);
+
+
+                            using (SqlCeCommand cmd = new SqlCeCommand("select id, LogVal From Activities where LogKey=@LogKey", _sqlCnx))
                             {
-                                if (reader.Read())
+                                SqlCeParameter logkey = new SqlCeParameter("@LogKey", SqlDbType.NVarChar, 32);
+                                logkey.Value = am.LogKey;
+                                cmd.Parameters.Add(logkey);
+                                using (SqlCeDataReader reader = cmd.ExecuteReader())
                                 {
-                                    dbId = reader.GetInt32(0);
-                                    int.TryParse(reader.GetString(1), out dbCount);
+                                    if (reader.Read())
+                                    {
+                                        dbId = reader.GetInt32(0);
+                                        int.TryParse(reader.GetString(1), out dbCount);
+                                    }
+                                }
+                            }
+
+                            if (dbId != 0)
+                            {
+                                using (SqlCeCommand cmd = new SqlCeCommand("delete from Activities where id=@id", _sqlCnx))
+                                {
+                                    SqlCeParameter oid = new SqlCeParameter("@id", SqlDbType.Int);
+                                    oid.Value = dbId;
+                                    cmd.Parameters.Add(oid);
+                                    cmd.Transaction = tr;
+                                    cmd.ExecuteNonQuery();
+                                }
+
+                                if (dbCount > sentVal)
+                                {
+                                    am.LogValue = (dbCount - sentVal).ToString();
+
+                                    using (SqlCeCommand cmd = new SqlCeCommand("INSERT INTO [Activities] ([DtAct], [LogKey], [LogVal], [Details]) VALUES ( @DtAct, @LogKey, @LogVal, @Details);", _sqlCnx))
+                                    {
+                                        SqlCeParameter cdt = new SqlCeParameter("@DtAct", SqlDbType.DateTime);
+                                        cdt.Value = DateTime.UtcNow;
+                                        cmd.Parameters.Add(cdt);
+                                        SqlCeParameter logk = new SqlCeParameter("@LogKey", SqlDbType.NVarChar, 32);
+                                        logk.Value = am.LogKey;
+                                        cmd.Parameters.Add(logk);
+                                        SqlCeParameter logv = new SqlCeParameter("@LogVal", SqlDbType.NVarChar, 64);
+                                        logv.Value = am.LogValue;
+                                        cmd.Parameters.Add(logv);
+                                        SqlCeParameter details = new SqlCeParameter("@Details", SqlDbType.NVarChar, 1024);
+                                        details.Value = LittleDBHelp.StringOrDBNull(am.Details);
+                                        cmd.Parameters.Add(details);
+
+                                        cmd.Transaction = tr;
+                                        cmd.ExecuteNonQuery();
+                                    }
                                 }
                             }
                         }
-
-                        if (dbId != 0)
+                        else
                         {
+                            // Uncounted rows are removed by the Id read in GetActivities.
                             using (SqlCeCommand cmd = new SqlCeCommand("delete from Activities where id=@id", _sqlCnx))
                             {
                                 SqlCeParameter oid = new SqlCeParameter("@id", SqlDbType.Int);
-                                oid.Value = dbId;
+                                oid.Value = am.dbId;
                                 cmd.Parameters.Add(oid);
                                 cmd.Transaction = tr;
                                 cmd.ExecuteNonQuery();
                             }
-
-                            if (dbCount > sentVal)
-                            {
-                                am.LogValue = (dbCount - sentVal).ToString();
-
-                                using (SqlCeCommand cmd = new SqlCeCommand("INSERT INTO [Activities] ([DtAct], [LogKey], [LogVal], [Details]) VALUES ( @DtAct, @LogKey, @LogVal, @Details);", _sqlCnx))
-                                {
-                                    SqlCeParameter cdt = new SqlCeParameter("@DtAct", SqlDbType.DateTime);
-                                    cdt.Value = DateTime.UtcNow;
-                                    cmd.Parameters.Add(cdt);
-                                    SqlCeParameter logk = new SqlCeParameter("@LogKey", SqlDbType.NVarChar, 32);
-                                    logk.Value = am.LogKey;
-                                    cmd.Parameters.Add(logk);
-                                    SqlCeParameter logv = new SqlCeParameter("@LogVal", SqlDbType.NVarChar, 64);
-                                    logv.Value = am.LogValue;
-                                    cmd.Parameters.Add(logv);
-                                    SqlCeParameter details = new SqlCeParameter("@Details", SqlDbType.NVarChar, 1024);
-                                    details.Value = LittleDBHelp.StringOrDBNull(am.Details);
-                                    cmd.Parameters.Add(details);
-
-                                    cmd.Transaction = tr;
-                                    cmd.ExecuteNonQuery();
-                                }
-                            }
                         }
+                        tr.Commit(CommitMode.Immediate);
                     }
-                    else
-                    {
-                        // Uncounted rows are removed by the Id read in GetActivities.
-                        using (SqlCeCommand cmd = new SqlCeCommand("delete from Activities where id=@id", _sqlCnx))
-                        {
-                            SqlCeParameter oid = new SqlCeParameter("@id", SqlDbType.Int);
-                            oid.Value = am.dbId;
-                            cmd.Parameters.Add(oid);
-                            cmd.Transaction = tr;
-                            cmd.ExecuteNonQuery();
-                        }
-                    }
-                    tr.Commit(CommitMode.Immediate);
                 }
-            }
-            catch (SqlCeException ex)
-            {
-                log.Error("AddActivity", ex);
-            }
+                catch (SqlCeException ex)
+                {
+                    log.Error("AddActivity", ex);
+                }
 
+            }
         }
         #endregion
     }

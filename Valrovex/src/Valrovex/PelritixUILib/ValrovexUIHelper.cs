@@ -199,7 +199,7 @@ namespace Valrovex.PelritixUILib
                     grid.Columns.Add(c);
                     int width = Util.Parse(colunms[i, 3]);
                     // A width of 0 keeps the column but hides it.
-                    if (width == 0) c.Visible = false; else grid.Columns[i].Width = width;
+                    if (width == 0) c.Visible = false; else c.Width = width;
 
                     string style = colunms[i, 4];
                     // Alignment takes "r" over "c". Anything else aligns left.
