@@ -274,5 +274,38 @@ namespace Valrovex.Tests
             Assert.Equal(new object[] { "Wayne Gretzky", CardStatuses.BUY, 12.5 }, new object[] { back.description, back.SaleStatus, back.PriceBuyNow });
             Assert.Equal(new[] { card.guid }, _mcMain.commDbMan.GetAllGuids());
         }
+
+        [Fact]
+        public void CardEdit_AnotherCardAskedWithAnInvalidCategory_LeavesTheShownCardsStatus()
+        {
+            Card shown = Insert("HK-A-1-1-A", "Gretzky", 0)[0];
+            Card other = Insert("HK-A-1-1-A", "", CardStatuses.DOC, 1).Last();
+            other.description = null;
+            other.category = "Curling";
+            var kmf = new KMainForm(_mcMain);
+            kmf.ActivateSubWindow("tsbSearch");
+
+            // The documentation request is accepted; the other dialogs are closed.
+            using (var t = new Timer { Interval = 100 })
+            {
+                t.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        if (f is DemandeKDS) f.DialogResult = DialogResult.OK; else f.Close();
+                };
+                t.Start();
+                var edit = new CardEdit(_mcMain, false) { MdiParent = kmf };
+                edit.EditCards(new List<Card> { shown, other });
+                edit.Show();
+                edit.GetType().GetMethod("GridBtn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(edit, new object[] { new Button { Name = "WantKDS" }, EventArgs.Empty });
+                Assert.Equal(CardStatuses.ASK, other.SaleStatus);
+                Click(edit, "BtnSave_Click");
+                Assert.True(edit.IsDisposed);
+            }
+            foreach (Form f in kmf.MdiChildren) f.Dispose();
+
+            Assert.Equal(CardStatuses.DOC, other.SaleStatus);
+            Assert.Equal(CardStatuses.RDY, shown.SaleStatus);
+        }
     }
 }

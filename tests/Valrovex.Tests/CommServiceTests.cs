@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using eBay.Service.Core.Soap;
 using PelritixLib.HttpClientService;
 using Valrovex.CommLib;
@@ -9,6 +10,7 @@ using Valrovex.DB;
 using Valrovex.PelritixLib;
 using Xunit;
 using E = LocalServer.EbayResources;
+using NL = Valrovex.CommLib.eBay.Models.LMSFeedXMLs;
 
 namespace Valrovex.Tests
 {
@@ -115,6 +117,35 @@ namespace Valrovex.Tests
             CommService.RunPass(_mc, _ke);
             Assert.True(listing.Ended);
             Assert.Equal("REMOVED", _mc.ebayDB.GetEbayData(card).status);
+            Assert.Empty(_mc.ebayDB.GetEbayTasks());
+        }
+
+        [Fact]
+        public void TaskQueue_TwoWaitingBulkJobs_EachResumesItsOwnCard_AndBothAreListed()
+        {
+            Card first = QueueNewListing(out _), second = QueueNewListing(out _);
+            // Each card's add went up in a bulk job of its own, and the pass ended before the job's results were read.
+            _ke.TryToAuthenticate();
+            foreach (Card card in new[] { first, second })
+            {
+                eBayCard ebc = _mc.ebayDB.GetEbayData(card);
+                var item = _ke.CreateItem_New(ebc, true);
+                item.UUID = ebc._eB_uuid.ToString("N");
+                string job = (string)typeof(BelvonoEbay).GetMethod("CreatLMSeBayTask", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(_ke, new object[] { "LMS_ADD_FIXED_PRICE_ITEM", "EBAY_CA" });
+                Assert.True(_ke.SendTaskBody(job, new NL.BulkDataExchangeRequestsType { Items = new object[] { new NL.AddFixedPriceItemRequestType { Item = item, MessageID = card.guid.ToString() } } }));
+                _mc.ebayDB.UpsertLMSEbayOperationsTask(job, card.guid, null);
+                _mc.ebayDB.UpsertEbayTask(card.guid, "WADD", "");
+            }
+
+            CommService.RunPass(_mc, _ke);
+            foreach (Card card in new[] { first, second })
+            {
+                eBayCard listed = _mc.ebayDB.GetEbayData(card);
+                Assert.Equal("FIXED", listed.status);
+                Assert.Equal(listed._eB_uuid.ToString("N"), _ebay.Listings.Single(l => l.ItemID == listed._eB_Id).Uuid);
+                Assert.Equal("EBF", _mc.dbMan.kdbCards.GetCardFromGuid(card.guid.ToString()).SaleStatus);
+            }
             Assert.Empty(_mc.ebayDB.GetEbayTasks());
         }
 

@@ -126,6 +126,31 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void GetDiscountProfilesNew_ErrorAckForAnExpiredToken_KeepsTheSavedProfiles()
+        {
+            string list = BelvonoEbay.EB_DISCPROF + _ke.eBayKmc.StringSiteCode;
+            string profiles = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><GetShippingDiscountProfilesResponse xmlns=\"urn:ebay:apis:eBLBaseComponents\"><Ack>Success</Ack>"
+                + "<FlatShippingDiscount><DiscountProfile><DiscountProfileID>5001</DiscountProfileID><DiscountProfileName>Cards</DiscountProfileName>"
+                + "<EachAdditionalAmount currencyID=\"CAD\">0.50</EachAdditionalAmount></DiscountProfile></FlatShippingDiscount></GetShippingDiscountProfilesResponse>";
+            using (var trading = new TradingAnswer(profiles))
+            {
+                KeBayConsts.TradingApiUrl = trading.Url;
+                Assert.True(_ke.GetDiscountProfiles_New());
+            }
+            Assert.Equal("Cards (0.50)", _ke.DictionnaryMan.getValFromKey(list, "5001"));
+
+            // eBay answers an expired token with HTTP 200 and an error Ack
+            string expired = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><GetShippingDiscountProfilesResponse xmlns=\"urn:ebay:apis:eBLBaseComponents\"><Ack>Failure</Ack>"
+                + "<Errors><ShortMessage>Auth token is invalid.</ShortMessage><ErrorCode>931</ErrorCode><SeverityCode>Error</SeverityCode></Errors></GetShippingDiscountProfilesResponse>";
+            using (var trading = new TradingAnswer(expired))
+            {
+                KeBayConsts.TradingApiUrl = trading.Url;
+                Assert.False(_ke.GetDiscountProfiles_New());
+            }
+            Assert.Equal("Cards (0.50)", _ke.DictionnaryMan.getValFromKey(list, "5001"));
+        }
+
+        [Fact]
         public void GetOrdersNew_PaidEbayOrder_BecomesALocalOrderWithItsCardsSold()
         {
             var search = new CardSearch(_km.FTSFile, "pw");
@@ -196,14 +221,17 @@ namespace Valrovex.Tests
         }
     }
 
-    /// <summary>The Trading API's answer to one call, served on 127.0.0.1 by the test.</summary>
+    /// <summary>
+    /// The Trading API's answers, served on 127.0.0.1 by the test: one to each call in turn, the
+    /// last one to every call after.
+    /// </summary>
     internal sealed class TradingAnswer : IDisposable
     {
         private readonly HttpListener _listener = new HttpListener();
         public string Url { get; }
         public string CallName { get; private set; }
 
-        public TradingAnswer(string answer)
+        public TradingAnswer(params string[] answers)
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -212,6 +240,7 @@ namespace Valrovex.Tests
             Url = "http://127.0.0.1:" + port + "/ws/api.dll";
             _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             _listener.Start();
+            int calls = 0;
             new Thread(() =>
             {
                 try
@@ -220,7 +249,7 @@ namespace Valrovex.Tests
                     {
                         HttpListenerContext ctx = _listener.GetContext();
                         CallName = ctx.Request.Headers["X-EBAY-API-CALL-NAME"];
-                        byte[] body = Encoding.UTF8.GetBytes(answer);
+                        byte[] body = Encoding.UTF8.GetBytes(answers[Math.Min(calls++, answers.Length - 1)]);
                         ctx.Response.ContentType = "text/xml";
                         ctx.Response.OutputStream.Write(body, 0, body.Length);
                         ctx.Response.Close();

@@ -295,5 +295,28 @@ namespace Valrovex.Tests
             Assert.Equal("RDY", _mcMain.dbMan.kdbCards.GetCardFromId(gone.dbId).SaleStatus);
             Assert.Equal("NOT", _mcMain.EBayDB.GetEbayData(gone).status);
         }
+
+        [Fact]
+        public void DataSync_ALaterPageComesBackEmpty_NoCardIsReset()
+        {
+            Card first = NewCard("Wayne Gretzky", "EBF"), second = NewCard("Mario Lemieux", "EBF");
+            SaveListing(first, "FIXED", "110000000001");
+            SaveListing(second, "FIXED", "110000000002");
+            string page = "<?xml version=\"1.0\" encoding=\"utf-8\"?><GetSellerListResponse xmlns=\"urn:ebay:apis:eBLBaseComponents\"><Ack>Success</Ack>"
+                + "<PaginationResult><TotalNumberOfPages>2</TotalNumberOfPages><TotalNumberOfEntries>2</TotalNumberOfEntries></PaginationResult><ItemArray>{0}</ItemArray></GetSellerListResponse>";
+            string item = "<Item><ItemID>110000000001</ItemID><SKU>JB-A KRZ=" + first.dbId.ToString("X") + "</SKU><ListingType>FixedPriceItem</ListingType><ListingDetails><EndTime>"
+                + DateTime.UtcNow.AddDays(20).ToString("o") + "</EndTime></ListingDetails><SellingStatus><ListingStatus>Active</ListingStatus></SellingStatus></Item>";
+
+            // the first page holds the first card's listing; the second, which would hold the other, comes back empty
+            using (var trading = new TradingAnswer(string.Format(page, item), string.Format(page, "")))
+            {
+                KeBayConsts.TradingApiUrl = trading.Url;
+                var sync = new eBayDataSync(_mcMain);
+                sync.GetType().GetMethod("DoSyncData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sync, null);
+            }
+
+            Assert.Equal("EBF", _mcMain.dbMan.kdbCards.GetCardFromId(second.dbId).SaleStatus);
+            Assert.Equal("FIXED", _mcMain.EBayDB.GetEbayData(second).status);
+        }
     }
 }

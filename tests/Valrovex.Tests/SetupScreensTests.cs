@@ -308,6 +308,48 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void DocGroupManager_DoneGroup_WithACardMissingLocally_QueuesNothing()
+        {
+            SignIn();
+            _srv.Server.Web.AddAccount("vendor@example.com", "v");
+            Guid id = _srv.Server.Web.AddDocGroup("vendor@example.com", "Hockey 1990 box", new[] { Guid.NewGuid() });
+            Assert.True(Wait(() => _mcMain.wrt.ConnectToWebServer(Email, Pw, _mcMain.seller)));
+            Assert.True(Wait(() => _mcMain.wrt.LockGroup(id)));
+            // Its images loaded, its one card missing here: none documented, none left to document.
+            var dg = new DocGroups { Id = id, Description = "Hockey 1990 box", Type = "KDS", Status = DocGroupStatus.Images + "100", NbCards = 1, CardIds = new List<string> { Guid.NewGuid().ToString() } };
+            _mcMain.dbMan.kdbDocGroups.CreateNewDocGroup(dg, true);
+
+            DocGroupManager dgm = Show(new DocGroupManager(_mcMain));
+            Pump(() => F<SortableBindingList<DocGroups>>(dgm, "_docMyGroups")?.Count == 1);
+            DataGridView mine = F<DataGridView>(dgm, "grdYourGrp");
+            mine.CurrentCell = mine[1, 0];
+            using (AnswerDialogs(DialogResult.OK))
+                Call(dgm, "ActionDoneGroup");
+            Assert.Empty(_mcMain.commDbMan.GetAllGuids());
+        }
+
+        [Fact]
+        public void AdminDocGroup_QCErrorsGroupWithNoLocalCard_OpensNoEditor()
+        {
+            SignIn();
+            _srv.Server.Web.AddAccount("vendor@example.com", "v");
+            Guid id = _srv.Server.Web.AddDocGroup("vendor@example.com", "Hockey 1990 box", new[] { Guid.NewGuid() });
+            Assert.True(Wait(() => _mcMain.wrt.ConnectToWebServer(Email, Pw, _mcMain.seller)));
+            Assert.True(_mcMain.wrt.ChangeDocGroupStatus(id, "DONE"));
+            // The errors found locally, on cards no longer here.
+            _mcMain.dbMan.kdbDocGroups.CreateNewDocGroup(new DocGroups { Id = id, Description = "Hockey 1990 box", Type = "KDS", Status = DocGroupStatus.QCErrors, CardIds = new List<string> { Guid.NewGuid().ToString() } }, true);
+
+            AdminDocGroup adm = Show(new AdminDocGroup(_mcMain));
+            Call(adm, "ActionRefresh");
+            Pump(() => F<SortableBindingList<DocGroups>>(adm, "_docAllGroups")?.Count == 1);
+            Assert.Equal(DocGroupStatus.QCErrors, F<SortableBindingList<DocGroups>>(adm, "_docAllGroups")[0].Status);
+            DataGridView all = F<DataGridView>(adm, "grdAllGrp");
+            all.CurrentCell = all[1, 0];
+            Call(adm, "EditGroup");
+            Assert.Empty(Application.OpenForms.OfType<CardEdit>());
+        }
+
+        [Fact]
         public void DemandeKDS_IsRefusedWithoutProAndWithoutCredits()
         {
             SignIn();

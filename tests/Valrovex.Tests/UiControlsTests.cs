@@ -198,6 +198,22 @@ namespace Valrovex.Tests
         }
 
         [Fact]
+        public void GridColumns_AfterAnUnknownTypeRow_TheWidthGoesToTheAddedColumn()
+        {
+            using (var grid = new DataGridView())
+            {
+                ValrovexUIHelper.InitializeGridColunms(grid, new string[,]
+                {
+                    { "note", "Note", "x", "40", "l" },
+                    { "year", "Year", "t", "120", "l" },
+                    { "player", "Player", "t", "80", "l" }
+                });
+                Assert.Equal(120, grid.Columns["year"].Width);
+                Assert.Equal(80, grid.Columns["player"].Width);
+            }
+        }
+
+        [Fact]
         public void IconFont_GivesTheButtonsGlyphsAFont()
         {
             var button = new kFaButton { FaText = "\uF058", Text = "Save" };
