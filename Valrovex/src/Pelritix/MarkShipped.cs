@@ -77,6 +77,7 @@ namespace Valrovex.Pelritix
                 return;
 
             ValrovexUIHelper.ShowWork();
+            string failure = null;
             try
             {
                 int cntUpd = 0;
@@ -147,14 +148,14 @@ namespace Valrovex.Pelritix
             }
             catch (Exception ex)
             {
-                // Any exception is logged and shown; the dialog still closes with OK below, so
-                // the list is reloaded with what was saved.
+                // Any exception is logged and shown once the busy window is closed; the dialog
+                // still closes with OK below, so the list is reloaded with what was saved.
                 log.Error("MarkShipped", ex);
-                ValrovexUIHelper.WorkDone();
-                ValrovexUIHelper.MsgBoxError(ex.Message);
+                failure = ex.Message;
             }
 
             ValrovexUIHelper.WorkDone();
+            if (failure != null) ValrovexUIHelper.MsgBoxError(failure);
             DialogResult = DialogResult.OK;
         }
 
